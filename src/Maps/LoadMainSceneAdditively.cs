@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Maps
+{
+	public class LoadMainSceneAdditively : MonoBehaviour
+	{
+		public	delegate void OnLoaded ();
+		public	OnLoaded	onLoaded;
+
+		private	AsyncOperation	loadOperation;
+
+		private void Start ()
+		{
+			loadOperation = SceneManager.LoadSceneAsync("MainScene", LoadSceneMode.Additive);
+		}
+
+		private void Update ()
+		{
+			// onLoaded keeps firing every frame once loading is done, not just once.
+			if (loadOperation.isDone && onLoaded != null)
+				onLoaded();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Maps.Schemes
+{
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	public class SchemeTempChild : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,90 @@
+using Common.Managers;
+using Common.Managers.States;
+using Gameplay;
+using UnityEngine;
+using Animals;
+using Animals.Upgrades;
+using GameUI;
+using Common.Interface;
+
+namespace States
+{
+	public class UpgradesState : ParkingsonUIState<UpgradesStateConnector>
+	{
+		// Private fields
+		///////////////////////
+
+		private UpgradesStateStartParameter upgradesParameter;
+		private PlayerAnimalsManager animalsManager;
+		/// <summary>
+		/// Shop ids number animals from one, while the upgrades array is indexed from zero.
+		/// </summary>
+		private int currentPlayerAnimalIndex;
+
+		/* === ParkingsonUIState Methods === */
+
+		protected override GameUI.TopBarController.TopBarMode topBarMode { get { return TopBarController.TopBarMode.BackAndSettings; } }
+
+		/// <summary>
+		/// upgradesParameter must arrive with upgrades already filled for the chosen animal. This
+		/// is only rebuilt after a purchase.
+		/// </summary>
+		public override void StartState (StartParameter startParameter)
+		{
+			// Start and pass parameter
+			base.StartState (startParameter);
+			this.upgradesParameter = startParameter as UpgradesStateStartParameter;
+			this.animalsManager = Manager.Get<PlayerAnimalsManager>();
+
+			currentPlayerAnimalIndex = animalsManager.choosenAnimalIndex + 1;
+
+			// Connector interactions
+			connector.onClickUpgradeButton = OnBuy;
+
+			connector.UpdateUpgradesStatus();
+			connector.UpdateUpgradeLevels(upgradesParameter.upgrades[animalsManager.choosenAnimalIndex]);
+		}
+
+		/* === Private Methods === */
+
+		private void PreparePlayerAnimals()
+		{
+			upgradesParameter.upgrades = new UpgradesConfig[animalsManager.animalsCount];
+
+			for (int x = 0; x < upgradesParameter.upgrades.Length; ++x) 
+			{
+				upgradesParameter.upgrades[x] = animalsManager.ConstructUpgradesConfigForAnimal (x);
+			}
+		}
+
+		/* === Connector Interactions === */
+
+		private void OnBuy (string upgradeName, int upgradeLevelNo)
+		{
+			// Recomputed on every purchase, because the chosen animal may have changed since
+			// StartState.
+			currentPlayerAnimalIndex = animalsManager.choosenAnimalIndex + 1;
+
+			bool success = Manager.Get<ShopManager>().TryToBuy(ShopItems.GetIdForUpgrade(currentPlayerAnimalIndex, upgradeName, upgradeLevelNo));
+			if(!success)
+			{
+				// A failed purchase opens the add-coins popup and leaves levels and achievements
+				// untouched.
+				Manager.Get<StateMachineManager>().PushState<AddCoinsState>(new AddCoinsStateStartParameter { noCoinsHeader = false });
+				return;
+			}
+
+			// Rebuilds the configs for every animal so the displayed levels reflect the purchase.
+			PreparePlayerAnimals();
+
+			connector.UpdateUpgradesStatus();
+
+			UpgradesConfig config = upgradesParameter.upgrades[animalsManager.choosenAnimalIndex];
+			connector.UpdateUpgradeLevels(config);
+
+			Manager.Get<AchievementsManager>().NotifyUpgradeBought(config);
+
+			PlayGUISound(Gameplay.Audio.GameSound.BUY_SOMETHING);
+		}
+	}
+}
