@@ -2,7 +2,6 @@ using Animals;
 using Common.Utils;
 using Gameplay;
 using Gameplay.Audio;
-using Gameplay.Battles;
 using UnityEngine;
 using UnityEngine.UI;
 

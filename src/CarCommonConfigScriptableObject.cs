@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cars;
-using Cars.Engines;
 
 /// <summary>
 /// Asset wrapper so a shared CarCommonConfig can be edited in the editor and loaded from Resources.

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using Common.Managers;
 using Common.Managers.States;
-using Common.Managers.Ads;
 using Common.Utils;
 using Common.Behaviours;
 using Animals;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Common.Managers.States;
 using GameUI;
-using Common.Tools;
-using FadeScreenController = FadeScreen.FadeScreen;
 
 namespace States
 {

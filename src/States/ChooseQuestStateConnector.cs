@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common.Managers.States.UI;
 using System.Collections.Generic;
-using Common.Utils.Implementations.ScaleReposition.Transformers;
-using TouchPad;
 
 namespace States
 {

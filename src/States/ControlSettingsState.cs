@@ -3,9 +3,6 @@ using Common.Managers;
 using Common.Managers.States;
 using GameUI;
 using UnityEngine.SceneManagement;
-using FadeScreenController = FadeScreen.FadeScreen;
-using Common.Tools;
-using Media;
 
 namespace States
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Parkingson;
 namespace States
 {
 	public class FailureStateConnector: Common.Managers.States.UI.UIConnector

@@ -1,10 +1,6 @@
 using Animals;
-using Common.Events;
 using Common.Managers;
-using Common.Managers.Analytics;
-using Common.Managers.Events;
 using Common.Managers.States;
-using Common.Menu;
 using Common.Utils;
 using Gameplay;
 

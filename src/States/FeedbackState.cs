@@ -1,7 +1,6 @@
 using UnityEngine;
 using GameUI;
 using Gameplay;
-using Parkingson;
 
 namespace States
 {

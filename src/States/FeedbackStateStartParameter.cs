@@ -1,10 +1,6 @@
 using Common.Managers;
-using Common.Managers.Command;
-using Common.Managers.Settings;
 using Common.Managers.States;
 using Common.Managers.States.UI;
-using Common.Network;
-using Common.Network.Network_Commands;
 using Common.Utils;
 
 namespace States

@@ -7,9 +7,6 @@ using Gameplay;
 using Maps;
 using Maps.Elements;
 using Animals;
-using Gameplay.Ghost;
-using Gameplay.Ghost.Sampling;
-using Maps.Decoraitons;
 
 namespace States
 {

@@ -1,6 +1,5 @@
 using Common.Managers;
 using Common.Managers.States.UI;
-using Common.Ranking;
 using Common.Utils;
 using Gameplay;
 using UnityEngine;

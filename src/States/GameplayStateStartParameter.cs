@@ -1,13 +1,7 @@
 using Animals;
 using Common;
-using Common.Events;
 using Common.Managers;
-using Common.Managers.Analytics;
-using Common.Managers.Assets;
-using Common.Managers.Events;
-using Common.Managers.Lag;
 using Common.Managers.States;
-using Common.Ranking;
 using Common.Utils;
 using Gameplay;
 using UnityEngine;

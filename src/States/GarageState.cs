@@ -1,17 +1,13 @@
 using Animals;
 using Animals.Upgrades;
-using Common.Extensions;
 using Common.Managers;
 using Common.Managers.States;
 using Common.Utils;
 using Gameplay;
-using Gameplay.ChallengeSystem;
 using Gameplay.Audio;
-using Gameplay.Level;
 using GameUI;
 using Maps;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
 
 namespace States

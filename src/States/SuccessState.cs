@@ -2,8 +2,6 @@ using UnityEngine;
 
 using Common.Managers;
 using Common.Managers.States;
-using Common.Managers.Services;
-using Common.Enums;
 using Common.Utils;
 using GameUI;
 using Gameplay;

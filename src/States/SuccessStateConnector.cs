@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Animals;
-using Common.Managers.Analytics;
 using Common.Managers;
 using Common.Managers.States.UI;
 using Common.Managers.States;
-using Common.Managers.Repositories;
-using Common.Managers.Services;
-using Common.Managers.Ads;
-using Common.Enums;
 using Common.Utils;
 using GameUI;
 using Gameplay;

@@ -1,12 +1,7 @@
 using UnityEngine;
 using Common.Managers;
-using Common.Managers.Repositories;
-using Common.Managers.Services;
-using Common.Managers.Analytics;
-using Common.Managers.Ads;
 using Common.Managers.States;
 using Common.Managers.States.UI;
-using Common.Enums;
 using Common.Utils;
 using Common.Behaviours;
 using GameUI;

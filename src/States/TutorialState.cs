@@ -4,10 +4,7 @@ using GameUI;
 using Common.Managers;
 using Common.Managers.States;
 using Common.Managers.States.UI;
-using Common.Managers.Repositories;
-using Common.Managers.Services;
 using Gameplay;
-using Common.Enums;
 
 namespace States
 {

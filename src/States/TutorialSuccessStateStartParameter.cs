@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Managers;
-using Common.Managers.Services;
 using Common.Managers.States;
 using Maps;
 using Gameplay;

@@ -5,7 +5,6 @@ using UnityEngine;
 using Animals;
 using Animals.Upgrades;
 using GameUI;
-using Common.Interface;
 
 namespace States
 {

@@ -1,5 +1,4 @@
 using Common.Behaviours;
-using Common.Extensions;
 using Common.Managers;
 using Common.Managers.States;
 using Common.Managers.States.UI;
@@ -7,9 +6,6 @@ using Gameplay;
 using UnityEngine;
 using Animals;
 using GameUI;
-using Common.Managers.Events.Args;
-using Common.Interface;
-using Common.Managers.Events;
 
 namespace States
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Animals.Animations;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Animals.Animations
 {

@@ -1,8 +1,6 @@
 using Animals;
 using Animals.Camera;
-using Common.Languages.LanguageObject;
 using GameUI;
-using SimpleJSON;
 using System;
 using UnityEngine;
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using Common.Managers;
 using Common.Managers.Audio;
 using Common.Managers.States;
-using SceneManager = Gameplay.SceneManager;
-using GameVars = GlobalVar.GameVars;
 using GameUI;
 
 namespace Maps.Schemes

@@ -1,0 +1,28 @@
+namespace Gameplay.Audio
+{
+	/// <summary>
+	/// Every sound the game plays. EnumToClip looks clips up by these values, so they run 0, 1, 2…
+	/// </summary>
+	public enum GameSound
+	{
+		WINDOW_SLIDE_IN,
+		BUY_SOMETHING,
+		PARKING_PLACE_APPLIED,
+		CITY_TRAFFIC,
+		ANIMAL_JUMP,
+		ANIMAL_DASH_START,
+		ANIMAL_DANCE,
+		ANIMAL_HURTED_LIGHT,
+		ANIMAL_HURTED_HARD,
+		CAR_ENGINE,
+		CAR_EXPLODE,
+		CAR_EFFECT_SLIDE,
+		CAR_EFFECT_SLOWDOWN,
+		CAR_HIT_ANOTHER_CAR,
+		CAR_HIT_SOMETHING_LIGHT,
+		CAR_HIT_SOMETHING_HARD,
+		CAR_GARAGE_DOOR_CLOSED,
+		CAR_GARAGE_FAKESTART,
+		CAR_GARAGE_SMOOTH_FAKESTART
+	}
+}

@@ -1,0 +1,32 @@
+using Common.Managers;
+using Common.Managers.States;
+using GameUI;
+
+namespace States
+{
+	/// <summary>
+	/// Settings, pushed by the top bar's settings button. Return pops it; controls opens the control
+	/// settings on top of it.
+	/// </summary>
+	public class SettingsState : ParkingsonUIState<SettingsStateConnector>
+	{
+		protected override TopBarController.TopBarMode topBarMode { get { return TopBarController.TopBarMode.Back; } }
+
+		public override void StartState(StartParameter parameter)
+		{
+			base.StartState(parameter);
+			connector.onReturnButtonClicked = OnReturn;
+			connector.onControlsButtonClicked = OnControls;
+		}
+
+		private void OnReturn()
+		{
+			Manager.Get<StateMachineManager>().PopState();
+		}
+
+		private void OnControls()
+		{
+			Manager.Get<StateMachineManager>().PushState<ControlSettingsState>();
+		}
+	}
+}
