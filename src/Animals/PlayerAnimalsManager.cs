@@ -3,6 +3,7 @@ using Animals.Skeletons;
 using Animals.PlayerInput;
 using Common.Managers;
 using Gameplay;
+using VisualisationsLoader = Cars.Skeletons.VisualisationsLoader;
 
 namespace Animals
 {

@@ -43,7 +43,7 @@ namespace Maps
         // Block group roots are found by name and destroyed separately from the level object.
         Manager.Get<LevelConfigManager>().levelConfig.DespawnAll();
 
-        foreach (var targetPlace in FindObjectsOfType<TargetPlaceController>())
+        foreach (var targetPlace in Object.FindObjectsOfType<TargetPlaceController>())
         {
           // Target places are only deactivated. FindObjectsOfType does not return objects that are
           // already inactive.

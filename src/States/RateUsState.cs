@@ -2,6 +2,7 @@ using UnityEngine;
 using Common.Managers;
 using Common.Managers.States;
 using GameUI;
+using Gameplay;
 
 namespace States
 {

@@ -1,0 +1,243 @@
+// The host's typed commands: what a player's taps, the device and the engine's inspector do.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Common.Managers;
+using Common.Managers.States;
+using Gameplay;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class Commands
+    {
+        const float FRAME = 1f / 60f;
+
+        readonly TextWriter output;
+        State lastState;
+
+        public Commands(TextWriter output)
+        {
+            this.output = output;
+        }
+
+        public void Boot()
+        {
+            Scenes.Boot();
+            Frames(3);
+        }
+
+        public void Execute(string line)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            try
+            {
+                Run(words[0], words.Skip(1).ToArray(), line);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            {
+                output.WriteLine("refused: " + e.Message);
+            }
+            ReportState();
+        }
+
+        void Run(string command, string[] args, string line)
+        {
+            switch (command)
+            {
+                case "wait":
+                    Frames(Mathf.RoundToInt(Float(args[0]) / FRAME));
+                    break;
+                case "click":
+                    Button button = Live<Button>(args[0]);
+                    if (!button.interactable)
+                    {
+                        throw new ArgumentException(args[0] + " is not interactable");
+                    }
+                    button.onClick.Invoke();
+                    break;
+                case "toggle":
+                    Toggle toggle = Live<Toggle>(args[0]);
+                    toggle.isOn = !toggle.isOn;
+                    break;
+                case "press":
+                case "release":
+                    Component area = Live<Component>(args[0]);
+                    PointerEventData pointer = new PointerEventData { pointerId = 0 };
+                    foreach (Component handler in area.GetComponents<Component>())
+                    {
+                        if (command == "press" && handler is IPointerDownHandler)
+                            ((IPointerDownHandler)handler).OnPointerDown(pointer);
+                        if (command == "release" && handler is IPointerUpHandler)
+                            ((IPointerUpHandler)handler).OnPointerUp(pointer);
+                    }
+                    break;
+                case "type":
+                    Live<InputField>(args[0]).text = line.Substring(line.IndexOf(args[0]) + args[0].Length).Trim();
+                    break;
+                case "key":
+                    Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0]), args[1] == "on");
+                    break;
+                case "axis":
+                    Input.SetAxis(args[0], Float(args[1]));
+                    break;
+                case "tilt":
+                    Input.acceleration = new Vector3(Float(args[0]), 0f, 0f);
+                    break;
+                case "gui":
+                    GUI.QueueClick(line.Substring(4).Trim());
+                    break;
+                case "trigger":
+                case "untrigger":
+                    Engine.SendTrigger(Named(args[0]), Named(args[1]), command == "trigger");
+                    break;
+                case "collide":
+                    Engine.SendCollision(Named(args[0]), Named(args[1]), Float(args[2]));
+                    break;
+                case "set":
+                    Set(args[0], line.Substring(line.IndexOf(args[0]) + args[0].Length).Trim());
+                    break;
+                case "show":
+                    Show();
+                    break;
+                default:
+                    throw new ArgumentException("unknown command " + command);
+            }
+        }
+
+        void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Engine.Frame(FRAME);
+                ReportState();
+            }
+        }
+
+        void ReportState()
+        {
+            State current = Current();
+            if (current != lastState)
+            {
+                lastState = current;
+                output.WriteLine("state: " + (current == null ? "none" : current.GetType().Name));
+            }
+        }
+
+        static State Current()
+        {
+            StateMachineManager machine = UnityEngine.Object.FindObjectOfType<StateMachineManager>();
+            return machine == null ? null : machine.currentState;
+        }
+
+        void Show()
+        {
+            StateMachineManager machine = UnityEngine.Object.FindObjectOfType<StateMachineManager>();
+            var stack = machine == null ? new List<State>() : (List<State>)typeof(StateMachineManager)
+                .GetField("stack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+            output.WriteLine("states: " + string.Join(" > ", stack.Select(s => s.GetType().Name)));
+            output.WriteLine("coins: " + PlayerData.coins);
+            State current = Current();
+            FieldInfo connectorField = current == null ? null : current.GetType().GetField("connector");
+            Component connector = connectorField == null ? null : (Component)connectorField.GetValue(current);
+            if (connector == null)
+            {
+                return;
+            }
+            foreach (FieldInfo field in connector.GetType().GetFields())
+            {
+                object value = field.GetValue(connector);
+                if (value is Selectable && ((Selectable)value).gameObject.activeInHierarchy)
+                    output.WriteLine("  " + field.Name + (((Selectable)value).interactable ? "" : " (not interactable)"));
+                else if (value is Text && ((Text)value).gameObject.activeInHierarchy)
+                    output.WriteLine("  " + field.Name + ": " + ((Text)value).text);
+            }
+        }
+
+        /// <summary>
+        /// "Type.field": a field or property of the live component of that type, which must be active.
+        /// </summary>
+        static T Live<T>(string path) where T : class
+        {
+            object value = Member(path).GetValue(LiveComponent(path));
+            Component component = value as Component;
+            if (component == null || !(value is T) || !component.gameObject.activeInHierarchy)
+            {
+                throw new ArgumentException(path + " is not an active " + typeof(T).Name);
+            }
+            return (T)value;
+        }
+
+        void Set(string path, string text)
+        {
+            Accessor member = Member(path);
+            Type type = member.Type;
+            object value = type.IsEnum ? Enum.Parse(type, text)
+                : type == typeof(string) ? text
+                : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            member.SetValue(LiveComponent(path), value);
+        }
+
+        static Component LiveComponent(string path)
+        {
+            string typeName = path.Substring(0, path.LastIndexOf('.'));
+            Type type = typeof(StartGame).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
+            Component component = type == null ? null : UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => type.IsInstanceOfType(c));
+            if (component == null)
+            {
+                throw new ArgumentException("no live " + typeName);
+            }
+            return component;
+        }
+
+        static Accessor Member(string path)
+        {
+            string typeName = path.Substring(0, path.LastIndexOf('.'));
+            string name = path.Substring(path.LastIndexOf('.') + 1);
+            Type type = LiveComponent(path).GetType();
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, flags);
+                if (field != null) return new Accessor(field.FieldType, field.GetValue, field.SetValue);
+                PropertyInfo property = t.GetProperty(name, flags);
+                if (property != null) return new Accessor(property.PropertyType, property.GetValue, property.SetValue);
+            }
+            throw new ArgumentException(typeName + " has no " + name);
+        }
+
+        class Accessor
+        {
+            public readonly Type Type;
+            public readonly Func<object, object> GetValue;
+            public readonly Action<object, object> SetValue;
+
+            public Accessor(Type type, Func<object, object> getValue, Action<object, object> setValue)
+            {
+                Type = type;
+                GetValue = getValue;
+                SetValue = setValue;
+            }
+        }
+
+        static GameObject Named(string name)
+        {
+            GameObject found = GameObject.Find(name);
+            if (found == null)
+            {
+                throw new ArgumentException("no live object " + name);
+            }
+            return found;
+        }
+
+        static float Float(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+    }
+}

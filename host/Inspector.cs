@@ -1,0 +1,76 @@
+// The host's stand-in for what a scene file holds: fills the empty references of components as
+// the engine's inspector would, each with a blank placeholder.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Inspector
+    {
+        /// <summary>
+        /// Gives every null UnityEngine reference field of the component a placeholder: a child
+        /// object carrying the component (filled the same way when it is a game UI component), a
+        /// child object, or a blank asset.
+        /// </summary>
+        public static void Fill(Component component)
+        {
+            foreach (FieldInfo field in Fields(component.GetType()))
+            {
+                Type type = field.FieldType;
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || type.IsAbstract || field.GetValue(component) != null)
+                {
+                    continue;
+                }
+                if (type == typeof(GameObject))
+                {
+                    field.SetValue(component, Child(component, field.Name));
+                }
+                else if (typeof(Component).IsAssignableFrom(type) && (type.Assembly == typeof(Component).Assembly || IsGameUI(type)))
+                {
+                    Component child = Child(component, field.Name).AddComponent(type);
+                    field.SetValue(component, child);
+                    if (IsGameUI(type))
+                    {
+                        Fill(child);
+                    }
+                }
+                else if (!typeof(Component).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
+                    asset.name = field.Name;
+                    field.SetValue(component, asset);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The fields the inspector shows: public ones and [SerializeField] private ones, up the class chain.
+        /// </summary>
+        static System.Collections.Generic.IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsDefined(typeof(HideInInspector), false))
+                    {
+                        yield return field;
+                    }
+                }
+            }
+        }
+
+        static bool IsGameUI(Type type)
+        {
+            return type.Namespace == "GameUI" || type.Namespace == "States";
+        }
+
+        static GameObject Child(Component parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+    }
+}

@@ -1,0 +1,104 @@
+// The host's stand-in for the engine's scene files: builds the scenes the game loads from blank
+// placeholders and the inspector values the game's code reads.
+using System;
+using System.Linq;
+using Common.Behaviours;
+using Common.Managers;
+using Common.Managers.States;
+using Common.Managers.States.UI;
+using Gameplay;
+using Gameplay.Audio;
+using GameUI;
+using States;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        public const string SEE_OTHER_GAMES_ANDROID = "market://search?q=pub:OtherGames";
+        public const string SEE_OTHER_GAMES_IOS = "itms-apps://search?term=OtherGames";
+
+        public static void Register()
+        {
+            SceneManager.Register("MainScene", BuildMainScene);
+        }
+
+        /// <summary>
+        /// An empty world with the game's start on one object, as the engine opens the first scene.
+        /// </summary>
+        public static void Boot()
+        {
+            Engine.Reset();
+            Register();
+            new GameObject("StartGame").AddComponent<StartGame>();
+        }
+
+        static void BuildMainScene()
+        {
+            // Built under an inactive root, so that Awake sees the filled fields.
+            GameObject root = new GameObject("MainScene");
+            root.SetActive(false);
+
+            GameObject managers = Child(root, "Managers");
+            foreach (Type type in GameTypes(typeof(Manager)))
+            {
+                Child(managers, type.Name).AddComponent(type);
+            }
+            Child(root, "DeveloperMode").AddComponent<DeveloperModeBehaviour>();
+
+            EnumToClip clips = root.GetComponentInChildren<ClipsManager>(true).gameObject.AddComponent<EnumToClip>();
+            clips.UpdateEnum();
+            foreach (EnumToClip.NameAndClip pair in clips.pairs)
+            {
+                pair.clip = new AudioClip { name = pair.name };
+            }
+
+            CameraController cameraController = Child(root, "CameraController").AddComponent<CameraController>();
+            cameraController.camera = Child(cameraController.gameObject, "Main Camera").AddComponent<Camera>();
+            cameraController.camera.tag = "MainCamera";
+            Child(root, "Directional Light").AddComponent<Light>();
+
+            GameObject canvas = Child(root, "Canvas");
+            canvas.AddComponent<Canvas>();
+            CommonUIManager commonUI = root.GetComponentInChildren<CommonUIManager>(true);
+            commonUI.background = Child(canvas, "Background").AddComponent<BackgroundController>();
+            commonUI.backgroundOverlay = Child(canvas, "BackgroundOverlay");
+            commonUI.topBar = Child(canvas, "TopBar").AddComponent<TopBarController>();
+            Inspector.Fill(commonUI.topBar);
+
+            GameObject states = Child(canvas, "States");
+            foreach (Type type in GameTypes(typeof(State)))
+            {
+                State state = (State)Child(states, type.Name).AddComponent(type);
+                Inspector.Fill(state);
+                // A view stays hidden until its state starts.
+                ((Component)type.GetField("connector").GetValue(state)).gameObject.SetActive(false);
+            }
+            TitleState title = root.GetComponentInChildren<TitleState>(true);
+            title.seeOtherGamesAndroid = SEE_OTHER_GAMES_ANDROID;
+            title.seeOtherGamesIOS = SEE_OTHER_GAMES_IOS;
+
+            foreach (Manager manager in root.GetComponentsInChildren<Manager>(true))
+            {
+                Inspector.Fill(manager);
+            }
+            root.SetActive(true);
+        }
+
+        static Type[] GameTypes(Type baseType)
+        {
+            return typeof(StartGame).Assembly.GetTypes()
+                .Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                .OrderBy(t => t.FullName).ToArray();
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+    }
+}
