@@ -54,16 +54,14 @@ namespace Host
                     Frames(Mathf.RoundToInt(Float(args[0]) / FRAME));
                     break;
                 case "click":
-                    Button button = Live<Button>(args[0]);
-                    if (!button.interactable)
+                case "toggle":
+                    // A tap: a button clicks, a toggle flips as its group allows.
+                    Selectable tapped = Live<Selectable>(args[0]);
+                    if (!tapped.IsInteractable())
                     {
                         throw new ArgumentException(args[0] + " is not interactable");
                     }
-                    button.onClick.Invoke();
-                    break;
-                case "toggle":
-                    Toggle toggle = Live<Toggle>(args[0]);
-                    toggle.isOn = !toggle.isOn;
+                    ((IPointerClickHandler)tapped).OnPointerClick(new PointerEventData());
                     break;
                 case "press":
                 case "release":

@@ -29,6 +29,11 @@ namespace Host
                 else if (typeof(Component).IsAssignableFrom(type) && (type.Assembly == typeof(Component).Assembly || IsGameUI(type)))
                 {
                     Component child = Child(component, field.Name).AddComponent(type);
+                    if (child is UnityEngine.UI.Selectable)
+                    {
+                        // A button or toggle draws itself with an image on its own object.
+                        child.gameObject.AddComponent<UnityEngine.UI.Image>();
+                    }
                     field.SetValue(component, child);
                     if (IsGameUI(type))
                     {

@@ -48,11 +48,12 @@ namespace Host
             }
             Child(root, "DeveloperMode").AddComponent<DeveloperModeBehaviour>();
 
-            EnumToClip clips = root.GetComponentInChildren<ClipsManager>(true).gameObject.AddComponent<EnumToClip>();
+            // ClipsManager requires its EnumToClip, so adding it added one.
+            EnumToClip clips = root.GetComponentInChildren<EnumToClip>(true);
             clips.UpdateEnum();
             foreach (EnumToClip.NameAndClip pair in clips.pairs)
             {
-                pair.clip = new AudioClip { name = pair.name };
+                pair.clip = new AudioClip { name = pair.name, length = 2f };
             }
 
             CameraController cameraController = Child(root, "CameraController").AddComponent<CameraController>();
@@ -79,6 +80,9 @@ namespace Host
             TitleState title = root.GetComponentInChildren<TitleState>(true);
             title.seeOtherGamesAndroid = SEE_OTHER_GAMES_ANDROID;
             title.seeOtherGamesIOS = SEE_OTHER_GAMES_IOS;
+            ControlSettingsStateConnector controls = root.GetComponentInChildren<ControlSettingsStateConnector>(true);
+            controls.scheme1Toggle.group = controls.toggleGroup;
+            controls.scheme2Toggle.group = controls.toggleGroup;
 
             foreach (Manager manager in root.GetComponentsInChildren<Manager>(true))
             {

@@ -1,22 +1,7 @@
-// Stand-in for UnityEngine's audio (AudioClip, AudioSource, AudioListener, UnityEngine.Audio mixers): play state and settings kept on a simulated clock; nothing is heard.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine's audio (AudioClip, AudioSource, UnityEngine.Audio mixers): play state and settings kept on the simulated clock; nothing is heard.
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object
-    {
-        Dictionary<string, float> exposed = new Dictionary<string, float>();
-
-        public AudioMixerGroup outputAudioMixerGroup;
-
-        public bool SetFloat(string name, float value) { exposed[name] = value; return true; }
-
-        // False (and 0) for a parameter that was never set.
-        public bool GetFloat(string name, out float value) { return exposed.TryGetValue(name, out value); }
-
-        public bool ClearFloat(string name) { return exposed.Remove(name); }
-    }
+    public class AudioMixer : Object { }
 
     public class AudioMixerGroup : Object
     {
@@ -28,27 +13,12 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; } = 1;
-        public int frequency { get; private set; } = 44100;
-
-        // Seconds of sound: samples over frequency.
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-        }
+        // Seconds of sound; set by whoever makes the clip.
+        public float length;
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1f;
-        public static bool pause;
-    }
-
-    // Play state follows the real (unscaled) simulated clock: a clip that doesn't loop stops by
-    // itself when its length has played (a clip of length 0 plays until stopped).
+    // Play state follows the unscaled simulated clock: a clip that doesn't loop stops by itself
+    // once its length has played (a clip of length 0 plays until stopped).
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -56,59 +26,37 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool playOnAwake = true;
-        public bool mute;
         public float spatialBlend;
         public float panStereo;
-        public int priority = 128;
-        public float minDistance = 1f;
-        public float maxDistance = 500f;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
 
         bool playing, paused;
-        float startRealTime, startOffset;
-        float oneShotEnd;
+        float startRealTime, startOffset, oneShotEnd;
 
-        // Every clip given to PlayOneShot, in order.
-        public readonly List<AudioClip> oneShots = new List<AudioClip>();
-
-        float Elapsed { get { return (Time.realtimeSinceStartup - startRealTime) * Math.Abs(pitch); } }
-
-        bool ClipRunning
-        {
-            get
-            {
-                if (!playing || paused) return playing;
-                if (loop || clip == null || clip.length <= 0f) return true;
-                return startOffset + Elapsed < clip.length;
-            }
-        }
+        float Played { get { return startOffset + (Time.realtimeSinceStartup - startRealTime) * System.Math.Abs(pitch); } }
 
         public bool isPlaying
         {
             get
             {
                 if (!isActiveAndEnabled) return false;
-                if (!paused && ClipRunning) return true;
+                if (playing && !paused && (loop || clip == null || clip.length <= 0f || Played < clip.length)) return true;
                 return Time.realtimeSinceStartup < oneShotEnd;
             }
         }
 
-        // Seconds into the clip: where playing is, or where it will start.
+        // Seconds into the clip: where playing is, or where the next Play starts.
         public float time
         {
             get
             {
                 if (!playing || paused || clip == null || clip.length <= 0f) return startOffset;
-                float t = startOffset + Elapsed;
-                return loop ? t % clip.length : Math.Min(t, clip.length);
+                return loop ? Played % clip.length : System.Math.Min(Played, clip.length);
             }
-            set
-            {
-                startOffset = value;
-                startRealTime = Time.realtimeSinceStartup;
-            }
+            set { startOffset = value; startRealTime = Time.realtimeSinceStartup; }
         }
 
+        // Starts the clip from time (from the start again when it is already playing).
         public void Play()
         {
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
@@ -120,10 +68,8 @@ namespace UnityEngine
 
         public void Stop()
         {
-            playing = false;
-            paused = false;
-            startOffset = 0f;
-            oneShotEnd = 0f;
+            playing = paused = false;
+            startOffset = oneShotEnd = 0f;
         }
 
         public void Pause()
@@ -133,20 +79,11 @@ namespace UnityEngine
             paused = true;
         }
 
-        public void UnPause()
-        {
-            if (!paused) return;
-            paused = false;
-            startRealTime = Time.realtimeSinceStartup;
-        }
-
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        // Plays the clip over whatever else plays; isPlaying stays true for the clip's length.
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (clip == null) return;
-            oneShots.Add(clip);
-            oneShotEnd = Math.Max(oneShotEnd, Time.realtimeSinceStartup + clip.length / Math.Max(0.01f, Math.Abs(pitch)));
+            oneShotEnd = System.Math.Max(oneShotEnd, Time.realtimeSinceStartup + clip.length / System.Math.Max(0.01f, System.Math.Abs(pitch)));
         }
 
         void OnEnable()
@@ -154,9 +91,6 @@ namespace UnityEngine
             if (playOnAwake && clip != null && !playing) Play();
         }
 
-        void OnDisable()
-        {
-            Stop();
-        }
+        void OnDisable() { Stop(); }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's renderers, materials, shaders, textures, sprites and meshes: they keep what the game sets; nothing is drawn.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
@@ -12,71 +11,46 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-
-        // The shader of that name (one object per name; any name is known here).
-        public static Shader Find(string name)
-        {
-            Shader s;
-            if (!found.TryGetValue(name, out s) || !s) found[name] = s = new Shader { name = name };
-            return s;
-        }
+        // A shader of that name (any name is known here).
+        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
+        public int width, height;
+
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
+    public class Sprite : Object { }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
-        }
-    }
-
-    // Keeps the colours, numbers and textures set on it by property name.
+    // Keeps the colours and numbers set on it by property name.
     public class Material : Object
     {
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         Dictionary<string, float> floats = new Dictionary<string, float>();
-        Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         // The renderer that made this material as its own copy (see Renderer.materials).
         internal Renderer instanceOwner;
 
         public Shader shader;
+        public Texture mainTexture;
 
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Shader shader) { this.shader = shader; }
 
         // A copy with its own property values.
         public Material(Material source)
         {
             name = source.name;
-            CopyPropertiesFromMaterial(source);
-        }
-
-        public void CopyPropertiesFromMaterial(Material source)
-        {
             shader = source.shader;
+            mainTexture = source.mainTexture;
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
-            textures = new Dictionary<string, Texture>(source.textures);
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetColor(string name, Color value) { colors[name] = value; }
 
@@ -92,23 +66,14 @@ namespace UnityEngine
         public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
         public void SetInt(string name, int value) { floats[name] = value; }
         public int GetInt(string name) { return (int)GetFloat(name); }
-        public void SetTexture(string name, Texture value) { textures[name] = value; }
-        public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
-
-        // True for any property that has been given a value.
-        public bool HasProperty(string name)
-        {
-            return colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name) || name == "_Color";
-        }
     }
 
     public class Renderer : Component
     {
-        bool enabledValue = true;
         Material[] shared = new Material[0];
 
-        public bool enabled { get { return enabledValue; } set { enabledValue = value; } }
-        internal override bool IsEnabled { get { return enabledValue; } }
+        public bool enabled = true;
+        internal override bool IsEnabled { get { return enabled; } }
 
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public bool receiveShadows = true;
@@ -136,9 +101,7 @@ namespace UnityEngine
                 {
                     Material m = shared[i];
                     if (m == null || ReferenceEquals(m.instanceOwner, this)) continue;
-                    Material copy = new Material(m) { name = m.name + " (Instance)" };
-                    copy.instanceOwner = this;
-                    shared[i] = copy;
+                    shared[i] = new Material(m) { name = m.name + " (Instance)", instanceOwner = this };
                 }
                 return (Material[])shared.Clone();
             }
@@ -157,7 +120,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!enabledValue || gameObject == null || !gameObject.activeInHierarchy) return false;
+                if (!enabled || gameObject == null || !gameObject.activeInHierarchy) return false;
                 foreach (Camera camera in Camera.allCameras)
                     if (camera.Sees(transform.position)) return true;
                 return false;
@@ -185,27 +148,17 @@ namespace UnityEngine
     public struct CombineInstance
     {
         public Mesh mesh;
-        public int subMeshIndex;
         public Matrix4x4 transform;
     }
 
     public class Mesh : Object
     {
-        Vector3[] vertexArray = new Vector3[0];
-
-        // The filter that made this mesh as its own copy (see MeshFilter.mesh).
-        internal MeshFilter instanceOwner;
+        public Vector3[] vertices = new Vector3[0];
 
         // Meshes made at run time are readable until UploadMeshData(true).
         public bool isReadable { get; private set; } = true;
 
-        public Vector3[] vertices
-        {
-            get { return (Vector3[])vertexArray.Clone(); }
-            set { vertexArray = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
-        }
-
-        public int vertexCount { get { return vertexArray.Length; } }
+        public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
 
         public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) isReadable = false; }
 
@@ -215,28 +168,15 @@ namespace UnityEngine
             List<Vector3> all = new List<Vector3>();
             foreach (CombineInstance ci in combine)
             {
-                if (ci.mesh == null) continue;
-                foreach (Vector3 v in ci.mesh.vertexArray) all.Add(useMatrices ? ci.transform.MultiplyPoint3x4(v) : v);
+                if (ci.mesh == null || ci.mesh.vertices == null) continue;
+                foreach (Vector3 v in ci.mesh.vertices) all.Add(useMatrices ? ci.transform.MultiplyPoint3x4(v) : v);
             }
-            vertexArray = all.ToArray();
+            vertices = all.ToArray();
         }
     }
 
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-
-        // As in the engine, reading gives this filter its own copy of the shared mesh.
-        public Mesh mesh
-        {
-            get
-            {
-                if (sharedMesh == null) return null;
-                if (!ReferenceEquals(sharedMesh.instanceOwner, this))
-                    sharedMesh = new Mesh { name = sharedMesh.name + " Instance", vertices = sharedMesh.vertices, instanceOwner = this };
-                return sharedMesh;
-            }
-            set { sharedMesh = value; }
-        }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.LayerMask: a bit mask of layers; layer names are the built-in ones plus each new name given the next free layer from 8 on.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -41,13 +40,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        // The name of that layer, or an empty string when it has none.
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= 32) return "";
-            return layerNames[layer] ?? "";
         }
 
         public static int GetMask(params string[] layerNames)

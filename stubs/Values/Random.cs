@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Random: a seedable pseudo-random source (fixed seed 0 until InitState or seed is set).
+// Stand-in for UnityEngine.Random: a seedable pseudo-random source (seed 0 until InitState or seed is set).
 using System;
 
 namespace UnityEngine
@@ -8,7 +8,7 @@ namespace UnityEngine
         static int currentSeed;
         static System.Random generator = new System.Random(0);
 
-        // Restarts the sequence; the same seed gives the same numbers.
+        // Restarts the sequence: the same seed gives the same numbers.
         public static void InitState(int seed)
         {
             currentSeed = seed;
@@ -26,35 +26,17 @@ namespace UnityEngine
         // An integer in [min, max): the upper end is excluded; min when they are equal.
         public static int Range(int min, int max)
         {
-            if (min == max) return min;
-            if (min < max) return generator.Next(min, max);
-            return max + 1 + generator.Next(0, min - max);
+            if (min >= max) return min == max ? min : max + 1 + generator.Next(0, min - max);
+            return generator.Next(min, max);
         }
 
         public static Vector2 insideUnitCircle
         {
             get
             {
-                double angle = generator.NextDouble() * 2.0 * Math.PI;
-                double radius = Math.Sqrt(generator.NextDouble());
+                double angle = generator.NextDouble() * 2.0 * Math.PI, radius = Math.Sqrt(generator.NextDouble());
                 return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
             }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                double z = generator.NextDouble() * 2.0 - 1.0;
-                double angle = generator.NextDouble() * 2.0 * Math.PI;
-                double r = Math.Sqrt(1.0 - z * z);
-                return new Vector3((float)(r * Math.Cos(angle)), (float)(r * Math.Sin(angle)), (float)z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get { return onUnitSphere * (float)Math.Pow(generator.NextDouble(), 1.0 / 3.0); }
         }
 
         // A rotation drawn uniformly from all rotations.
@@ -67,7 +49,5 @@ namespace UnityEngine
                 return new Quaternion((float)(a * Math.Sin(u2)), (float)(a * Math.Cos(u2)), (float)(b * Math.Sin(u3)), (float)(b * Math.Cos(u3)));
             }
         }
-
-        public static Quaternion rotation { get { return rotationUniform; } }
     }
 }

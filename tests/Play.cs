@@ -1,0 +1,42 @@
+using System.IO;
+using Common.Managers;
+using Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game in the host from an empty world and plays it with the host's commands.
+    /// </summary>
+    public class Play
+    {
+        public readonly StringWriter output = new StringWriter();
+        public readonly Commands commands;
+
+        public Play()
+        {
+            commands = new Commands(output);
+            commands.Boot();
+        }
+
+        public static Play ToTitle()
+        {
+            Play play = new Play();
+            play.Do("wait 9");
+            return play;
+        }
+
+        public Play Do(string line)
+        {
+            commands.Execute(line);
+            return this;
+        }
+
+        public static StateMachineManager machine
+        {
+            get { return Manager.Get<StateMachineManager>(); }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using Gameplay;
+using GameUI;
+using States;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TopBarTests
+    {
+        [Fact]
+        public void SettingsAndControlSettingsOpenOverTheTitleAndReturn()
+        {
+            Play play = Play.ToTitle();
+
+            play.Do("click TopBarController.settingsButton");
+            Assert.True(Play.machine.IsCurrentStateA<SettingsState>());
+            play.Do("click SettingsStateConnector.controlsButton");
+            Assert.True(Play.machine.IsCurrentStateA<ControlSettingsState>());
+
+            play.Do("toggle ControlSettingsStateConnector.scheme2Toggle");
+            Assert.Equal(PlayerData.SteeringMode.GYRO, PlayerData.steeringMode);
+            play.Do("toggle ControlSettingsStateConnector.scheme1Toggle");
+            Assert.Equal(PlayerData.SteeringMode.BUTTONS, PlayerData.steeringMode);
+
+            play.Do("click ControlSettingsStateConnector.returnButton");
+            Assert.True(Play.machine.IsCurrentStateA<SettingsState>());
+            play.Do("click SettingsStateConnector.returnButton");
+            Assert.True(Play.machine.IsCurrentStateA<TitleState>());
+        }
+
+        [Fact]
+        public void BackPopsTheScreenUnlessTheScreenHasItsOwnTransition()
+        {
+            Play play = Play.ToTitle();
+
+            play.Do("click TopBarController.settingsButton").Do("click TopBarController.backButton");
+            Assert.True(Play.machine.IsCurrentStateA<TitleState>());
+
+            // The pause screen's back leaves for the garage instead of returning below it.
+            Play.machine.PushState<PauseState>();
+            play.Do("click TopBarController.backButton");
+            Assert.True(Play.machine.IsCurrentStateA<LoadGarageState>());
+        }
+    }
+}
