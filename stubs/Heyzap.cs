@@ -7,14 +7,16 @@ namespace Heyzap
     public class HeyzapAds
     {
         public const int FLAG_NO_OPTIONS = 0;
-        public const int FLAG_DISABLE_AUTOMATIC_FETCHING = 1;
 
-        public static bool started { get; private set; }
+        public static string publisherId { get; private set; }
 
         // How many times the mediation test suite was opened.
         public static int testSuiteOpenedCount { get; private set; }
 
-        public static void Start(string publisherId, int flags) { started = true; }
+        public static void Start(string publisherId, int options)
+        {
+            HeyzapAds.publisherId = publisherId;
+        }
 
         public static void ShowMediationTestSuite()
         {
@@ -22,10 +24,9 @@ namespace Heyzap
             Console.WriteLine("Heyzap mediation test suite opened");
         }
 
-        // Not started, no listeners, nothing asked for (for a fresh world).
         internal static void Reset()
         {
-            started = false;
+            publisherId = null;
             testSuiteOpenedCount = 0;
             HZInterstitialAd.Reset();
             HZIncentivizedAd.Reset();
@@ -38,37 +39,35 @@ namespace Heyzap
         public string Tag = "default";
     }
 
-    public class HZIncentivizedShowOptions : HZShowOptions { }
+    public class HZIncentivizedShowOptions : HZShowOptions
+    {
+    }
 
     public class HZBannerShowOptions : HZShowOptions
     {
-        public const string POSITION_TOP = "top";
-        public const string POSITION_BOTTOM = "bottom";
-        public string Position = POSITION_BOTTOM;
+        public string Position = "bottom";
     }
 
-    // The SDK's listeners get (state, tag), the states being "available", "fetch_failed", "show",
-    // "click", "hide", "failed" and, for incentivized ads, "incentivized_result_complete" and
-    // "incentivized_result_incomplete". Here only "fetch_failed" and "failed" ever come, at once,
-    // inside the Fetch or Show call.
+    // The listeners get (state, tag); here only "fetch_failed" and "failed" ever come, at once.
     public delegate void AdDisplayListener(string state, string tag);
 
     public class HZInterstitialAd
     {
         static AdDisplayListener listener;
 
-        // The tags of the shows asked for, in order.
+        // Every tag a show was asked for, in order.
         public static readonly List<string> showRequests = new List<string>();
 
         public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
-        public static void Fetch(string tag = "default") { if (listener != null) listener("fetch_failed", tag); }
-        public static bool IsAvailable(string tag = "default") { return false; }
 
-        public static void ShowWithOptions(HZShowOptions options)
+        public static void Fetch() { if (listener != null) listener("fetch_failed", "default"); }
+
+        public static bool IsAvailable() { return false; }
+
+        public static void ShowWithOptions(HZShowOptions showOptions)
         {
-            string tag = options != null ? options.Tag : "default";
-            showRequests.Add(tag);
-            if (listener != null) listener("failed", tag);
+            showRequests.Add(showOptions.Tag);
+            if (listener != null) listener("failed", showOptions.Tag);
         }
 
         internal static void Reset() { listener = null; showRequests.Clear(); }
@@ -81,15 +80,15 @@ namespace Heyzap
         public static readonly List<string> showRequests = new List<string>();
 
         public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
-        public static void Fetch(string tag = "default") { if (listener != null) listener("fetch_failed", tag); }
-        public static bool IsAvailable(string tag = "default") { return false; }
 
-        // No reward result follows the "failed".
-        public static void ShowWithOptions(HZShowOptions options)
+        public static void Fetch() { if (listener != null) listener("fetch_failed", "default"); }
+
+        public static bool IsAvailable() { return false; }
+
+        public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
         {
-            string tag = options != null ? options.Tag : "default";
-            showRequests.Add(tag);
-            if (listener != null) listener("failed", tag);
+            showRequests.Add(showOptions.Tag);
+            if (listener != null) listener("failed", showOptions.Tag);
         }
 
         internal static void Reset() { listener = null; showRequests.Clear(); }
@@ -99,22 +98,20 @@ namespace Heyzap
     {
         static AdDisplayListener listener;
 
-        // The banners asked for, as "tag@position", in order.
+        // Banners asked for, as "tag@position", in order; hidden counts the Hide calls.
         public static readonly List<string> showRequests = new List<string>();
+        public static int hidden { get; private set; }
 
         public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
 
-        public static void ShowWithOptions(HZBannerShowOptions options)
+        public static void ShowWithOptions(HZBannerShowOptions showOptions)
         {
-            string tag = options != null ? options.Tag : "default";
-            showRequests.Add(tag + "@" + (options != null ? options.Position : HZBannerShowOptions.POSITION_BOTTOM));
-            if (listener != null) listener("failed", tag);
+            showRequests.Add(showOptions.Tag + "@" + showOptions.Position);
+            if (listener != null) listener("failed", showOptions.Tag);
         }
 
-        // Nothing is shown, so these change nothing.
-        public static void Hide() { }
-        public static void Destroy() { }
+        public static void Hide() { hidden++; }
 
-        internal static void Reset() { listener = null; showRequests.Clear(); }
+        internal static void Reset() { listener = null; showRequests.Clear(); hidden = 0; }
     }
 }

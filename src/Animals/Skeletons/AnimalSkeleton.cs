@@ -16,10 +16,15 @@ namespace Animals.Skeletons
         [HideInInspector]
         public GameObject visualisationPrefab;
 
-        public void Prepare(params PrepareStrategy[] strategies)
+        public void Prepare(params AnimalPrepareStrategy[] strategies)
         {
             Animal animal = GetComponentInChildren<Animal>(true);
             animal.skeletonConfigScriptableObjectName = skeletonConfigName;
+            // The engine's serializer never leaves a serializable field empty; neither does this.
+            if (animal.animalConfig == null)
+            {
+                animal.animalConfig = new AnimalInstanceConfig();
+            }
 
             // Without a visualisation the animal keeps whatever look its prefab has.
             if (visualisationPrefab != null)
@@ -30,7 +35,7 @@ namespace Animals.Skeletons
                 animal.mainRenderer = visualisation.GetComponentInChildren<SkinnedMeshRenderer>(true);
             }
 
-            foreach (PrepareStrategy strategy in strategies)
+            foreach (AnimalPrepareStrategy strategy in strategies)
             {
                 strategy.Prepare(animal);
             }

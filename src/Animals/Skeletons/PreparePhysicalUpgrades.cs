@@ -7,7 +7,7 @@ namespace Animals.Skeletons
     /// Sets the instance config's steering, dash and jump between the skeleton's worst and best
     /// physics configs by upgrade level: level 0 gives the worst, 3 the best, 1 a third of the way.
     /// </summary>
-    public class PreparePhysicalUpgrades : PrepareStrategy
+    public class PreparePhysicalUpgrades : AnimalPrepareStrategy
     {
         private const float MAX_LEVEL = 3f;
 

@@ -4,7 +4,7 @@ namespace Animals.Skeletons
     /// Switches the player's input and the animal camera on for play, or off for display in the
     /// garage. Animal decides at Start whether it is the player from its input being enabled.
     /// </summary>
-    public class PreparePlayerAnimal : PrepareStrategy
+    public class PreparePlayerAnimal : AnimalPrepareStrategy
     {
         private bool inputEnabled;
         private bool cameraEnabled;

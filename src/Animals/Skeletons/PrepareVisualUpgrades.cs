@@ -5,7 +5,7 @@ namespace Animals.Skeletons
     /// <summary>
     /// Copies the visual upgrade levels into the animal's instance config.
     /// </summary>
-    public class PrepareVisualUpgrades : PrepareStrategy
+    public class PrepareVisualUpgrades : AnimalPrepareStrategy
     {
         private UpgradesConfig upgrades;
 

@@ -4,7 +4,7 @@ namespace Animals.Skeletons
     /// Applied to a freshly spawned animal to set it up before its first frame, such as for play
     /// or for the garage.
     /// </summary>
-    public abstract class PrepareStrategy
+    public abstract class AnimalPrepareStrategy
     {
         public abstract void Prepare(Animal animal);
     }
