@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Common.Managers;
+using Common.Model;
 using Gameplay;
 using Gameplay.Audio;
 using GameUI;
@@ -28,6 +30,12 @@ namespace Game.Tests
             Assert.False(ui.topBar.settingsButton.gameObject.activeSelf);
             Assert.Equal(3, HZBannerAd.showRequests.Count);
             Assert.Empty(HZInterstitialAd.showRequests);
+
+            // With the model's banner off, the next screen hides it.
+            Manager.Get<ModelManager>().globalBanner.settings = new ModelSettings(new Dictionary<string, int> { { "banner.global", 0 } });
+            play.Do("click TopBarController.backButton").Do("click TopBarController.settingsButton");
+            Assert.Equal(3, HZBannerAd.showRequests.Count);
+            Assert.Equal(1, HZBannerAd.hidden);
         }
 
         [Fact]
