@@ -16,10 +16,6 @@ namespace UnityEngine
     {
         // Clicks queued by the host (or a test): the text and the frame it was queued in.
         static readonly List<KeyValuePair<string, int>> queuedClicks = new List<KeyValuePair<string, int>>();
-        static int passFrame = -1;
-
-        // The texts of the buttons drawn in the latest OnGUI pass, in order.
-        public static readonly List<string> lastButtons = new List<string>();
 
         public static GUISkin skin = new GUISkin();
 
@@ -27,10 +23,6 @@ namespace UnityEngine
         // text during the next frame's OnGUI pass returns true, once. A click that no button of
         // that pass takes is dropped afterwards.
         public static void QueueClick(string text) { queuedClicks.Add(new KeyValuePair<string, int>(text, Time.frameCount)); }
-
-        // The clicks queued and not yet taken (one that the last pass didn't take is still counted
-        // until the next pass begins).
-        public static int pendingClicks { get { DropStale(); return queuedClicks.Count; } }
 
         static void DropStale()
         {
@@ -41,21 +33,17 @@ namespace UnityEngine
         internal static bool Clicked(string text)
         {
             int frame = Time.frameCount;
-            if (frame != passFrame) { passFrame = frame; lastButtons.Clear(); }
             DropStale();
-            lastButtons.Add(text);
             int index = queuedClicks.FindIndex(c => c.Key == text && c.Value + 1 == frame);
             if (index < 0) return false;
             queuedClicks.RemoveAt(index);
             return true;
         }
 
-        // No queued clicks and no recorded texts (for a fresh world).
+        // No queued clicks (for a fresh world).
         internal static void Reset()
         {
             queuedClicks.Clear();
-            lastButtons.Clear();
-            passFrame = -1;
         }
 
         public static void Box(Rect position, string text) { }

@@ -8,15 +8,10 @@ namespace Heyzap
     {
         public const int FLAG_NO_OPTIONS = 0;
 
-        public static string publisherId { get; private set; }
-
         // How many times the mediation test suite was opened.
         public static int testSuiteOpenedCount { get; private set; }
 
-        public static void Start(string publisherId, int options)
-        {
-            HeyzapAds.publisherId = publisherId;
-        }
+        public static void Start(string publisherId, int options) { }
 
         public static void ShowMediationTestSuite()
         {
@@ -26,7 +21,6 @@ namespace Heyzap
 
         internal static void Reset()
         {
-            publisherId = null;
             testSuiteOpenedCount = 0;
             HZInterstitialAd.Reset();
             HZIncentivizedAd.Reset();
@@ -51,29 +45,8 @@ namespace Heyzap
     // The listeners get (state, tag); here only "fetch_failed" and "failed" ever come, at once.
     public delegate void AdDisplayListener(string state, string tag);
 
-    public class HZInterstitialAd
-    {
-        static AdDisplayListener listener;
-
-        // Every tag a show was asked for, in order.
-        public static readonly List<string> showRequests = new List<string>();
-
-        public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
-
-        public static void Fetch() { if (listener != null) listener("fetch_failed", "default"); }
-
-        public static bool IsAvailable() { return false; }
-
-        public static void ShowWithOptions(HZShowOptions showOptions)
-        {
-            showRequests.Add(showOptions.Tag);
-            if (listener != null) listener("failed", showOptions.Tag);
-        }
-
-        internal static void Reset() { listener = null; showRequests.Clear(); }
-    }
-
-    public class HZIncentivizedAd
+    // One kind of ad, with its own listener and the tags it was asked to show, in order.
+    public class HZAd<T>
     {
         static AdDisplayListener listener;
 
@@ -81,37 +54,41 @@ namespace Heyzap
 
         public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
 
-        public static void Fetch() { if (listener != null) listener("fetch_failed", "default"); }
+        public static void Fetch() { Tell("fetch_failed", "default"); }
 
         public static bool IsAvailable() { return false; }
 
-        public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
+        // Nothing can be filled: the listener hears "failed".
+        protected static void Show(string request, string tag)
         {
-            showRequests.Add(showOptions.Tag);
-            if (listener != null) listener("failed", showOptions.Tag);
+            showRequests.Add(request);
+            Tell("failed", tag);
         }
+
+        static void Tell(string state, string tag) { if (listener != null) listener(state, tag); }
 
         internal static void Reset() { listener = null; showRequests.Clear(); }
     }
 
-    public class HZBannerAd
+    public class HZInterstitialAd : HZAd<HZInterstitialAd>
     {
-        static AdDisplayListener listener;
+        public static void ShowWithOptions(HZShowOptions showOptions) { Show(showOptions.Tag, showOptions.Tag); }
+    }
 
-        // Banners asked for, as "tag@position", in order; hidden counts the Hide calls.
-        public static readonly List<string> showRequests = new List<string>();
+    public class HZIncentivizedAd : HZAd<HZIncentivizedAd>
+    {
+        public static void ShowWithOptions(HZIncentivizedShowOptions showOptions) { Show(showOptions.Tag, showOptions.Tag); }
+    }
+
+    // Banners are asked for as "tag@position"; hidden counts the Hide calls.
+    public class HZBannerAd : HZAd<HZBannerAd>
+    {
         public static int hidden { get; private set; }
 
-        public static void SetDisplayListener(AdDisplayListener displayListener) { listener = displayListener; }
-
-        public static void ShowWithOptions(HZBannerShowOptions showOptions)
-        {
-            showRequests.Add(showOptions.Tag + "@" + showOptions.Position);
-            if (listener != null) listener("failed", showOptions.Tag);
-        }
+        public static void ShowWithOptions(HZBannerShowOptions showOptions) { Show(showOptions.Tag + "@" + showOptions.Position, showOptions.Tag); }
 
         public static void Hide() { hidden++; }
 
-        internal static void Reset() { listener = null; showRequests.Clear(); hidden = 0; }
+        internal static new void Reset() { HZAd<HZBannerAd>.Reset(); hidden = 0; }
     }
 }

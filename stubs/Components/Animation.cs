@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     public class AnimationClip : Object
     {
@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; private set; }
         public string name { get; set; }
-        public float weight { get; set; }
         public WrapMode wrapMode { get; set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
 
@@ -77,8 +76,6 @@ namespace UnityEngine
 
     public class Animation : Behaviour, IEnumerable
     {
-        public AnimationClip clip;
-        public bool playAutomatically = true;
         WrapMode wrapModeValue = WrapMode.Default;
         List<AnimationState> states = new List<AnimationState>();
 
@@ -92,26 +89,14 @@ namespace UnityEngine
         // The state of that name, or null.
         public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 
-        // Adds a state for the clip under that name (replacing one of the same name).
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState(this, clip, newName) { wrapMode = wrapModeValue });
-            if (this.clip == null) this.clip = clip;
-        }
-
-        public bool isPlaying { get { return isActiveAndEnabled && states.Exists(s => s.enabled); } }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = this[name];
             return s != null && isActiveAndEnabled && s.enabled;
         }
 
-        public bool Play() { return clip != null && Play(clip.name); }
-
-        // Stops the other states and plays this one from the start at full weight; false when
-        // there is no such state.
+        // Stops the other states and plays this one from the start; false when there is no such
+        // state.
         public bool Play(string animation)
         {
             AnimationState state = this[animation];
@@ -120,23 +105,19 @@ namespace UnityEngine
                 Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
                 return false;
             }
-            foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; s.weight = 0f; }
-            state.weight = 1f;
+            foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; }
             state.enabled = true;
             return true;
         }
 
-        // Sets the state's weight to targetWeight (at once, not over fadeLength) and lets it play;
-        // the other states are left alone.
+        // Lets the state play (no weight is kept; fadeLength is ignored); the other states are
+        // left alone.
         public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
         {
             AnimationState state = this[animation];
             if (state == null) return;
-            state.weight = targetWeight;
             if (!state.enabled) state.enabled = true;
         }
-
-        public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; } }
 
         public void Stop(string name)
         {
@@ -147,29 +128,14 @@ namespace UnityEngine
         }
 
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
-
-        void Start()
-        {
-            if (playAutomatically && clip != null && this[clip.name] != null) Play(clip.name);
-        }
     }
 
-    // Keeps the parameters the game sets; a trigger reads as a bool that stays set.
+    // Keeps the parameters the game sets; a trigger as a bool that stays set.
     public class Animator : Behaviour
     {
-        Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public float speed = 1f;
-
-        // The state last asked for with Play.
-        public string currentStateName { get; private set; }
-
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
         public void SetTrigger(string name) { bools[name] = true; }
-        public void Play(string stateName) { currentStateName = stateName; }
     }
 }

@@ -1,12 +1,7 @@
 // Stand-in for UnityEngine's audio (AudioClip, AudioSource, UnityEngine.Audio mixers): play state and settings kept on the simulated clock; nothing is heard.
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object { }
-
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer;
-    }
+    public class AudioMixerGroup : Object { }
 }
 
 namespace UnityEngine
@@ -70,20 +65,6 @@ namespace UnityEngine
         {
             playing = paused = false;
             startOffset = oneShotEnd = 0f;
-        }
-
-        public void Pause()
-        {
-            if (!playing || paused) return;
-            startOffset = time;
-            paused = true;
-        }
-
-        // Plays the clip over whatever else plays; isPlaying stays true for the clip's length.
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip == null) return;
-            oneShotEnd = System.Math.Max(oneShotEnd, Time.realtimeSinceStartup + clip.length / System.Math.Max(0.01f, System.Math.Abs(pitch)));
         }
 
         void OnEnable()

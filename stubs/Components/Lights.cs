@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Light, LensFlare and RenderSettings: the lighting, fog and sky values the game sets, kept and read back.
 namespace UnityEngine
 {
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+    public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 
     public class Light : Behaviour
     {
@@ -11,7 +11,6 @@ namespace UnityEngine
 
     public class LensFlare : Behaviour
     {
-        public float brightness = 1f;
         public Color color = Color.white;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ParticleSystem: play/stop state, start colour and speed, and an emitted-particle count; nothing is simulated or drawn.
+// Stand-in for UnityEngine.ParticleSystem: play/stop state, start colour and speed; nothing is simulated or drawn.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -10,9 +10,6 @@ namespace UnityEngine
         // Before the first Play or Stop it plays exactly when playOnAwake is set.
         bool started, playing;
 
-        // Particles emitted since the last Clear (Emit adds to it; nothing else does).
-        public int particleCount { get; private set; }
-
         public bool isPlaying
         {
             get { return gameObject != null && gameObject.activeInHierarchy && (started ? playing : playOnAwake); }
@@ -20,11 +17,9 @@ namespace UnityEngine
 
         public bool isStopped { get { return !isPlaying; } }
 
-        // Play, Stop and Clear act on the child systems too, as in the engine.
+        // Play and Stop act on the child systems too, as in the engine.
         public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { p.started = true; p.playing = true; } }
         public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { p.started = true; p.playing = false; } }
-        public void Clear(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) p.particleCount = 0; }
-        public void Emit(int count) { particleCount += count; }
 
         ParticleSystem[] Systems(bool withChildren)
         {

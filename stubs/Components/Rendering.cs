@@ -3,26 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
-    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
+    public enum ShadowCastingMode { Off = 0, On = 1 }
+    public enum AmbientMode { Skybox = 0, Flat = 3 }
 }
 
 namespace UnityEngine
 {
-    public class Shader : Object
-    {
-        // A shader of that name (any name is known here).
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Texture : Object { }
-
-    public class Texture2D : Texture
-    {
-        public int width, height;
-
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
 
     public class Sprite : Object { }
 
@@ -35,22 +22,16 @@ namespace UnityEngine
         // The renderer that made this material as its own copy (see Renderer.materials).
         internal Renderer instanceOwner;
 
-        public Shader shader;
         public Texture mainTexture;
-
-        public Material(Shader shader) { this.shader = shader; }
 
         // A copy with its own property values.
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             mainTexture = source.mainTexture;
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
         }
-
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
         public void SetColor(string name, Color value) { colors[name] = value; }
 
@@ -63,9 +44,7 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0f; }
         public void SetInt(string name, int value) { floats[name] = value; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
     }
 
     public class Renderer : Component
@@ -82,12 +61,6 @@ namespace UnityEngine
         {
             get { return (Material[])shared.Clone(); }
             set { shared = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return shared.Length > 0 ? shared[0] : null; }
-            set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; }
         }
 
         // As in the engine, reading gives this renderer its own copies of the shared materials
@@ -108,12 +81,6 @@ namespace UnityEngine
             set { sharedMaterials = value; }
         }
 
-        public Material material
-        {
-            get { Material[] all = materials; return all.Length > 0 ? all[0] : null; }
-            set { sharedMaterial = value; }
-        }
-
         // Whether some enabled camera has this renderer's position in view, while the renderer is
         // enabled on an active object.
         public bool isVisible
@@ -132,18 +99,12 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
         Dictionary<int, float> blendShapeWeights = new Dictionary<int, float>();
 
         public void SetBlendShapeWeight(int index, float value) { blendShapeWeights[index] = value; }
-        public float GetBlendShapeWeight(int index) { float w; return blendShapeWeights.TryGetValue(index, out w) ? w : 0f; }
     }
 
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-    }
+    public class SpriteRenderer : Renderer { }
 
     public struct CombineInstance
     {
@@ -155,12 +116,10 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
 
-        // Meshes made at run time are readable until UploadMeshData(true).
+        // Meshes made at run time are readable.
         public bool isReadable { get; private set; } = true;
 
         public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
-
-        public void UploadMeshData(bool markNoLongerReadable) { if (markNoLongerReadable) isReadable = false; }
 
         // Takes the vertices of every instance, moved by its matrix when useMatrices is set.
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)

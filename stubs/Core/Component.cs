@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: component lookups, enabled, coroutines, Invoke.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -22,7 +21,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return gameObjectValue.CompareTag(tag); }
 
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
@@ -56,18 +54,8 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
 
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(routine); }
-
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time); }
-
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-
-        public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
-
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's coroutines and Invoke: YieldInstruction, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction, Coroutine.
+// Stand-in for the Unity engine's coroutines and Invoke: YieldInstruction, WaitForSeconds, WaitForEndOfFrame, Coroutine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,14 +14,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -58,8 +50,6 @@ namespace UnityEngine
             Step(c);
             return c;
         }
-
-        public static void Stop(Coroutine c) { if (c != null) c.stopped = true; }
 
         public static void StopAll(MonoBehaviour owner)
         {
@@ -167,11 +157,6 @@ namespace UnityEngine
         public static void Add(MonoBehaviour owner, string method, float delay)
         {
             entries.Add(new Entry { owner = owner, method = method, due = Time.timeAsDouble + delay });
-        }
-
-        public static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return entries.Exists(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
         }
 
         public static void Cancel(MonoBehaviour owner, string method)

@@ -21,9 +21,6 @@ namespace UnityEngine
         internal const string DefaultScene = "";
         internal static string creationScene = DefaultScene;
 
-        // Exceptions thrown by game code during messages, coroutines and invokes (each is also printed).
-        public static readonly List<Exception> exceptions = new List<Exception>();
-
         // ---- driver API ----
 
         public static void Reset()
@@ -37,7 +34,6 @@ namespace UnityEngine
             fixedList.Clear(); updateList.Clear(); lateList.Clear(); guiList.Clear();
             pendingStart.Clear(); bodies.Clear(); pendingDestroys.Clear(); destroying.Clear(); triggerStays.Clear();
             creationScene = DefaultScene;
-            exceptions.Clear();
             Coroutines.Clear();
             Invokes.Clear();
             SceneManagement.SceneManager.ClearLoaded();
@@ -65,12 +61,6 @@ namespace UnityEngine
             Coroutines.RunEndOfFrame();
             ProcessDestroys();
             Compact();
-        }
-
-        public static void Run(float seconds)
-        {
-            int frames = (int)Math.Round(seconds * 60.0);
-            for (int i = 0; i < frames; i++) Frame(1f / 60f);
         }
 
         // Marks a hierarchy as an asset (a prefab): no messages, not found by Find/FindObjectOfType; its clones are live.
@@ -102,8 +92,8 @@ namespace UnityEngine
             float reduced = float.IsInfinity(massA) && float.IsInfinity(massB) ? 1f
                 : float.IsInfinity(massA) ? massB : float.IsInfinity(massB) ? massA : massA * massB / (massA + massB);
             Collider colliderA = ColliderOf(a), colliderB = ColliderOf(b);
-            Deliver(a, m => m.OnCollisionEnter, new Collision(b, colliderB, colliderA, -direction * speed, -direction * speed * reduced, contact, -direction));
-            Deliver(b, m => m.OnCollisionEnter, new Collision(a, colliderA, colliderB, direction * speed, direction * speed * reduced, contact, direction));
+            Deliver(a, m => m.OnCollisionEnter, new Collision(b, colliderB, -direction * speed, -direction * speed * reduced, contact));
+            Deliver(b, m => m.OnCollisionEnter, new Collision(a, colliderA, direction * speed, direction * speed * reduced, contact));
         }
 
         // ---- registry and lifecycle ----
@@ -411,7 +401,6 @@ namespace UnityEngine
 
         internal static void ReportException(Exception e)
         {
-            exceptions.Add(e);
             Console.Error.WriteLine(e);
             Debug.Write(e.GetType().Name + ": " + e.Message, LogType.Exception, "Exception: ");
         }

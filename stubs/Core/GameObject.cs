@@ -17,8 +17,6 @@ namespace UnityEngine
         public int layer;
         public bool isStatic;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool live)
@@ -33,7 +31,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return transformComponent; } }
-        public GameObject gameObject { get { return this; } }
 
         public string tag { get { return tagValue; } set { tagValue = value; } }
         public bool CompareTag(string tag) { return tagValue == tag; }

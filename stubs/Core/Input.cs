@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Space = 32, LeftShift = 304 }
+    public enum KeyCode { Space = 32, LeftShift = 304 }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Ended = 3, Canceled = 4 }
 
     public struct Touch
     {
@@ -40,8 +40,6 @@ namespace UnityEngine
             if (down) keys.Add(key);
             else keys.Remove(key);
         }
-
-        public static void SetTouches(params Touch[] touches) { currentTouches = touches == null ? new Touch[0] : (Touch[])touches.Clone(); }
 
         internal static void Reset()
         {

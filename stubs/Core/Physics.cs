@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1 }
 
     public class Rigidbody : Component
     {
@@ -17,11 +17,8 @@ namespace UnityEngine
         public float maxAngularVelocity = 7f;
         public Vector3 centerOfMass;
         public bool isKinematic;
-        public bool useGravity = true;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, mode); }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
 
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(torque, mode); }
 
@@ -54,62 +51,29 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-        public bool isTrigger;
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex;
-    }
+    public class Collider : Component { }
 
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     public class Collision
     {
         readonly ContactPoint[] contactPoints;
 
-        internal Collision(GameObject other, Collider otherCollider, Collider thisCollider, Vector3 relativeVelocity, Vector3 impulse, Vector3 point, Vector3 normal)
+        internal Collision(GameObject other, Collider otherCollider, Vector3 relativeVelocity, Vector3 impulse, Vector3 point)
         {
             gameObject = other;
             collider = otherCollider;
-            rigidbody = other.GetComponentInParent<Rigidbody>();
             this.relativeVelocity = relativeVelocity;
             this.impulse = impulse;
-            contactPoints = new[] { new ContactPoint { point = point, normal = normal, thisCollider = thisCollider, otherCollider = otherCollider } };
+            contactPoints = new[] { new ContactPoint { point = point } };
         }
 
         public GameObject gameObject { get; private set; }
         public Transform transform { get { return gameObject.transform; } }
         public Collider collider { get; private set; }
-        public Rigidbody rigidbody { get; private set; }
         public Vector3 relativeVelocity { get; private set; }
         public Vector3 impulse { get; private set; }
         public ContactPoint[] contacts { get { return (ContactPoint[])contactPoints.Clone(); } }
@@ -118,8 +82,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }

@@ -4,12 +4,11 @@ namespace UnityEngine
     public static class Time
     {
         internal const double maximumDeltaTime = 1.0 / 3.0;
-        static double frameTime, frameDelta, fixedTimeValue, realTime, unscaledDelta;
+        static double frameTime, frameDelta, fixedTimeValue, realTime;
         static bool inFixedStep;
 
         public static float time { get { return (float)timeAsDouble; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : (float)frameDelta; } }
-        public static float unscaledDeltaTime { get { return (float)unscaledDelta; } }
         public static float realtimeSinceStartup { get { return (float)realTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -21,7 +20,6 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDelta = dt;
             realTime += dt;
             frameDelta = dt * (double)timeScale;
             frameTime += frameDelta;
@@ -33,7 +31,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            frameTime = frameDelta = fixedTimeValue = realTime = unscaledDelta = 0;
+            frameTime = frameDelta = fixedTimeValue = realTime = 0;
             inFixedStep = false;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;

@@ -11,19 +11,12 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get { return FindObjectOfType<EventSystem>(); } }
-    }
-
     // What the host (or a test) fills in for a press, release or click: which finger (pointerId;
-    // -1 is the left mouse button) and where on the screen.
+    // -1 is the left mouse button).
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem) { }
         public PointerEventData() { }
 
         public int pointerId { get; set; } = -1;
-        public Vector2 position { get; set; }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     // Run-time listeners are held outside the event object, so that a cloned component (Instantiate)
     // starts without them, as in the engine.
@@ -18,12 +16,6 @@ namespace UnityEngine.Events
         static readonly ConditionalWeakTable<UnityEventBase, List<Delegate>> listeners = new ConditionalWeakTable<UnityEventBase, List<Delegate>>();
 
         internal List<Delegate> Calls { get { return listeners.GetValue(this, e => new List<Delegate>()); } }
-
-        // How many run-time listeners are attached (there are no persistent ones here).
-        public int listenerCount { get { return Calls.Count; } }
-        public int GetPersistentEventCount() { return 0; }
-
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         internal void Add(Delegate call) { if (call != null) Calls.Add(call); }
         internal void Remove(Delegate call) { Calls.Remove(call); }
@@ -46,23 +38,10 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 
         public void Invoke(T0 arg0)
         {
             foreach (Delegate call in Calls.ToArray()) ((UnityAction<T0>)call)(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (Delegate call in Calls.ToArray()) ((UnityAction<T0, T1>)call)(arg0, arg1);
         }
     }
 }

@@ -21,8 +21,8 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
+        public enum Type { Simple = 0, Filled = 3 }
+        public enum FillMethod { Horizontal = 0, Radial360 = 4 }
 
         public Sprite sprite;
         public Type type = Type.Simple;
@@ -150,29 +150,10 @@ namespace UnityEngine.UI
         public float spacing;
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 cellSize = new Vector2(100f, 100f);
-        public Vector2 spacing;
-    }
 
     public class LayoutElement : UIBehaviour
     {
-        public float minWidth = -1f;
         public float minHeight = -1f;
-        public float preferredWidth = -1f;
-        public float preferredHeight = -1f;
-    }
-
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained = 0, MinSize = 1, PreferredSize = 2 }
-
-        public FitMode horizontalFit;
-        public FitMode verticalFit;
     }
 }

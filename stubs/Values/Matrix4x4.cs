@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Matrix4x4: a 4x4 transform matrix (mRC = row R, column C) with TRS, products and inverse.
+// Stand-in for UnityEngine.Matrix4x4: a 4x4 transform matrix (mRC = row R, column C) with TRS and products.
 using System;
 
 namespace UnityEngine
@@ -10,11 +10,6 @@ namespace UnityEngine
         public float m10, m11, m12, m13;
         public float m20, m21, m22, m23;
         public float m30, m31, m32, m33;
-
-        public static Matrix4x4 identity
-        {
-            get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; }
-        }
 
         public float this[int row, int column]
         {
@@ -54,21 +49,9 @@ namespace UnityEngine
             return m;
         }
 
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            Vector3 r = MultiplyPoint3x4(p);
-            return w == 0f || w == 1f ? r : r / w;
-        }
-
         public Vector3 MultiplyPoint3x4(Vector3 p)
         {
             return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
         }
 
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
@@ -78,40 +61,6 @@ namespace UnityEngine
                 for (int col = 0; col < 4; col++)
                     r[row, col] = a[row, 0] * b[0, col] + a[row, 1] * b[1, col] + a[row, 2] * b[2, col] + a[row, 3] * b[3, col];
             return r;
-        }
-
-        // The inverse (Gauss-Jordan elimination with partial pivoting); the zero matrix when there is none.
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                double[,] a = new double[4, 8];
-                for (int row = 0; row < 4; row++)
-                {
-                    for (int col = 0; col < 4; col++) a[row, col] = this[row, col];
-                    a[row, 4 + row] = 1.0;
-                }
-                for (int col = 0; col < 4; col++)
-                {
-                    int pivot = col;
-                    for (int row = col + 1; row < 4; row++)
-                        if (Math.Abs(a[row, col]) > Math.Abs(a[pivot, col])) pivot = row;
-                    if (Math.Abs(a[pivot, col]) < 1e-12) return new Matrix4x4();
-                    for (int k = 0; k < 8; k++) { double t = a[col, k]; a[col, k] = a[pivot, k]; a[pivot, k] = t; }
-                    double p = a[col, col];
-                    for (int k = 0; k < 8; k++) a[col, k] /= p;
-                    for (int row = 0; row < 4; row++)
-                    {
-                        if (row == col) continue;
-                        double f = a[row, col];
-                        for (int k = 0; k < 8; k++) a[row, k] -= f * a[col, k];
-                    }
-                }
-                Matrix4x4 r = new Matrix4x4();
-                for (int row = 0; row < 4; row++)
-                    for (int col = 0; col < 4; col++) r[row, col] = (float)a[row, 4 + col];
-                return r;
-            }
         }
     }
 }

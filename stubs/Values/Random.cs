@@ -1,21 +1,17 @@
-// Stand-in for UnityEngine.Random: a seedable pseudo-random source (seed 0 until InitState or seed is set).
+// Stand-in for UnityEngine.Random: a seedable pseudo-random source (seed 0 until InitState).
 using System;
 
 namespace UnityEngine
 {
     public static class Random
     {
-        static int currentSeed;
         static System.Random generator = new System.Random(0);
 
         // Restarts the sequence: the same seed gives the same numbers.
         public static void InitState(int seed)
         {
-            currentSeed = seed;
             generator = new System.Random(seed);
         }
-
-        public static int seed { get { return currentSeed; } set { InitState(value); } }
 
         // A number in [0, 1], both ends included.
         public static float value { get { return (float)(generator.Next(0, 16777217) / 16777216.0); } }
