@@ -43,6 +43,11 @@ namespace Host
             {
                 output.WriteLine("refused: " + e.Message);
             }
+            catch (Exception e)
+            {
+                // As the engine does with an exception in a UI event: logged, and the game goes on.
+                output.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
+            }
             ReportState();
         }
 
