@@ -5,7 +5,6 @@ using System.Linq;
 using Common.Behaviours;
 using Common.Managers;
 using Common.Managers.States;
-using Common.Managers.States.UI;
 using Gameplay;
 using Gameplay.Audio;
 using GameUI;
