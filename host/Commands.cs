@@ -8,6 +8,7 @@ using System.Reflection;
 using Common.Managers;
 using Common.Managers.States;
 using Gameplay;
+using States;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -89,6 +90,12 @@ namespace Host
                 case "axis":
                     Input.SetAxis(args[0], Float(args[1]));
                     break;
+                case "touch":
+                    Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(Float(args[0]), Float(args[1])) });
+                    break;
+                case "untouch":
+                    Input.SetTouches();
+                    break;
                 case "tilt":
                     Input.acceleration = new Vector3(Float(args[0]), 0f, 0f);
                     break;
@@ -152,13 +159,40 @@ namespace Host
             {
                 return;
             }
+            if (current is GarageState)
+            {
+                output.WriteLine("  camera yaw: " + CameraController.get.transform.eulerAngles.y.ToString("0.0", CultureInfo.InvariantCulture));
+            }
             foreach (FieldInfo field in connector.GetType().GetFields())
             {
                 object value = field.GetValue(connector);
-                if (value is Selectable && ((Selectable)value).gameObject.activeInHierarchy)
-                    output.WriteLine("  " + field.Name + (((Selectable)value).interactable ? "" : " (not interactable)"));
-                else if (value is Text && ((Text)value).gameObject.activeInHierarchy)
-                    output.WriteLine("  " + field.Name + ": " + ((Text)value).text);
+                if (value is Array)
+                {
+                    for (int i = 0; i < ((Array)value).Length; i++)
+                        ShowValue(field.Name + "[" + i + "]", ((Array)value).GetValue(i));
+                }
+                else
+                    ShowValue(field.Name, value);
+            }
+        }
+
+        void ShowValue(string name, object value)
+        {
+            Component component = value as Component;
+            if (component == null || !component.gameObject.activeInHierarchy)
+                return;
+            if (value is Selectable)
+            {
+                UpgradeItemController item = component.GetComponentInChildren<UpgradeItemController>();
+                string status = item == null ? "" : item.ownedGameObject.activeSelf ? " owned" : " price " + item.priceText.text;
+                output.WriteLine("  " + name + (((Selectable)value).interactable ? "" : " (not interactable)") + status);
+            }
+            else if (value is Text)
+                output.WriteLine("  " + name + ": " + ((Text)value).text);
+            else if (value is RectTransform && component.transform.Cast<Transform>().Any())
+            {
+                // A level group: the index of the child it shows.
+                output.WriteLine("  " + name + ": " + component.transform.Cast<Transform>().ToList().FindIndex(child => child.gameObject.activeSelf));
             }
         }
 
@@ -167,7 +201,11 @@ namespace Host
         /// </summary>
         static T Live<T>(string path) where T : class
         {
+            // "Type.field[i]": element i of an array field.
+            int index = path.EndsWith("]") ? int.Parse(path.Substring(path.IndexOf('[') + 1).TrimEnd(']')) : -1;
+            path = index < 0 ? path : path.Substring(0, path.IndexOf('['));
             object value = Member(path).GetValue(LiveComponent(path));
+            value = index < 0 ? value : ((Array)value).GetValue(index);
             Component component = value as Component;
             if (component == null || !(value is T) || !component.gameObject.activeInHierarchy)
             {

@@ -20,6 +20,7 @@ namespace Host
                 Type type = field.FieldType;
                 if (!typeof(UnityEngine.Object).IsAssignableFrom(type) || type.IsAbstract || field.GetValue(component) != null)
                 {
+                    SerializedField(component, field);
                     continue;
                 }
                 if (type == typeof(GameObject))
@@ -50,11 +51,42 @@ namespace Host
         }
 
         /// <summary>
+        /// The engine's serializer never leaves a [Serializable] class field, an array or a list
+        /// null: the first gets a new instance, filled the same way, the others an empty one.
+        /// </summary>
+        public static T Serialized<T>(T data)
+        {
+            foreach (FieldInfo field in Fields(data.GetType()))
+            {
+                SerializedField(data, field);
+            }
+            return data;
+        }
+
+        static void SerializedField(object data, FieldInfo field)
+        {
+            Type type = field.FieldType;
+            if (field.GetValue(data) != null || typeof(UnityEngine.Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type))
+            {
+                return;
+            }
+            if (type.IsArray)
+            {
+                field.SetValue(data, Array.CreateInstance(type.GetElementType(), 0));
+            }
+            else if ((type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+                || (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly))
+            {
+                field.SetValue(data, Serialized(Activator.CreateInstance(type)));
+            }
+        }
+
+        /// <summary>
         /// The fields the inspector shows: public ones and [SerializeField] private ones, up the class chain.
         /// </summary>
         static System.Collections.Generic.IEnumerable<FieldInfo> Fields(Type type)
         {
-            for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            for (; type != null && type != typeof(MonoBehaviour) && type != typeof(object); type = type.BaseType)
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {

@@ -22,6 +22,7 @@ namespace Host
         public static void Register()
         {
             SceneManager.Register("MainScene", BuildMainScene);
+            AnimalAssets.Register();
         }
 
         /// <summary>
@@ -87,6 +88,8 @@ namespace Host
             {
                 Inspector.Fill(manager);
             }
+            AnimalAssets.Fill(root);
+            Views.Fill(root);
             root.SetActive(true);
         }
 
@@ -97,7 +100,7 @@ namespace Host
                 .OrderBy(t => t.FullName).ToArray();
         }
 
-        static GameObject Child(GameObject parent, string name)
+        public static GameObject Child(GameObject parent, string name)
         {
             GameObject child = new GameObject(name);
             child.transform.SetParent(parent.transform, false);

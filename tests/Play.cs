@@ -28,6 +28,21 @@ namespace Game.Tests
             return play;
         }
 
+        /// <summary>
+        /// At the title, start: the garage is open.
+        /// </summary>
+        public static Play ToGarage()
+        {
+            return ToTitle().Do("click TitleStateConnector.startButton").Do("wait 1");
+        }
+
+        public string Shown()
+        {
+            output.GetStringBuilder().Clear();
+            Do("show");
+            return output.ToString();
+        }
+
         public Play Do(string line)
         {
             commands.Execute(line);

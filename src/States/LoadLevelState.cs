@@ -47,7 +47,7 @@ namespace States
 			// If the level cannot load, the player goes back to the garage.
 			if (!levelLoaded)
 			{
-				Manager.Get<StateMachineManager>().SetState<GarageState>();
+				Manager.Get<StateMachineManager>().SetState<LoadGarageState>();
 				return;
 			}
 

@@ -119,6 +119,8 @@ namespace UnityEngine
             if (!state.enabled) state.enabled = true;
         }
 
+        public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState(this, clip, newName)); }
+
         public void Stop(string name)
         {
             AnimationState s = this[name];

@@ -35,6 +35,8 @@ namespace UnityEngine
 
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
+        public static void SetTouches(params Touch[] touches) { currentTouches = touches; }
+
         public static void SetKey(KeyCode key, bool down)
         {
             if (down) keys.Add(key);
