@@ -141,6 +141,10 @@ namespace Host
             animal.AddComponent<AnimalFlameEffects>().flameThrowers = new[] { Scenes.Child(animal, "FlameLeft").transform, Scenes.Child(animal, "FlameRight").transform };
             animal.AddComponent<AnimalDashingSoundBehaviour>().dashSource = Scenes.Child(animal, "DashSound").AddComponent<AudioSource>();
             animal.AddComponent<AnimalCollision>();
+            foreach (Component component in animal.GetComponents<Component>())
+            {
+                Inspector.Serialized(component);
+            }
             Engine.MarkAsset(root);
             root.SetActive(true);
             return root.GetComponent<AnimalSkeleton>();

@@ -8,6 +8,7 @@ using Common.Managers.States;
 using Gameplay;
 using Gameplay.Audio;
 using GameUI;
+using Maps;
 using States;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,7 @@ namespace Host
         {
             SceneManager.Register("MainScene", BuildMainScene);
             AnimalAssets.Register();
+            Level.Register();
         }
 
         /// <summary>
@@ -59,7 +61,12 @@ namespace Host
             CameraController cameraController = Child(root, "CameraController").AddComponent<CameraController>();
             cameraController.camera = Child(cameraController.gameObject, "Main Camera").AddComponent<Camera>();
             cameraController.camera.tag = "MainCamera";
-            Child(root, "Directional Light").AddComponent<Light>();
+            WeatherManager weather = root.GetComponentInChildren<WeatherManager>(true);
+            weather.globalDirectionalLight = Child(root, "Directional Light").AddComponent<Light>();
+            foreach (WeatherManager.WeatherType type in new[] { WeatherManager.WeatherType.DAY, WeatherManager.WeatherType.GARAGE })
+            {
+                weather.weatherInfos.Add(new WeatherManager.WeatherInfo { type = type, skyboxMaterial = new Material { name = type.ToString() } });
+            }
 
             GameObject canvas = Child(root, "Canvas");
             canvas.AddComponent<Canvas>();

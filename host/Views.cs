@@ -25,6 +25,12 @@ namespace Host
             upgrades.dashUpgradeButtonsGroup = UpgradeButtons(upgrades, UPGRADE_NAMES[1]);
             upgrades.jumpUpgradeButtonsGroup = UpgradeButtons(upgrades, UPGRADE_NAMES[2]);
             Levels(upgrades.controlabilityUpgradeBar, upgrades.dashUpgradeBar, upgrades.jumpUpgradeBar);
+
+            ChooseQuestStateConnector chooseQuest = root.GetComponentInChildren<ChooseQuestStateConnector>(true);
+            for (int id = 1; id <= 3; id++)
+            {
+                chooseQuest.questSprites.Add(new QuestSprite { ID = id, sprite = new Sprite { name = "Quest" + id } });
+            }
         }
 
         static void Inside(Component control, GameObject group)

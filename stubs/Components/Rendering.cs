@@ -24,6 +24,9 @@ namespace UnityEngine
 
         public Texture mainTexture;
 
+        // A blank material, as the host's scenes hold one.
+        public Material() { }
+
         // A copy with its own property values.
         public Material(Material source)
         {
