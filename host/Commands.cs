@@ -145,6 +145,7 @@ namespace Host
                 .GetField("stack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
             output.WriteLine("states: " + string.Join(" > ", stack.Select(s => s.GetType().Name)));
             output.WriteLine("coins: " + PlayerData.coins);
+            GUI.drawnLastFrame.ForEach(drawn => output.WriteLine("  " + drawn));
             State current = Current();
             FieldInfo connectorField = current == null ? null : current.GetType().GetField("connector");
             Component connector = connectorField == null ? null : (Component)connectorField.GetValue(current);

@@ -61,7 +61,7 @@ namespace Host
             Child(root, "Directional Light").AddComponent<Light>();
 
             GameObject canvas = Child(root, "Canvas");
-            canvas.AddComponent<Canvas>();
+            root.GetComponentInChildren<CanvasManager>(true).canvas = canvas.AddComponent<Canvas>();
             CommonUIManager commonUI = root.GetComponentInChildren<CommonUIManager>(true);
             commonUI.background = Child(canvas, "Background").AddComponent<BackgroundController>();
             commonUI.backgroundOverlay = Child(canvas, "BackgroundOverlay");

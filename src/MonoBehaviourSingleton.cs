@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A component of which the scene holds one; get finds the live instance.
+/// A component of which the scene holds one; get finds the live instance, or makes one on a new
+/// object when none is live, and keeps it.
 /// </summary>
 public abstract class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -14,6 +15,10 @@ public abstract class MonoBehaviourSingleton<T> : MonoBehaviour where T : MonoBe
             if (instance == null)
             {
                 instance = FindObjectOfType<T>();
+            }
+            if (instance == null)
+            {
+                instance = new GameObject(typeof(T).Name).AddComponent<T>();
             }
             return instance;
         }

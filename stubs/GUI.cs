@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn; a button reports the click the host queued on its text.
+// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUILayoutOption): nothing is drawn; a button reports the click the host queued on its text; the texts of the buttons and labels drawn in the last frame are kept.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,7 +17,21 @@ namespace UnityEngine
         // Clicks queued by the host (or a test): the text and the frame it was queued in.
         static readonly List<KeyValuePair<string, int>> queuedClicks = new List<KeyValuePair<string, int>>();
 
+        // The buttons ("button: text") and labels ("label: text") drawn during one frame's OnGUI pass.
+        static readonly List<string> drawn = new List<string>();
+        static int drawnFrame;
+
         public static GUISkin skin = new GUISkin();
+
+        // What the last frame drew, in order; empty when it drew nothing.
+        public static List<string> drawnLastFrame { get { return drawnFrame == Time.frameCount ? drawn : new List<string>(); } }
+
+        internal static void Draw(string kind, string text)
+        {
+            if (drawnFrame != Time.frameCount) drawn.Clear();
+            drawnFrame = Time.frameCount;
+            drawn.Add(kind + ": " + text);
+        }
 
         // Queues a click on the button with this text: the first button drawn with exactly this
         // text during the next frame's OnGUI pass returns true, once. A click that no button of
@@ -44,6 +58,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             queuedClicks.Clear();
+            drawn.Clear();
         }
 
         public static void Box(Rect position, string text) { }
@@ -51,8 +66,8 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
-        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static bool Button(string text, params GUILayoutOption[] options) { GUI.Draw("button", text); return GUI.Clicked(text); }
+        public static void Label(string text, params GUILayoutOption[] options) { GUI.Draw("label", text); }
 
         public static void Space(float pixels) { }
         public static void BeginArea(Rect screenRect, GUIStyle style) { }

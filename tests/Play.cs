@@ -18,6 +18,7 @@ namespace Game.Tests
         public Play()
         {
             commands = new Commands(output);
+            UnityEngine.PlayerPrefs.DeleteAll();
             commands.Boot();
         }
 

@@ -1,12 +1,13 @@
 using Common.Managers;
 using Common.Managers.States;
+using Common.Utils.TestsSuite;
 using GameUI;
 
 namespace States
 {
 	/// <summary>
 	/// Settings, pushed by the top bar's settings button. Return pops it; controls opens the control
-	/// settings on top of it.
+	/// settings on top of it; tests shows the tests window over it.
 	/// </summary>
 	public class SettingsState : ParkingsonUIState<SettingsStateConnector>
 	{
@@ -17,6 +18,7 @@ namespace States
 			base.StartState(parameter);
 			connector.onReturnButtonClicked = OnReturn;
 			connector.onControlsButtonClicked = OnControls;
+			connector.onTestsButtonClicked = OnTests;
 		}
 
 		private void OnReturn()
@@ -27,6 +29,11 @@ namespace States
 		private void OnControls()
 		{
 			Manager.Get<StateMachineManager>().PushState<ControlSettingsState>();
+		}
+
+		private void OnTests()
+		{
+			TestsWindow.get.visible = true;
 		}
 	}
 }

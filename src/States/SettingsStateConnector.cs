@@ -10,10 +10,12 @@ namespace States
 	{
 		public Button returnButton;
 		public Button controlsButton;
+		public Button testsButton;
 
 		public delegate void OnClick();
 		public OnClick onReturnButtonClicked;
 		public OnClick onControlsButtonClicked;
+		public OnClick onTestsButtonClicked;
 
 		void Awake()
 		{
@@ -25,6 +27,11 @@ namespace States
 			controlsButton.onClick.AddListener(() => {
 				if (onControlsButtonClicked != null)
 					onControlsButtonClicked();
+			});
+
+			testsButton.onClick.AddListener(() => {
+				if (onTestsButtonClicked != null)
+					onTestsButtonClicked();
 			});
 		}
 	}

@@ -137,5 +137,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public void SetTrigger(string name) { bools[name] = true; }
+        public bool GetBool(string name) { bool value; return bools.TryGetValue(name, out value) && value; }
     }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
             Resources.Clear();
             Time.Reset();
             Input.Reset();
-            PlayerPrefs.DeleteAll();
             Application.openedURLs.Clear();
             Application.listeners = null;
             StandIns.Reset();

@@ -43,6 +43,7 @@ namespace UnityEngine
         }
     }
 
+    // Kept across Engine.Reset, as saved prefs outlive a restart; DeleteAll clears them.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();

@@ -8,16 +8,5 @@ namespace Common.Managers
 	public class CanvasManager : Manager
 	{
 		public Canvas canvas;
-
-		/// <summary>
-		/// Without a canvas set in the scene, the one on or under this object is used.
-		/// </summary>
-		public override void Init()
-		{
-			if (canvas == null)
-			{
-				canvas = GetComponentInChildren<Canvas>();
-			}
-		}
 	}
 }
