@@ -69,7 +69,7 @@ namespace Host
             }
 
             GameObject canvas = Child(root, "Canvas");
-            canvas.AddComponent<Canvas>();
+            root.GetComponentInChildren<CanvasManager>(true).canvas = canvas.AddComponent<Canvas>();
             CommonUIManager commonUI = root.GetComponentInChildren<CommonUIManager>(true);
             commonUI.background = Child(canvas, "Background").AddComponent<BackgroundController>();
             commonUI.backgroundOverlay = Child(canvas, "BackgroundOverlay");
