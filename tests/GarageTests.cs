@@ -124,7 +124,8 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("GarageParent"));
             Assert.Empty(Object.FindObjectsOfType<Animal>());
 
-            play.Do("click TitleStateConnector.startButton").Do("wait 1");
+            // A level with no asset.
+            play.Do("set LevelConfigManager.levelNumber 7").Do("click TitleStateConnector.startButton").Do("wait 1");
             play.Do("click GarageStateConnector.playButton").Do("wait 3");
             Assert.Contains("state: LoadLevelState", play.output.ToString());
             Assert.True(Play.machine.IsCurrentStateA<GarageState>());
