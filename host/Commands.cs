@@ -112,6 +112,10 @@ namespace Host
                 case "set":
                     Set(args[0], line.Substring(line.IndexOf(args[0]) + args[0].Length).Trim());
                     break;
+                case "find":
+                    foreach (Transform found in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name.Contains(args[0])))
+                        output.WriteLine("  " + found.name + " " + found.position);
+                    break;
                 case "show":
                     Show();
                     break;
@@ -160,9 +164,18 @@ namespace Host
             {
                 return;
             }
+            GameplayState level = current as GameplayState;
+            if (level != null && level.playerAnimal != null)
+            {
+                Animals.Animal animal = level.playerAnimal;
+                output.WriteLine("  player: " + animal.transform.position + " heading " + Number(animal.transform.eulerAngles.y)
+                    + " speed " + Number(animal.velocityMagnitude) + (animal.isGrounded ? " grounded" : " in the air") + (animal.isDashing ? " dashing" : ""));
+                QuestsStats stats = level.quests.stats;
+                output.WriteLine("  quest: " + level.quests.currentQuest.QuestDescription + ", jumped " + Number(stats.jumpedMeters) + " m, dances " + stats.dancesMade);
+            }
             if (current is GarageState)
             {
-                output.WriteLine("  camera yaw: " + CameraController.get.transform.eulerAngles.y.ToString("0.0", CultureInfo.InvariantCulture));
+                output.WriteLine("  camera yaw: " + Number(CameraController.get.transform.eulerAngles.y));
             }
             foreach (FieldInfo field in connector.GetType().GetFields())
             {
@@ -275,6 +288,11 @@ namespace Host
                 throw new ArgumentException("no live object " + name);
             }
             return found;
+        }
+
+        static string Number(float value)
+        {
+            return value.ToString("0.0", CultureInfo.InvariantCulture);
         }
 
         static float Float(string text)
