@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Common.Managers;
 using Gameplay.QuestTypes;
+using Maps;
 using States;
 using UnityEngine;
 
@@ -22,9 +23,24 @@ namespace Gameplay
 		public Quest currentQuest { get; private set; }
 		public bool isTutorial { get; private set; }
 		public bool isDancing;
-		public float secondsLeft;
+
+		private const float TIME_LIMIT = 60f;
 
 		private GameplayStateConnector connector;
+		/// <summary>
+		/// In scaled time, so the clock stops while the game is paused or under the tutorial.
+		/// </summary>
+		private float deadline;
+
+		public float secondsLeft
+		{
+			get { return Mathf.Max(0f, deadline - Time.time); }
+		}
+
+		private bool hasLimitedTime
+		{
+			get { return Manager.Get<LevelConfigManager>().levelConfig.hasLimitedTime; }
+		}
 
 		public int GetQuestsCompletedCount()
 		{
@@ -39,37 +55,68 @@ namespace Gameplay
 
 		public void SetTutorialQuest()
 		{
-			currentQuest = new TutorialQuest(0f);
+			currentQuest = new TutorialQuest(QuestsStats.Reward(GetQuestsCompletedCount()));
 			isTutorial = true;
 		}
 
 		public void SetConnector(GameplayStateConnector connector)
 		{
 			this.connector = connector;
+			Update();
 		}
 
+		/// <summary>
+		/// A fresh start clears the progress, a resume (bought time) keeps it; both get the whole
+		/// time limit again.
+		/// </summary>
 		public void Restart(bool resuming)
 		{
 			isDancing = false;
+			if (!resuming) {
+				stats = new QuestsStats();
+			}
+			deadline = Time.time + TIME_LIMIT;
 		}
 
+		/// <summary>
+		/// Called by the engine every frame as well as by GameplayState; it only redraws the HUD.
+		/// </summary>
 		public void Update()
 		{
+			if (currentQuest == null || connector == null) {
+				return;
+			}
+			connector.SetQuestText(currentQuest.QuestDescription);
+			connector.SetTimeMode(hasLimitedTime);
+			// Rounded up as the success screen shows it: 12.3 seconds left shows 13.
+			connector.ShowTime(Mathf.CeilToInt(secondsLeft));
+			var progress = Progress();
+			connector.SetQuestProgress(Mathf.FloorToInt(progress.done) + "/" + progress.goal);
 		}
 
 		public bool CheckWin()
 		{
-			return false;
+			var progress = Progress();
+			return progress.done >= progress.goal;
 		}
 
+		/// <summary>
+		/// Out of time, the loss waits while a jump in the air or a dance may still win.
+		/// </summary>
 		public LoseType CheckLose()
 		{
-			return LoseType.NONE;
+			if (!hasLimitedTime || secondsLeft > 0f) {
+				return LoseType.NONE;
+			}
+			return stats.jumpedMeters > 0f || isDancing ? LoseType.WAIT_AND_FAIL : LoseType.INSTANT;
 		}
 
 		public void QuestFinished()
 		{
 			stats.AddToHistory(currentQuest);
+			if (isTutorial) {
+				PlayerData.finishedTutorial = true;
+			}
 		}
 
 		public void QuestFailed()
@@ -79,6 +126,24 @@ namespace Gameplay
 		public bool IsChosenQuestSkippable()
 		{
 			return !isTutorial;
+		}
+
+		/// <summary>
+		/// What the stats count for the current quest, and the count that wins it.
+		/// </summary>
+		private (float done, float goal) Progress()
+		{
+			switch (currentQuest) {
+			case DestroyElementsQuest destroy:
+				return (stats.destroyedElements.FindAll(element => element == destroy.element).Count, destroy.count);
+			case JumpQuest jump:
+				return (stats.jumpedMeters, jump.meters);
+			case DanceQuest dance:
+				return (stats.dancesMade, dance.dances);
+			default:
+				// The tutorial: one dance at a target place.
+				return (stats.dancesMade, 1f);
+			}
 		}
 	}
 
@@ -91,6 +156,10 @@ namespace Gameplay
 
 		public float jumpedMeters;
 		public int dancesMade;
+		/// <summary>
+		/// The kind of each street element destroyed in the level.
+		/// </summary>
+		public List<DestroyElementsQuest.Element> destroyedElements = new List<DestroyElementsQuest.Element>();
 
 		public List<int> QuestHistory()
 		{
@@ -108,9 +177,28 @@ namespace Gameplay
 			PlayerPrefs.SetString(HISTORY_KEY, history.Length == 0 ? quest.Id.ToString() : history + "," + quest.Id);
 		}
 
+		/// <summary>
+		/// One quest of each kind; targets and rewards grow with the level, the number of quests
+		/// completed, as the shop's prices and the ads count it.
+		/// </summary>
 		public List<Quest> GetCurrentQuestsList()
 		{
-			return new List<Quest>();
+			int level = QuestHistory().Count;
+			float reward = Reward(level);
+			return new List<Quest> {
+				// The element kinds after NONE take turns.
+				new DestroyElementsQuest((DestroyElementsQuest.Element)(1 + level % 4), 3 + level, reward),
+				new JumpQuest(5 + level, reward),
+				new DanceQuest(1 + level / 2, reward)
+			};
+		}
+
+		/// <summary>
+		/// 50 coins at level 0, 12.5 more for each level.
+		/// </summary>
+		internal static float Reward(int level)
+		{
+			return 50f + 12.5f * level;
 		}
 	}
 }

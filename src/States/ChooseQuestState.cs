@@ -52,6 +52,7 @@ namespace States
             // Opens with the first quest highlighted.
             DisableAll();
             connector.chosen1.enabled = true;
+            chosen = 0;
         }
 
         void OnQuest1()

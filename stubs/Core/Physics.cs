@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics: Rigidbody moved by its velocities each fixed step, colliders, Collision data, raycasts that hit nothing.
+// Stand-in for the Unity engine's physics: Rigidbody given the step's gathered forces and moved by its velocities each fixed step, colliders, Collision data, raycasts that hit nothing.
 using System;
 
 namespace UnityEngine
@@ -17,10 +17,12 @@ namespace UnityEngine
         public float maxAngularVelocity = 7f;
         public Vector3 centerOfMass;
         public bool isKinematic;
+        // The velocity changes of the forces added since the last physics step, applied by that step.
+        Vector3 addedVelocity, addedAngularVelocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, mode); }
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { addedVelocity += Change(force, mode); }
 
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(torque, mode); }
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { addedAngularVelocity += Change(torque, mode); }
 
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(torque), mode); }
 
@@ -41,6 +43,9 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (isKinematic) return;
+            velocity += addedVelocity;
+            angularVelocity += addedAngularVelocity;
+            addedVelocity = addedAngularVelocity = Vector3.zero;
             velocity *= Mathf.Clamp01(1f - drag * dt);
             angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
             if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
