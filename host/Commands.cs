@@ -192,6 +192,13 @@ namespace Host
 
         void ShowValue(string name, object value)
         {
+            GameObject group = value as GameObject;
+            if (group != null && group.activeInHierarchy && group.GetComponentInChildren<Text>() != null)
+            {
+                // A group object: the text inside it.
+                output.WriteLine("  " + name + ": " + group.GetComponentInChildren<Text>().text);
+                return;
+            }
             Component component = value as Component;
             if (component == null || !component.gameObject.activeInHierarchy)
                 return;

@@ -17,13 +17,13 @@ namespace Host
             behaviour.weatherType = WeatherManager.WeatherType.DAY;
             behaviour.blockGroups = new List<BlockGroup>();
             // The tutorial's place is just ahead of its spawner; the others stand in a row ahead of
-            // the random spawner, each a step past the one before, where a dance leaves the animal.
+            // the random spawner, each just ahead of where a dance at the one before leaves the animal.
             Scenes.Child(config, "TutorialSpawner").AddComponent<TutorialPlayerAnimalSpawner>().transform.position = new Vector3(-20f, 0f, 0f);
             TargetPlace(config, 0, new Vector3(-20f, 0f, 1f));
             Scenes.Child(config, "RandomSpawner").AddComponent<RandomPlayerAnimalSpawner>();
             for (int i = 1; i <= 5; i++)
             {
-                TargetPlace(config, i, new Vector3(0f, 0f, i));
+                TargetPlace(config, i, new Vector3(0f, 0f, 2 * i - 1));
             }
             Scenes.Child(config, "Ground").AddComponent<Collider>();
             Resources.Register("Level/Level0/config", config);

@@ -26,6 +26,12 @@ namespace Host
             upgrades.jumpUpgradeButtonsGroup = UpgradeButtons(upgrades, UPGRADE_NAMES[2]);
             Levels(upgrades.controlabilityUpgradeBar, upgrades.dashUpgradeBar, upgrades.jumpUpgradeBar);
 
+            SuccessStateConnector success = root.GetComponentInChildren<SuccessStateConnector>(true);
+            Scenes.Child(success.timeGameObject, "Time").AddComponent<Text>();
+            AnimatedTextCounter counter = Scenes.Child(success.coinsGameObject, "Coins").AddComponent<AnimatedTextCounter>();
+            counter.text = counter.gameObject.AddComponent<Text>();
+            Inside(success.leaderboardButton, success.leaderboardGroupButton);
+
             ChooseQuestStateConnector chooseQuest = root.GetComponentInChildren<ChooseQuestStateConnector>(true);
             for (int id = 1; id <= 3; id++)
             {
