@@ -37,6 +37,19 @@ namespace Game.Tests
             return ToTitle().Do("click TitleStateConnector.startButton").Do("wait 1");
         }
 
+        /// <summary>
+        /// With the tutorial finished, from the garage: choose quest n (1 to 3), play, and land the
+        /// player animal on the ground.
+        /// </summary>
+        public static Play ToLevel(int quest)
+        {
+            Play play = ToTitle();
+            Gameplay.PlayerData.finishedTutorial = true;
+            return play.Do("click TitleStateConnector.startButton").Do("wait 1").Do("click GarageStateConnector.playButton").Do("wait 1")
+                .Do("click ChooseQuestStateConnector.quest" + quest).Do("click ChooseQuestStateConnector.playButton").Do("wait 3")
+                .Do("trigger Animal Ground");
+        }
+
         public string Shown()
         {
             output.GetStringBuilder().Clear();
