@@ -75,7 +75,7 @@ namespace Host
 
         static AnimalCommonConfig Config(AnimationClip[] clips)
         {
-            AnimalCommonConfig config = Inspector.Serialized(new AnimalCommonConfig { runForce = 40f });
+            AnimalCommonConfig config = Inspector.Serialized(new AnimalCommonConfig());
             config.worstPhysicsConfig = new SkeletonPhysicsConfiguration { maxSteerAngle = 25f, dashMultiplier = 1.5f, jumpForce = 8f };
             config.bestPhysicsConfig = new SkeletonPhysicsConfiguration { maxSteerAngle = 45f, dashMultiplier = 3f, jumpForce = 14f };
             config.skidmarkPrefab = Engine.MarkAsset(new GameObject("Skidmark"));
@@ -132,7 +132,7 @@ namespace Host
             Rigidbody body = animal.AddComponent<Rigidbody>();
             // The ground's friction, which the engine's physics would give.
             body.mass = 100f;
-            body.drag = 2f;
+            body.drag = 0.5f;
             animal.AddComponent<Collider>();
             animal.AddComponent<Animal>().animalConfig = new AnimalInstanceConfig();
             animal.AddComponent<AnimalPlayerInput>();

@@ -23,7 +23,7 @@ namespace Host
             Scenes.Child(config, "RandomSpawner").AddComponent<RandomPlayerAnimalSpawner>();
             for (int i = 1; i <= 5; i++)
             {
-                TargetPlace(config, i, new Vector3(0f, 0f, 2 * i - 1));
+                TargetPlace(config, i, new Vector3(0f, 0f, 1f + 6.7f * (i - 1)));
             }
             Scenes.Child(config, "Ground").AddComponent<Collider>();
             Resources.Register("Level/Level0/config", config);

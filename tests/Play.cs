@@ -38,13 +38,17 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// With the tutorial finished, from the garage: choose quest n (1 to 3), play, and land the
-        /// player animal on the ground.
+        /// With the tutorial and that many quests finished, from the garage: choose quest n (1 to 3),
+        /// play, and land the player animal on the ground.
         /// </summary>
-        public static Play ToLevel(int quest)
+        public static Play ToLevel(int quest, int completed = 0)
         {
             Play play = ToTitle();
             Gameplay.PlayerData.finishedTutorial = true;
+            for (int i = 0; i < completed; i++)
+            {
+                new Gameplay.QuestsStats().AddToHistory(new Gameplay.QuestTypes.TutorialQuest(0f));
+            }
             return play.Do("click TitleStateConnector.startButton").Do("wait 1").Do("click GarageStateConnector.playButton").Do("wait 1")
                 .Do("click ChooseQuestStateConnector.quest" + quest).Do("click ChooseQuestStateConnector.playButton").Do("wait 3")
                 .Do("trigger Animal Ground");

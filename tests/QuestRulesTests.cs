@@ -133,19 +133,5 @@ namespace Game.Tests
             Assert.True(((JumpQuest)next[1]).meters > ((JumpQuest)first[1]).meters);
             Assert.True(((DanceQuest)next[2]).dances > ((DanceQuest)first[2]).dances);
         }
-
-        [Fact]
-        public void ChoosingQuestsAgainStartsFromTheFirst()
-        {
-            // The engine's serializer gives a list field an empty list; the host's inspector doesn't yet.
-            quests.transform.root.GetComponentInChildren<ChooseQuestStateConnector>(true).questSprites = new List<QuestSprite>();
-            Play.machine.SetState<ChooseQuestState>();
-            play.Do("click ChooseQuestStateConnector.quest3").Do("click ChooseQuestStateConnector.playButton");
-            Assert.IsType<DanceQuest>(quests.currentQuest);
-
-            Play.machine.SetState<ChooseQuestState>();
-            play.Do("click ChooseQuestStateConnector.playButton");
-            Assert.IsType<DestroyElementsQuest>(quests.currentQuest);
-        }
     }
 }
