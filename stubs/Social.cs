@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (the online games service): the local user is not signed in, so sign-in and reports answer false; only Social.SignInForTests signs in.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (the online games service): the local user is not signed in, so sign-in and reports answer false; only Social.SignInForTests signs in. Reports and opened screens are printed.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -9,11 +9,24 @@ namespace UnityEngine.SocialPlatforms
         bool authenticated { get; }
     }
 
+    public enum TimeScope { Today = 0, Week = 1, AllTime = 2 }
+
     public class LocalUser : ILocalUser
     {
         internal bool signedIn;
 
         public bool authenticated { get { return signedIn; } }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+    public class GameCenterPlatform
+    {
+        public static void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope)
+        {
+            Console.WriteLine("Social: the ranking " + leaderboardID + " (" + timeScope + ") would open" + (Social.localUser.authenticated ? "" : " (not signed in)"));
+        }
     }
 }
 
@@ -26,7 +39,13 @@ namespace UnityEngine
         public static ILocalUser localUser { get { return user; } }
 
         public static void ShowAchievementsUI() { Console.WriteLine("Social: the achievements UI would open" + (user.signedIn ? "" : " (not signed in)")); }
-        public static void ShowLeaderboardUI() { Console.WriteLine("Social: the leaderboard UI would open" + (user.signedIn ? "" : " (not signed in)")); }
+
+        // The service takes a report only from a signed-in player; the callback hears whether it did.
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            Console.WriteLine("Social: reported " + achievementID + " at " + progress + "%" + (user.signedIn ? ", accepted" : ", refused (not signed in)"));
+            callback(user.signedIn);
+        }
 
         // For tests only: signs the local user in.
         public static void SignInForTests() { user.signedIn = true; }

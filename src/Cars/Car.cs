@@ -125,11 +125,14 @@ namespace Cars
         }
 
         /// <summary>
-        /// Called when the damages blow the car up. The explosion's look is still to come; the
-        /// damages already show it and its sound plays.
+        /// Called when the damages blow the car up, which already show it and play its sound: the
+        /// car stops driving and its engine stops.
         /// </summary>
         public void ExplodeEffect()
         {
+            if (simpleAIInput != null)
+                simpleAIInput.enabled = false;
+            StopEngineSound();
         }
 
         // ********** AUDIO

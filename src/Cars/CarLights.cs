@@ -130,6 +130,7 @@ namespace Cars
 
             SmoothChangeFrontLightsColor();
             SmoothChangeBackLightsColor();
+            DisableLightsByDamages();
         }
 
         private void UpdateWithAlarm()
@@ -182,8 +183,8 @@ namespace Cars
         }
 
         /// <summary>
-        /// Each corner damaged beyond 0.25 loses its flare and its material lights. Positive y is
-        /// the front.
+        /// Each corner damaged beyond 0.25 loses its flare and its material lights, each step after
+        /// the colours are set, since those switch the flares back on. Positive y is the front.
         /// </summary>
         private void DisableLightsByDamages()
         {

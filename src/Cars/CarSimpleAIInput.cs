@@ -55,6 +55,7 @@ namespace Cars
 
         void FixedUpdate()
         {
+            CheckEndCondition();
             UpdateSimplifiedCarPhysics();
         }
 

@@ -91,6 +91,12 @@ namespace Gameplay
 
 		public float jumpedMeters;
 		public int dancesMade;
+		public Dictionary<DestroyElementsQuest.Element, int> destroyedElements = new Dictionary<DestroyElementsQuest.Element, int>();
+
+		public void AddDestroyedElement(DestroyElementsQuest.Element element)
+		{
+			destroyedElements[element] = destroyedElements.TryGetValue(element, out int count) ? count + 1 : 1;
+		}
 
 		public List<int> QuestHistory()
 		{

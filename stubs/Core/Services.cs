@@ -82,6 +82,15 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
+        // Every asset of that type registered in the folder at path or below it.
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (KeyValuePair<string, Object> pair in assets)
+                if (pair.Key.StartsWith(path + "/") && pair.Value is T asset && asset) found.Add(asset);
+            return found.ToArray();
+        }
+
         internal static void Clear() { assets.Clear(); }
     }
 }

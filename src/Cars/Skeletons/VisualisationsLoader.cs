@@ -32,12 +32,17 @@ namespace Cars.Skeletons
         }
 
         /// <summary>
-        /// Choosing among a size's visualisations is still to come; until then none is chosen and
-        /// the car keeps its prefab's own look.
+        /// Any one of the visualisations of that size; null, with a warning, when it has none.
         /// </summary>
         public static GameObject GetRandomVisualisation(Size size)
         {
-            return null;
+            GameObject[] visualisations = Resources.LoadAll<GameObject>(VISUALISATIONS_PATH + size);
+            if (visualisations.Length == 0)
+            {
+                Debug.LogWarning("Couldn't find any visualisation of size " + size + "!");
+                return null;
+            }
+            return visualisations[Random.Range(0, visualisations.Length)];
         }
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.GameCenter;
 
 namespace Common.Managers
 {
@@ -18,12 +21,19 @@ namespace Common.Managers
 			}
 
 			/// <summary>
-			/// The engine's Social API opens the service's own rankings screen, which lists every
-			/// ranking, the one with this id among them.
+			/// Opens the service's rankings screen on the ranking with this id, over all time.
 			/// </summary>
 			public void ShowRanking(string rankingId)
 			{
-				Social.ShowLeaderboardUI();
+				GameCenterPlatform.ShowLeaderboardUI(rankingId, TimeScope.AllTime);
+			}
+
+			/// <summary>
+			/// Reports the achievement as complete; the callback hears whether the service took it.
+			/// </summary>
+			public void ReportAchievement(string achievementId, Action<bool> callback)
+			{
+				Social.ReportProgress(achievementId, 100.0, callback);
 			}
 		}
 

@@ -6,8 +6,8 @@ using Cars;
 namespace Maps.Elements
 {
 	/// <summary>
-	/// Pulls every car that enters its trigger toward the hole's centre, every physics step from
-	/// then on.
+	/// Pulls every car with a body that enters its trigger toward the hole's centre, every physics
+	/// step until that body is destroyed.
 	/// </summary>
 	public class Hole : MonoBehaviour
 	{
@@ -15,6 +15,7 @@ namespace Maps.Elements
 
 		private void FixedUpdate ()
 		{
+			fallingCarsBodies.RemoveAll(body => body == null);
 			if (fallingCarsBodies.Count > 0)
 			{
 				foreach (Rigidbody body in fallingCarsBodies)
@@ -34,7 +35,8 @@ namespace Maps.Elements
 			if (car != null)
 			{
 				car.EnteredHole();
-				fallingCarsBodies.Add(car.body);
+				if (car.body != null)
+					fallingCarsBodies.Add(car.body);
 			}
 		}
 	}

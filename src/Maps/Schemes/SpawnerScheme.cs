@@ -40,6 +40,7 @@ namespace Maps.Schemes
 			spawner.startStopped = startStopped;
 			spawner.startingDamages = startingDamages;
 			spawner.skeletonToSpawn = skeletonToSpawn;
+			spawner.size = sizeToSpawn;
 
 			// The base call runs last, after the spawner has been filled in.
 			base.PrepareGameModeInstance(instance);

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using Animals.Upgrades;
+using Common.Managers;
+using Gameplay;
+using Maps;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AchievementsTests
+    {
+        /// <summary>
+        /// The lines the action printed, where the games service stand-in prints.
+        /// </summary>
+        static string[] Printed(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return printed.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        static string[] Reported(string answer, params string[] achievements)
+        {
+            return achievements.Select(a => "Social: reported ACHIEVEMENT_ID_" + a + " at 100%, " + answer).ToArray();
+        }
+
+        [Fact]
+        public void AFinishedLevelIsRefusedSignedOutThenAcceptedOnceAtTheNextSession()
+        {
+            new Play();
+            AchievementsManager achievements = Manager.Get<AchievementsManager>();
+            Manager.Get<LevelConfigManager>().levelConfig.hasLimitedTime = false;
+
+            Assert.Equal(Reported("refused (not signed in)", "FINISHED_FIRST_LEVEL", "FINISHED_FIRST_LEVEL"), Printed(() =>
+            {
+                achievements.NotifyLevelFinished(1, false);
+                achievements.NotifyLevelFinished(1, true);
+                achievements.NotifyLevelFinished(1, true);
+            }));
+
+            Social.SignInForTests();
+            Assert.Equal(Reported("accepted", "FINISHED_FIRST_LEVEL"), Printed(() =>
+            {
+                achievements.NotifyNewSession();
+                achievements.NotifyNewSession();
+                achievements.NotifyLevelFinished(1, true);
+            }));
+        }
+
+        [Fact]
+        public void TheThirdLevelTheLastSecondAndTheTopUpgradesAreEachReportedOnce()
+        {
+            new Play();
+            Social.SignInForTests();
+            AchievementsManager achievements = Manager.Get<AchievementsManager>();
+
+            // No level has started, so nothing is left of the limited time.
+            Assert.Equal(Reported("accepted", "FINISHED_FIRST_LEVEL", "FINISHED_THIRD_LEVELS", "LAST_SECOND_SUCCESS", "UPGRADED_CAR_MAX"), Printed(() =>
+            {
+                achievements.NotifyLevelFinished(3, true);
+                achievements.NotifyLevelFinished(4, true);
+                achievements.NotifyUpgradeBought(new UpgradesConfig { controlability = 3, dashMultiplier = 3, jumpForce = 2 });
+                achievements.NotifyUpgradeBought(new UpgradesConfig { controlability = 3, dashMultiplier = 3, jumpForce = 3 });
+                achievements.NotifyUpgradeBought(new UpgradesConfig { controlability = 3, dashMultiplier = 3, jumpForce = 3 });
+            }));
+        }
+
+        [Fact]
+        public void ShowRankingOpensThatRanking()
+        {
+            new Play();
+
+            Assert.Equal(new[] { "Social: the ranking LEADERBOARD_ID_LEVEL_9 (AllTime) would open (not signed in)" },
+                Printed(() => Manager.Get<SocialPlatformManager>().social.ShowRanking(RankingsIdentifiers.RankingIdForLevelNo(9))));
+        }
+    }
+}
