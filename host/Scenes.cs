@@ -2,6 +2,7 @@
 // placeholders and the inspector values the game's code reads.
 using System;
 using System.Linq;
+using System.Reflection;
 using Common.Behaviours;
 using Common.Managers;
 using Common.Managers.States;
@@ -33,6 +34,11 @@ namespace Host
         public static void Boot()
         {
             Engine.Reset();
+            // A new run of the game: its plain singletons start anew too.
+            foreach (Type type in typeof(StartGame).Assembly.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>)))
+            {
+                type.BaseType.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            }
             Register();
             new GameObject("StartGame").AddComponent<StartGame>();
         }
