@@ -54,11 +54,15 @@ namespace Host
         }
 
         /// <summary>
-        /// What the MainScene's inspector holds: the animals and the garage camera.
+        /// What the MainScene's inspector holds: the animals, the garage camera and the level's steering buttons.
         /// </summary>
         public static void Fill(GameObject mainScene)
         {
             mainScene.GetComponentInChildren<PlayerAnimalsManager>(true).playerAnimalInfos = infos;
+            // The steering buttons start hidden: only the chosen steering mode shows its controls.
+            GameplayStateConnector level = mainScene.GetComponentInChildren<GameplayStateConnector>(true);
+            level.steeringButtonLeft.gameObject.SetActive(false);
+            level.steeringButtonRight.gameObject.SetActive(false);
             mainScene.GetComponentInChildren<GarageState>(true).cameraConfig = new GarageCamera.GarageCameraConfig
             {
                 xAngle = 20f, startYAngle = 0f, distance = 6f, lookAtOffset = Vector3.up,
@@ -91,7 +95,7 @@ namespace Host
                     state = c < STATES.Length ? STATES[c] : AnimalAnimationController.AnimalState.SPECIAL
                 });
             }
-            // Idle and run blend into each other by speed.
+            // Idle and run take over from each other by speed.
             config.animations[0].transitions = new[] { Transition(clips[1], 1f, 1000f) };
             config.animations[1].transitions = new[] { Transition(clips[0], 0f, 1f) };
             return config;
@@ -102,7 +106,6 @@ namespace Host
             return new Transition
             {
                 animationClip = to,
-                blendOverTime = 0.2f,
                 requirements = new Requirements { speedGreaterThan = speedFrom, speedLesserThan = speedTo }
             };
         }
@@ -142,7 +145,12 @@ namespace Host
             Scenes.Child(animal, "sombrero spot");
             animal.AddComponent<AnimalTimedEffects>();
             animal.AddComponent<AnimalFlameEffects>().flameThrowers = new[] { Scenes.Child(animal, "FlameLeft").transform, Scenes.Child(animal, "FlameRight").transform };
-            animal.AddComponent<AnimalDashingSoundBehaviour>().dashSource = Scenes.Child(animal, "DashSound").AddComponent<AudioSource>();
+            AudioSource dashSource = Scenes.Child(animal, "DashSound").AddComponent<AudioSource>();
+            // A loop that the dash behaviour fades in and out; silent until the first dash.
+            dashSource.clip = new AudioClip { name = "DASH_LOOP" };
+            dashSource.playOnAwake = false;
+            dashSource.volume = 0f;
+            animal.AddComponent<AnimalDashingSoundBehaviour>().dashSource = dashSource;
             animal.AddComponent<AnimalCollision>();
             foreach (Component component in animal.GetComponents<Component>())
             {

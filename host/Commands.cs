@@ -168,8 +168,11 @@ namespace Host
             if (level != null && level.playerAnimal != null)
             {
                 Animals.Animal animal = level.playerAnimal;
+                Animation clips = animal.GetComponentInChildren<Animation>();
                 output.WriteLine("  player: " + animal.transform.position + " heading " + Number(animal.transform.eulerAngles.y)
-                    + " speed " + Number(animal.velocityMagnitude) + (animal.isGrounded ? " grounded" : " in the air") + (animal.isDashing ? " dashing" : ""));
+                    + " speed " + Number(animal.velocityMagnitude) + (animal.isGrounded ? " grounded" : " in the air") + (animal.isDashing ? " dashing" : "")
+                    + ", dash bar " + Number(level.connector.dashBarImage.fillAmount) + ", clip " + string.Join(" ", clips.Cast<AnimationState>().Where(clip => clips.IsPlaying(clip.name)).Select(clip => clip.name))
+                    + ", sounds " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name)));
                 QuestsStats stats = level.quests.stats;
                 output.WriteLine("  quest: " + level.quests.currentQuest.QuestDescription + ", jumped " + Number(stats.jumpedMeters) + " m, dances " + stats.dancesMade);
             }
@@ -208,6 +211,9 @@ namespace Host
                 string status = item == null ? "" : item.ownedGameObject.activeSelf ? " owned" : " price " + item.priceText.text;
                 output.WriteLine("  " + name + (((Selectable)value).interactable ? "" : " (not interactable)") + status);
             }
+            else if (value is IPointerDownHandler)
+                // A held button or area.
+                output.WriteLine("  " + name);
             else if (value is Text)
                 output.WriteLine("  " + name + ": " + ((Text)value).text);
             else if (value is RectTransform && component.transform.Cast<Transform>().Any())

@@ -38,6 +38,8 @@ namespace Host
             TargetPlaceController controller = place.AddComponent<TargetPlaceController>();
             controller.pulsingParticleSystem = new[] { Scenes.Child(place, "Pulse").AddComponent<ParticleSystem>() };
             Inspector.Fill(controller);
+            // The confetti waits for a dance there.
+            controller.confettiParticles.playOnAwake = false;
         }
     }
 }

@@ -33,6 +33,11 @@ namespace Host
         public static void Boot()
         {
             Engine.Reset();
+            // A new run of the game starts with no singleton made yet (none keeps the last world's configs).
+            foreach (Type type in typeof(StartGame).Assembly.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>)))
+            {
+                type.BaseType.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            }
             Register();
             new GameObject("StartGame").AddComponent<StartGame>();
         }

@@ -38,14 +38,16 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// With the tutorial finished, from the garage: choose quest n (1 to 3), play, and land the
-        /// player animal on the ground.
+        /// With the tutorial finished, from the garage (after doing what is given there): choose
+        /// quest n (1 to 3), play, and land the player animal on the ground.
         /// </summary>
-        public static Play ToLevel(int quest)
+        public static Play ToLevel(int quest, System.Action<Play> inGarage = null)
         {
             Play play = ToTitle();
             Gameplay.PlayerData.finishedTutorial = true;
-            return play.Do("click TitleStateConnector.startButton").Do("wait 1").Do("click GarageStateConnector.playButton").Do("wait 1")
+            play.Do("click TitleStateConnector.startButton").Do("wait 1");
+            inGarage?.Invoke(play);
+            return play.Do("click GarageStateConnector.playButton").Do("wait 1")
                 .Do("click ChooseQuestStateConnector.quest" + quest).Do("click ChooseQuestStateConnector.playButton").Do("wait 3")
                 .Do("trigger Animal Ground");
         }

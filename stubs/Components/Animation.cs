@@ -34,7 +34,14 @@ namespace UnityEngine
 
         public AnimationClip clip { get; private set; }
         public string name { get; set; }
-        public WrapMode wrapMode { get; set; }
+        WrapMode wrapModeValue;
+
+        // A state that ran to its end stops there, so a new wrap mode does not start it again.
+        public WrapMode wrapMode
+        {
+            get { return wrapModeValue; }
+            set { if (Finished) enabled = false; wrapModeValue = value; }
+        }
         public float length { get { return clip != null ? clip.length : 0f; } }
 
         float RawTime { get { return enabledValue ? baseTime + (Time.time - baseClock) * speedValue : baseTime; } }
