@@ -38,10 +38,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// With the tutorial and that many quests finished, from the garage: choose quest n (1 to 3),
-        /// play, and land the player animal on the ground.
+        /// With the tutorial and that many quests finished, from the garage (after doing what is given
+        /// there): choose quest n (1 to 3), play, and land the player animal on the ground.
         /// </summary>
-        public static Play ToLevel(int quest, int completed = 0)
+        public static Play ToLevel(int quest, int completed = 0, System.Action<Play> inGarage = null)
         {
             Play play = ToTitle();
             Gameplay.PlayerData.finishedTutorial = true;
@@ -49,7 +49,9 @@ namespace Game.Tests
             {
                 new Gameplay.QuestsStats().AddToHistory(new Gameplay.QuestTypes.TutorialQuest(0f));
             }
-            return play.Do("click TitleStateConnector.startButton").Do("wait 1").Do("click GarageStateConnector.playButton").Do("wait 1")
+            play.Do("click TitleStateConnector.startButton").Do("wait 1");
+            inGarage?.Invoke(play);
+            return play.Do("click GarageStateConnector.playButton").Do("wait 1")
                 .Do("click ChooseQuestStateConnector.quest" + quest).Do("click ChooseQuestStateConnector.playButton").Do("wait 3")
                 .Do("trigger Animal Ground");
         }
