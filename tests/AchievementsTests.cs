@@ -31,6 +31,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FinishingALevelAndBuyingTheLastUpgradeTierReportTheirAchievements()
+        {
+            Assert.Contains(Reported("refused (not signed in)", "FINISHED_FIRST_LEVEL")[0],
+                Printed(() => Play.ToLevel(3).Do("trigger Animal TargetPlace1").Do("wait 20")));
+
+            Play play = Play.ToGarage().Do("click GarageStateConnector.upgradeButton");
+            Social.SignInForTests();
+            PlayerData.coins = 10000;
+            string[] printed = Printed(() =>
+            {
+                foreach (string group in new[] { "controlability", "dash", "jump" })
+                    for (int i = 0; i < 3; i++)
+                        play.Do("click UpgradesStateConnector." + group + "UpgradeButtonsGroup[" + i + "]");
+            });
+            Assert.Equal(Reported("accepted", "UPGRADED_CAR_MAX"), printed);
+        }
+
+        [Fact]
         public void AFinishedLevelIsRefusedSignedOutThenAcceptedOnceAtTheNextSession()
         {
             new Play();
