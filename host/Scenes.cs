@@ -2,6 +2,7 @@
 // placeholders and the inspector values the game's code reads.
 using System;
 using System.Linq;
+using System.Reflection;
 using Common.Behaviours;
 using Common.Managers;
 using Common.Managers.States;
@@ -19,6 +20,7 @@ namespace Host
     {
         public const string SEE_OTHER_GAMES_ANDROID = "market://search?q=pub:OtherGames";
         public const string SEE_OTHER_GAMES_IOS = "itms-apps://search?term=OtherGames";
+        public const string BUNDLE_IDENTIFIER = "com.othergames.citygame";
 
         public static void Register()
         {
@@ -33,6 +35,11 @@ namespace Host
         public static void Boot()
         {
             Engine.Reset();
+            // The game's plain singletons start afresh with the world too, as in a new run.
+            foreach (Type type in GameTypes(typeof(object)).Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>)))
+            {
+                type.BaseType.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
             Register();
             new GameObject("StartGame").AddComponent<StartGame>();
         }
@@ -87,6 +94,7 @@ namespace Host
             TitleState title = root.GetComponentInChildren<TitleState>(true);
             title.seeOtherGamesAndroid = SEE_OTHER_GAMES_ANDROID;
             title.seeOtherGamesIOS = SEE_OTHER_GAMES_IOS;
+            root.GetComponentInChildren<RateUsState>(true).bundleIdentifier = BUNDLE_IDENTIFIER;
             ControlSettingsStateConnector controls = root.GetComponentInChildren<ControlSettingsStateConnector>(true);
             controls.scheme1Toggle.group = controls.toggleGroup;
             controls.scheme2Toggle.group = controls.toggleGroup;

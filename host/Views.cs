@@ -1,5 +1,6 @@
 // The host's stand-in for what the scene's views hold beyond one placeholder a field: the sizes the
 // code indexes and the controls that sit inside the group that hides them.
+using System.Linq;
 using GameUI;
 using States;
 using UnityEngine;
@@ -32,6 +33,16 @@ namespace Host
             counter.text = counter.gameObject.AddComponent<Text>();
             Inside(success.leaderboardButton, success.leaderboardGroupButton);
 
+            FailureStateConnector failure = root.GetComponentInChildren<FailureStateConnector>(true);
+            Inside(failure.skipButton, failure.skipGameObject);
+            Inside(failure.skipPriceText, failure.skipGameObject);
+            Inside(failure.buyButton, failure.buyGroupGameObject);
+            Inside(failure.priceText, failure.buyGroupGameObject);
+            Inside(failure.buyText, failure.buyGroupGameObject);
+
+            RateUsStateConnector rateUs = root.GetComponentInChildren<RateUsStateConnector>(true);
+            rateUs.starButtons = Enumerable.Range(1, 5).Select(star => NewButton(rateUs, "Star" + star)).ToArray();
+
             ChooseQuestStateConnector chooseQuest = root.GetComponentInChildren<ChooseQuestStateConnector>(true);
             for (int id = 1; id <= 3; id++)
             {
@@ -42,6 +53,13 @@ namespace Host
         static void Inside(Component control, GameObject group)
         {
             control.transform.SetParent(group.transform, false);
+        }
+
+        static Button NewButton(Component parent, string name)
+        {
+            GameObject button = Scenes.Child(parent.gameObject, name);
+            button.AddComponent<Image>();
+            return button.AddComponent<Button>();
         }
 
         /// <summary>
@@ -66,10 +84,8 @@ namespace Host
             Button[] buttons = new Button[3];
             for (int i = 0; i < buttons.Length; i++)
             {
-                GameObject button = Scenes.Child(connector.gameObject, upgradeName + (i + 1));
-                button.AddComponent<Image>();
-                buttons[i] = button.AddComponent<Button>();
-                UpgradeItemController item = Scenes.Child(button, "Item").AddComponent<UpgradeItemController>();
+                buttons[i] = NewButton(connector, upgradeName + (i + 1));
+                UpgradeItemController item = Scenes.Child(buttons[i].gameObject, "Item").AddComponent<UpgradeItemController>();
                 item.upgradeName = upgradeName;
                 item.upgradeLevel = i + 1;
                 Inspector.Fill(item);

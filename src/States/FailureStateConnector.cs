@@ -39,9 +39,6 @@ namespace States
 			});
 			// The buy group stays hidden until SetPrice is called with a known price.
 			buyGroupGameObject.SetActive(false);
-			// The skip price is read once, when this object wakes. Later price changes are not
-			// shown.
-			skipPriceText.text = Common.Managers.Manager.Get<Gameplay.ShopManager>().GetPrice(Gameplay.ShopItems.GetIdForSkipLevel()).ToString();
 		}
 					
 		public void SetFailureType()
@@ -52,6 +49,8 @@ namespace States
 		
 		public void SetSkipEnabled(bool enabled) {
 			skipGameObject.SetActive(enabled);			
+			// The skip price is read on each failure, as it grows with the completed quests.
+			skipPriceText.text = Common.Managers.Manager.Get<Gameplay.ShopManager>().GetPrice(Gameplay.ShopItems.GetIdForSkipLevel()).ToString();
 		}
 		
 		public void SetPrice(int price)
