@@ -20,6 +20,7 @@ namespace Host
     {
         public const string SEE_OTHER_GAMES_ANDROID = "market://search?q=pub:OtherGames";
         public const string SEE_OTHER_GAMES_IOS = "itms-apps://search?term=OtherGames";
+        public const string BUNDLE_IDENTIFIER = "com.othergames.citygame";
 
         public static void Register()
         {
@@ -93,6 +94,7 @@ namespace Host
             TitleState title = root.GetComponentInChildren<TitleState>(true);
             title.seeOtherGamesAndroid = SEE_OTHER_GAMES_ANDROID;
             title.seeOtherGamesIOS = SEE_OTHER_GAMES_IOS;
+            root.GetComponentInChildren<RateUsState>(true).bundleIdentifier = BUNDLE_IDENTIFIER;
             ControlSettingsStateConnector controls = root.GetComponentInChildren<ControlSettingsStateConnector>(true);
             controls.scheme1Toggle.group = controls.toggleGroup;
             controls.scheme2Toggle.group = controls.toggleGroup;
