@@ -90,12 +90,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShowRankingOpensThatRanking()
+        public void ARankingLevelWonSignedInShowsTheRankingButtonWhichOpensThatRanking()
         {
-            new Play();
+            // The ranking opened is that of the level numbered by the quests completed.
+            Play play = Play.ToLevel(2, 2, garage =>
+            {
+                // The third level, a ranking level, as the level asset has it.
+                Resources.Register("Level/Level2/config", Resources.Load<GameObject>("Level/Level0/config"));
+                garage.Do("set LevelConfigManager.levelNumber 2");
+                Social.SignInForTests();
+            });
+            play.Do("click GameplayStateConnector.jumpButton").Do("untrigger Animal Ground").Do("wait 8");
 
-            Assert.Equal(new[] { "Social: the ranking LEADERBOARD_ID_LEVEL_9 (AllTime) would open (not signed in)" },
-                Printed(() => Manager.Get<SocialPlatformManager>().social.ShowRanking(RankingsIdentifiers.RankingIdForLevelNo(9))));
+            Assert.Contains("leaderboardButton", play.Shown());
+            Assert.Contains("Social: the ranking LEADERBOARD_ID_LEVEL_3 (AllTime) would open",
+                string.Join("\n", Printed(() => play.Do("click SuccessStateConnector.leaderboardButton"))));
         }
     }
 }
