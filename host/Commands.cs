@@ -117,7 +117,10 @@ namespace Host
                         output.WriteLine("  " + found.name + " " + found.position);
                     break;
                 case "show":
-                    Show();
+                    if (args.Length > 0)
+                        ShowObject(Named(line.Substring(5).Trim()));
+                    else
+                        Show();
                     break;
                 default:
                     throw new ArgumentException("unknown command " + command);
@@ -187,6 +190,25 @@ namespace Host
                 }
                 else
                     ShowValue(field.Name, value);
+            }
+        }
+
+        /// <summary>
+        /// A live object's position, layer and whether active, and the plain values of the game's components on it.
+        /// </summary>
+        void ShowObject(GameObject shown)
+        {
+            output.WriteLine("  " + shown.name + " " + shown.transform.position + " layer " + shown.layer + (shown.activeInHierarchy ? " active" : " inactive"));
+            foreach (Component component in shown.GetComponents<Component>().Where(c => c.GetType().Assembly == typeof(StartGame).Assembly))
+            {
+                output.WriteLine("  " + component.GetType().Name);
+                foreach (MemberInfo member in component.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    FieldInfo field = member as FieldInfo;
+                    PropertyInfo property = member as PropertyInfo;
+                    if (field != null ? field.FieldType.IsValueType : property != null && property.PropertyType.IsValueType && property.GetIndexParameters().Length == 0)
+                        output.WriteLine("    " + member.Name + ": " + (field != null ? field.GetValue(component) : property.GetValue(component)));
+                }
             }
         }
 

@@ -1,6 +1,5 @@
 // The host's stand-in for the level's assets: Level/Level0/config with its player spawners, target
-// places and ground, built from blank placeholders.
-using System.Collections.Generic;
+// places, ground and city (City.cs), built from blank placeholders.
 using Maps;
 using Maps.Elements;
 using UnityEngine;
@@ -15,7 +14,7 @@ namespace Host
             config.SetActive(false);
             LevelConfigBehaviour behaviour = config.AddComponent<LevelConfigBehaviour>();
             behaviour.weatherType = WeatherManager.WeatherType.DAY;
-            behaviour.blockGroups = new List<BlockGroup>();
+            behaviour.blockGroups = City.Fill(config);
             // The tutorial's place is just ahead of its spawner; the others stand in a row ahead of
             // the random spawner, each just ahead of where a dance at the one before leaves the animal.
             Scenes.Child(config, "TutorialSpawner").AddComponent<TutorialPlayerAnimalSpawner>().transform.position = new Vector3(-20f, 0f, 0f);
@@ -30,7 +29,7 @@ namespace Host
             config.SetActive(true);
         }
 
-        static void TargetPlace(GameObject config, int number, Vector3 position)
+        public static GameObject TargetPlace(GameObject config, int number, Vector3 position)
         {
             GameObject place = Scenes.Child(config, "TargetPlace" + number);
             place.transform.position = position;
@@ -38,6 +37,7 @@ namespace Host
             TargetPlaceController controller = place.AddComponent<TargetPlaceController>();
             controller.pulsingParticleSystem = new[] { Scenes.Child(place, "Pulse").AddComponent<ParticleSystem>() };
             Inspector.Fill(controller);
+            return place;
         }
     }
 }

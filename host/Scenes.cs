@@ -25,6 +25,7 @@ namespace Host
         {
             SceneManager.Register("MainScene", BuildMainScene);
             AnimalAssets.Register();
+            City.Register();
             Level.Register();
         }
 
@@ -71,7 +72,7 @@ namespace Host
             weather.globalDirectionalLight = Child(root, "Directional Light").AddComponent<Light>();
             foreach (WeatherManager.WeatherType type in new[] { WeatherManager.WeatherType.DAY, WeatherManager.WeatherType.GARAGE })
             {
-                weather.weatherInfos.Add(new WeatherManager.WeatherInfo { type = type, skyboxMaterial = new Material { name = type.ToString() } });
+                weather.weatherInfos.Add(new WeatherManager.WeatherInfo { type = type, skyboxMaterial = new Material { name = type.ToString() }, hasHalosAndLights = type == WeatherManager.WeatherType.DAY });
             }
 
             GameObject canvas = Child(root, "Canvas");

@@ -47,6 +47,8 @@ namespace UnityEngine
 
         public static void Frame(float dt = 1f / 60f)
         {
+            // What the host or a test destroyed between frames goes at the end of the frame before.
+            ProcessDestroys();
             Time.BeginFrame(dt);
             SceneManagement.SceneManager.ProcessPending();
             RunStarts();

@@ -1,0 +1,218 @@
+using System.Collections.Generic;
+using System.Linq;
+using Cars;
+using Gameplay.Collisions;
+using Maps.Elements;
+using Maps.Schemes;
+using States;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CityTests
+    {
+        static string Show(Play play, string name)
+        {
+            play.output.GetStringBuilder().Clear();
+            return play.Do("show " + name).output.ToString();
+        }
+
+        static Car[] Cars(string name)
+        {
+            return Object.FindObjectsOfType<Car>().Where(car => car.name == name).ToArray();
+        }
+
+        /// <summary>
+        /// The first live car of that name, once the player animal has hit it at that speed.
+        /// </summary>
+        static Car Hit(Play play, string name, float speed)
+        {
+            Car car = Cars(name)[0];
+            play.Do("collide Animal " + name + " " + speed);
+            return car;
+        }
+
+        static void AssertStopped(Car car)
+        {
+            Assert.False(car.simpleAIInput.enabled);
+            Assert.False(car.GetComponent<AudioSource>().isPlaying);
+        }
+
+        static bool Playing(string clip)
+        {
+            return Object.FindObjectsOfType<AudioSource>().Any(source => source.clip != null && source.clip.name == clip && source.isPlaying);
+        }
+
+        [Fact]
+        public void TheGroupNearTheCameraStreamsInAndDrivingAwaySwapsItAndDespawnsTheFarTraffic()
+        {
+            Play play = Play.ToLevel(1).Do("wait 3");
+            Assert.NotNull(GameObject.Find("Block0(Clone)"));
+            Assert.Null(GameObject.Find("Block1(Clone)"));
+            Assert.Empty(Object.FindObjectsOfType<Scheme>());
+            Assert.Equal(8, GameObject.Find("Block0(Clone)/Tile(Clone)/Combined Mesh").GetComponent<MeshFilter>().sharedMesh.vertexCount);
+            Assert.Null(GameObject.Find("Road"));
+            Assert.NotEmpty(Cars("SMALLCar(Clone)"));
+            Assert.NotNull(GameObject.Find("Person(Clone)"));
+
+            GameObject.Find("Animal").transform.position = new Vector3(0f, 0f, 200f);
+            play.Do("wait 5");
+            Assert.NotNull(GameObject.Find("Block1(Clone)"));
+            Assert.Null(GameObject.Find("Block0(Clone)"));
+            Assert.Empty(Cars("SMALLCar(Clone)"));
+            Assert.Null(GameObject.Find("Person(Clone)"));
+        }
+
+        [Fact]
+        public void AParkedCarHasItsSkeletonsConfigLookAndStartingDamages()
+        {
+            Play play = Play.ToLevel(1);
+            string shown = Show(play, "SedanSkeleton(Clone)");
+            Assert.Contains("wholeCarPercentageDamages: 0.1\n", shown.Replace("\r", ""));
+            Assert.Contains("isCarParked: True", shown);
+            Car[] parked = Cars("SedanSkeleton(Clone)");
+            Assert.Equal(new[] { "Hatchback(Clone)", "Truck(Clone)" }, parked.Select(car => car.mainRenderer.transform.parent.name));
+            Assert.All(parked, car => Assert.NotNull(car.skeletonConfig));
+        }
+
+        [Fact]
+        public void EachSpawnerDrivesItsSizesCarsAtItsSpeedsUpToItsMaximumAndAHitOneStops()
+        {
+            Play play = Play.ToLevel(1).Do("wait 8");
+            foreach (string size in new[] { "SMALL", "MEDIUM", "BIG" })
+            {
+                Car[] traffic = Cars(size + "Car(Clone)");
+                Assert.Equal(2, traffic.Length);
+                Assert.All(traffic, car => Assert.InRange(car.body.velocity.z, 7.9f, 10.1f));
+                Assert.All(traffic, car => Assert.True(car.transform.position.z > -35f && car.simpleAIInput.enabled));
+            }
+
+            Car hit = Hit(play, "SMALLCar(Clone)", 12f);
+            play.Do("wait 0.1");
+            AssertStopped(hit);
+        }
+
+        [Fact]
+        public void HitsDamageACarByTheRuleWithEffectsByStageAndEnoughExplodeIt()
+        {
+            Play play = Play.ToLevel(1).Do("wait 2");
+            Car car = Hit(play, "SedanSkeleton(Clone)", 12f);
+            // (12 - 2) / 20, 0.7 of it to the hit corner and 0.1 to each other, averaged.
+            Assert.Equal(0.1f + 0.5f / 4f, car.damages.wholeCarPercentageDamages, 3);
+            Assert.NotNull(car.damages.effectsParent.Find("Smoke(Clone)"));
+            Hit(play, "SedanSkeleton(Clone)", 22f);
+            play.Do("wait 0.1");
+            Assert.Null(car.damages.effectsParent.Find("Smoke(Clone)"));
+            Assert.NotNull(car.damages.effectsParent.Find("Fire(Clone)"));
+
+            Car driving = Hit(play, "SMALLCar(Clone)", 400f);
+            Assert.Equal(1f, driving.damages.wholeCarPercentageDamages);
+            Assert.NotNull(driving.damages.effectsParent.Find("Explosion(Clone)"));
+            Assert.True(Playing("CAR_EXPLODE"));
+            AssertStopped(driving);
+        }
+
+        [Fact]
+        public void AnAlarmFlashesForItsTimeAndADamagedCornerPutsOutItsLight()
+        {
+            Play play = Play.ToLevel(1).Do("wait 2");
+            Car alarm = Hit(play, "SedanSkeleton(Clone)", 4f);
+            Assert.True(alarm.carConfig.hasAlarm);
+            List<float> flashes = new List<float>();
+            for (int i = 0; i < 20; i++)
+            {
+                play.Do("wait 0.1");
+                flashes.Add(alarm.lights.rlFlare.color.r);
+            }
+            Assert.True(flashes.Max() - flashes.Min() > 0.2f);
+            play.Do("wait 2");
+            Assert.True(alarm.lights.rlFlare.color.r < 0.01f);
+
+            // The player comes at a driving car's front right.
+            Car driving = Cars("SMALLCar(Clone)")[0];
+            GameObject.Find("Animal").transform.position = driving.transform.position + new Vector3(2f, 0f, 2f);
+            Hit(play, "SMALLCar(Clone)", 12f);
+            play.Do("wait 0.1");
+            Assert.False(driving.lights.rrFlare.enabled);
+            Assert.True(driving.lights.rlFlare.enabled);
+        }
+
+        [Fact]
+        public void ADespawnerRemovesACarAndAHolePullsOneInWithoutFailingOnceItIsGone()
+        {
+            Play play = Play.ToLevel(1).Do("wait 3");
+            int failures = 0;
+            Application.logMessageReceived += (message, trace, type) => failures += type == LogType.Exception ? 1 : 0;
+            play.Do("trigger Despawner SMALLCar(Clone)").Do("wait 0.1");
+            Assert.Single(Cars("SMALLCar(Clone)"));
+
+            Car car = Cars("MEDIUMCar(Clone)")[0];
+            GameObject hole = GameObject.Find("Hole");
+            play.Do("trigger Hole MEDIUMCar(Clone)");
+            float distance = Vector3.Distance(car.transform.position, hole.transform.position);
+            play.Do("wait 0.5");
+            Assert.Equal(LayerMask.NameToLayer("Car Falling Into Hole"), car.gameObject.layer);
+            Assert.False(car.simpleAIInput.enabled);
+            Assert.True(Vector3.Distance(car.transform.position, hole.transform.position) < distance);
+            play.Do("trigger Despawner MEDIUMCar(Clone)").Do("wait 0.5");
+            Assert.True(car == null);
+            Assert.Equal(0, failures);
+        }
+
+        [Fact]
+        public void AGroupStandsInARingAWalkerWalksAHitPersonRunsOrDiesAndTheRoadBlockOpensForACar()
+        {
+            Play play = Play.ToLevel(1);
+            Mob[] people = Object.FindObjectsOfType<Mob>();
+            Vector3 ring = new Vector3(-15f, 0f, -10f);
+            Assert.All(people.Take(4), person => Assert.Equal(2f, Vector3.Distance(person.transform.position, ring), 3));
+            Assert.All(people.Take(4), person => Assert.Equal(Mob.AIMode.STANDING, person.mode));
+            Assert.Equal(Mob.AIMode.GO_FORWARD, people[4].mode);
+            Assert.True(people[4].GetComponent<Rigidbody>().velocity.magnitude > 1f);
+
+            play.Do("collide Animal Person(Clone) 5");
+            Assert.Equal(Mob.AIMode.RUNNING_AWAY, people[0].mode);
+            play.Do("press GameplayStateConnector.dashButton").Do("wait 0.1").Do("collide Animal Person(Clone) 5");
+            Assert.Equal(Mob.AIMode.DEAD, people[0].mode);
+            Assert.True(Playing("dieClip"));
+            play.Do("wait 1.5");
+            Assert.True(people[0] == null && people[1] != null);
+
+            Animator barrier = GameObject.Find("RoadBlockArea").GetComponentInChildren<Animator>();
+            play.Do("trigger RoadBlockArea Animal");
+            Assert.False(barrier.GetBool("opened"));
+            play.Do("trigger RoadBlockArea SedanSkeleton(Clone)");
+            Assert.True(barrier.GetBool("opened"));
+            play.Do("untrigger RoadBlockArea SedanSkeleton(Clone)");
+            Assert.False(barrier.GetBool("opened"));
+        }
+
+        [Fact]
+        public void KnockingDownTheQuestsElementsWinsTheQuestAndAnotherKindDoesNotCount()
+        {
+            Play play = Play.ToLevel(1);
+            play.Do("collide Animal BENCH(Clone) 5");
+            Assert.Equal(0f, GameObject.Find("BENCH(Clone)").transform.up.y, 3);
+            Assert.Contains("questProgress: 0/3", play.Do("wait 0.1").Shown());
+            GameObject animal = GameObject.Find("Animal");
+            foreach (HitController hydrant in Object.FindObjectsOfType<HitController>().Where(element => element.name == "HYDRANT(Clone)"))
+            {
+                Engine.SendCollision(animal, hydrant.gameObject, 5f);
+            }
+            Assert.Contains("questProgress: 3/3", play.Do("wait 0.1").Shown());
+            play.Do("wait 2");
+            Assert.True(Play.machine.IsCurrentStateA<SuccessState>());
+        }
+
+        [Fact]
+        public void ASwarmTurnsAtItsSpeed()
+        {
+            Play play = Play.ToLevel(1);
+            Transform swarm = GameObject.Find("Birds").transform;
+            float yaw = swarm.eulerAngles.y;
+            play.Do("wait 1");
+            Assert.Equal((yaw + 45f) % 360f, swarm.eulerAngles.y, 1);
+        }
+    }
+}
