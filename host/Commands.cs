@@ -117,7 +117,10 @@ namespace Host
                         output.WriteLine("  " + found.name + " " + found.position);
                     break;
                 case "show":
-                    Show();
+                    if (args.Length > 0)
+                        ShowObject(Named(line.Substring(5).Trim()));
+                    else
+                        Show();
                     break;
                 default:
                     throw new ArgumentException("unknown command " + command);
@@ -172,7 +175,8 @@ namespace Host
                 output.WriteLine("  player: " + animal.transform.position + " heading " + Number(animal.transform.eulerAngles.y)
                     + " speed " + Number(animal.velocityMagnitude) + (animal.isGrounded ? " grounded" : " in the air") + (animal.isDashing ? " dashing" : "")
                     + ", dash bar " + Number(level.connector.dashBarImage.fillAmount) + ", clip " + string.Join(" ", clips.Cast<AnimationState>().Where(clip => clips.IsPlaying(clip.name)).Select(clip => clip.name))
-                    + ", sounds " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null).Select(s => s.clip.name)));
+                    + ", sounds " + string.Join(" ", UnityEngine.Object.FindObjectsOfType<AudioSource>()
+                        .Where(s => s.isPlaying && s.clip != null && (s.GetComponentInParent<Animals.Animal>() == animal || s.name == "Sound")).Select(s => s.clip.name)));
                 QuestsStats stats = level.quests.stats;
                 output.WriteLine("  quest: " + level.quests.currentQuest.QuestDescription + ", jumped " + Number(stats.jumpedMeters) + " m, dances " + stats.dancesMade);
             }
@@ -190,6 +194,25 @@ namespace Host
                 }
                 else
                     ShowValue(field.Name, value);
+            }
+        }
+
+        /// <summary>
+        /// A live object's position, layer and whether active, and the plain values of the game's components on it.
+        /// </summary>
+        void ShowObject(GameObject shown)
+        {
+            output.WriteLine("  " + shown.name + " " + shown.transform.position + " layer " + shown.layer + (shown.activeInHierarchy ? " active" : " inactive"));
+            foreach (Component component in shown.GetComponents<Component>().Where(c => c.GetType().Assembly == typeof(StartGame).Assembly))
+            {
+                output.WriteLine("  " + component.GetType().Name);
+                foreach (MemberInfo member in component.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    FieldInfo field = member as FieldInfo;
+                    PropertyInfo property = member as PropertyInfo;
+                    if (field != null ? field.FieldType.IsValueType : property != null && property.PropertyType.IsValueType && property.GetIndexParameters().Length == 0)
+                        output.WriteLine("    " + member.Name + ": " + (field != null ? field.GetValue(component) : property.GetValue(component)));
+                }
             }
         }
 

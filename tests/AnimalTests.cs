@@ -167,16 +167,16 @@ namespace Game.Tests
         public void ClipsAndSoundsFollowSpeedAndJump()
         {
             Play play = Play.ToLevel(1).Do("wait 0.1");
-            Assert.Contains("clip Idle01, sounds CITY_TRAFFIC CAR_ENGINE", play.Shown());
+            Assert.Contains("clip Idle01, sounds CAR_ENGINE", play.Shown());
             play.Do("press GameplayStateConnector.runButton").Do("wait 1");
-            Assert.Contains("clip Run, sounds CITY_TRAFFIC CAR_ENGINE", play.Shown());
+            Assert.Contains("clip Run, sounds CAR_ENGINE", play.Shown());
 
             play.Do("release GameplayStateConnector.runButton").Do("click GameplayStateConnector.jumpButton").Do("untrigger Animal Ground").Do("wait 0.3");
-            Assert.Contains("clip Jump, sounds CITY_TRAFFIC ANIMAL_JUMP", play.Shown());
+            Assert.Contains("clip Jump, sounds ANIMAL_JUMP", play.Shown());
             play.Do("wait 1");
             Assert.Contains("clip , sounds", play.Shown());
             play.Do("trigger Animal Ground").Do("wait 8");
-            Assert.Contains("clip Idle01, sounds CITY_TRAFFIC CAR_ENGINE", play.Shown());
+            Assert.Contains("clip Idle01, sounds CAR_ENGINE", play.Shown());
         }
 
         [Fact]
