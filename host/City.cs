@@ -126,9 +126,13 @@ namespace Host
             }
             GameObject elementSpawner = Part(prefabs, "ElementSpawner", typeof(ElementSpawner));
             elementSpawner.GetComponent<ElementSpawner>().element = Element.BENCH;
-            for (int i = 0; i < 3; i++)
+            // Five quest elements of each kind, enough for the first levels' destroy quests.
+            foreach (Element kind in Enum.GetValues(typeof(Element)).Cast<Element>().Skip(1))
             {
-                Marker<QuestElementScheme>(block, elementSpawner, 6f, 4f + 4f * i).element = Element.HYDRANT;
+                for (int i = 0; i < 5; i++)
+                {
+                    Marker<QuestElementScheme>(block, elementSpawner, 4f + 2f * (int)kind, 4f + 4f * i).element = kind;
+                }
             }
             Marker<RandomElementScheme>(block, elementSpawner, 6f, 20f);
             Marker<TargetPlaceScheme>(block, Level.TargetPlace(prefabs, 6, Vector3.zero), -20f, 30f).special = Animals.Animations.AnimalAnimationController.SpecialSequence.PUSHUPS;

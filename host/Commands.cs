@@ -113,8 +113,13 @@ namespace Host
                     Set(args[0], line.Substring(line.IndexOf(args[0]) + args[0].Length).Trim());
                     break;
                 case "find":
-                    foreach (Transform found in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name.Contains(args[0])))
-                        output.WriteLine("  " + found.name + " " + found.position);
+                    // Several of one name are told apart as NAME[i], in this order.
+                    Transform[] live = UnityEngine.Object.FindObjectsOfType<Transform>();
+                    foreach (Transform found in live.Where(t => t.name.Contains(args[0])))
+                    {
+                        Transform[] namesakes = live.Where(t => t.name == found.name).ToArray();
+                        output.WriteLine("  " + found.name + (namesakes.Length > 1 ? "[" + Array.IndexOf(namesakes, found) + "]" : "") + " " + found.position);
+                    }
                     break;
                 case "show":
                     if (args.Length > 0)
@@ -316,9 +321,14 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// A live object by name, or "NAME[i]": the i-th of that name, as find lists them.
+        /// </summary>
         static GameObject Named(string name)
         {
-            GameObject found = GameObject.Find(name);
+            int index = name.EndsWith("]") ? int.Parse(name.Substring(name.LastIndexOf('[') + 1).TrimEnd(']')) : 0;
+            name = name.EndsWith("]") ? name.Substring(0, name.LastIndexOf('[')) : name;
+            GameObject found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ElementAtOrDefault(index);
             if (found == null)
             {
                 throw new ArgumentException("no live object " + name);

@@ -195,10 +195,9 @@ namespace Game.Tests
             play.Do("collide Animal BENCH(Clone) 5");
             Assert.Equal(0f, GameObject.Find("BENCH(Clone)").transform.up.y, 3);
             Assert.Contains("questProgress: 0/3", play.Do("wait 0.1").Shown());
-            GameObject animal = GameObject.Find("Animal");
-            foreach (HitController hydrant in Object.FindObjectsOfType<HitController>().Where(element => element.name == "HYDRANT(Clone)"))
+            for (int i = 0; i < 3; i++)
             {
-                Engine.SendCollision(animal, hydrant.gameObject, 5f);
+                play.Do("collide Animal HYDRANT(Clone)[" + i + "] 5");
             }
             Assert.Contains("questProgress: 3/3", play.Do("wait 0.1").Shown());
             play.Do("wait 2");
