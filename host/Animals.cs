@@ -133,11 +133,11 @@ namespace Host
             root.AddComponent<AnimalSkeleton>().skeletonConfigName = name;
             GameObject animal = Scenes.Child(root, "Animal");
             Rigidbody body = animal.AddComponent<Rigidbody>();
-            // The ground's friction, which the engine's physics would give.
             body.mass = 100f;
+            // The ground's friction, which the engine's physics would give.
             body.drag = 0.5f;
             animal.AddComponent<Collider>();
-            animal.AddComponent<Animal>().animalConfig = new AnimalInstanceConfig();
+            animal.AddComponent<Animal>();
             animal.AddComponent<AnimalPlayerInput>();
             animal.AddComponent<AnimalCamera>();
             animal.AddComponent<AnimalAnimationController>();

@@ -27,6 +27,8 @@ namespace Host
         // The damage stages: smoke, a fire darkening with damage, and the explosion.
         static readonly string[] EFFECTS = { "Smoke", "Fire", "Explosion" };
         static readonly float[] THRESHOLDS = { 0.2f, 0.4f, 0.9f };
+        // The street elements' kinds, NONE aside.
+        static readonly Element[] KINDS = Enum.GetValues(typeof(Element)).Cast<Element>().Skip(1).ToArray();
 
         static GameObject prefabs;
         static Skeleton skeleton;
@@ -50,7 +52,7 @@ namespace Host
                 Scenes.Child(look, "Body").AddComponent<SkinnedMeshRenderer>().sharedMaterials = Enumerable.Range(1, 4).Select(i => new Material { name = "Corner" + i }).ToArray();
                 Resources.Register("Visualisations/" + size + "/" + look.name, look);
             }
-            foreach (Element kind in Enum.GetValues(typeof(Element)).Cast<Element>().Skip(1))
+            foreach (Element kind in KINDS)
             {
                 GameObject element = Part(prefabs, kind.ToString(), typeof(Collider), typeof(HitController));
                 element.layer = LayerMask.NameToLayer("Destroyable");
@@ -91,9 +93,9 @@ namespace Host
         }
 
         /// <summary>
-        /// Two parked cars, a traffic spawner of each size, a group of people and a walker, three
-        /// hydrants for the quest and a bench, a target place, and the hole, despawner, road block and
-        /// swarm around the player's start.
+        /// Two parked cars, a traffic spawner of each size, a group of people and a walker, five
+        /// quest elements of each kind and a bench, a target place, and the hole, despawner, road
+        /// block and swarm around the player's start.
         /// </summary>
         static void FillBlock(GameObject block)
         {
@@ -127,7 +129,7 @@ namespace Host
             GameObject elementSpawner = Part(prefabs, "ElementSpawner", typeof(ElementSpawner));
             elementSpawner.GetComponent<ElementSpawner>().element = Element.BENCH;
             // Five quest elements of each kind, enough for the first levels' destroy quests.
-            foreach (Element kind in Enum.GetValues(typeof(Element)).Cast<Element>().Skip(1))
+            foreach (Element kind in KINDS)
             {
                 for (int i = 0; i < 5; i++)
                 {

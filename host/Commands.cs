@@ -257,8 +257,8 @@ namespace Host
         static T Live<T>(string path) where T : class
         {
             // "Type.field[i]": element i of an array field.
-            int index = path.EndsWith("]") ? int.Parse(path.Substring(path.IndexOf('[') + 1).TrimEnd(']')) : -1;
-            path = index < 0 ? path : path.Substring(0, path.IndexOf('['));
+            int index;
+            path = WithoutIndex(path, out index);
             object value = Member(path).GetValue(LiveComponent(path));
             value = index < 0 ? value : ((Array)value).GetValue(index);
             Component component = value as Component;
@@ -326,14 +326,23 @@ namespace Host
         /// </summary>
         static GameObject Named(string name)
         {
-            int index = name.EndsWith("]") ? int.Parse(name.Substring(name.LastIndexOf('[') + 1).TrimEnd(']')) : 0;
-            name = name.EndsWith("]") ? name.Substring(0, name.LastIndexOf('[')) : name;
-            GameObject found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ElementAtOrDefault(index);
+            int index;
+            name = WithoutIndex(name, out index);
+            GameObject found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ElementAtOrDefault(Math.Max(index, 0));
             if (found == null)
             {
                 throw new ArgumentException("no live object " + name);
             }
             return found;
+        }
+
+        /// <summary>
+        /// "NAME[i]" gives NAME and i; a plain name gives itself and -1.
+        /// </summary>
+        static string WithoutIndex(string text, out int index)
+        {
+            index = text.EndsWith("]") ? int.Parse(text.Substring(text.LastIndexOf('[') + 1).TrimEnd(']')) : -1;
+            return index < 0 ? text : text.Substring(0, text.LastIndexOf('['));
         }
 
         static string Number(float value)

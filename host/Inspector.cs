@@ -25,11 +25,11 @@ namespace Host
                 }
                 if (type == typeof(GameObject))
                 {
-                    field.SetValue(component, Child(component, field.Name));
+                    field.SetValue(component, Scenes.Child(component.gameObject, field.Name));
                 }
                 else if (typeof(Component).IsAssignableFrom(type) && (type.Assembly == typeof(Component).Assembly || IsGameUI(type)))
                 {
-                    Component child = Child(component, field.Name).AddComponent(type);
+                    Component child = Scenes.Child(component.gameObject, field.Name).AddComponent(type);
                     if (child is UnityEngine.UI.Selectable)
                     {
                         // A button or toggle draws itself with an image on its own object.
@@ -101,13 +101,6 @@ namespace Host
         static bool IsGameUI(Type type)
         {
             return type.Namespace == "GameUI" || type.Namespace == "States";
-        }
-
-        static GameObject Child(Component parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }
