@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using Common.Managers;
 using Common.Managers.States;
+using GameUI;
 using Gameplay;
 using States;
 using UnityEngine;
@@ -164,6 +165,9 @@ namespace Host
                 .GetField("stack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
             output.WriteLine("states: " + string.Join(" > ", stack.Select(s => s.GetType().Name)));
             output.WriteLine("coins: " + PlayerData.coins);
+            CommonUIManager common = UnityEngine.Object.FindObjectOfType<CommonUIManager>();
+            if (common != null)
+                output.WriteLine("top bar coins: " + common.topBar.coinsCounter.text.text);
             GUI.drawnLastFrame.ForEach(drawn => output.WriteLine("  " + drawn));
             State current = Current();
             FieldInfo connectorField = current == null ? null : current.GetType().GetField("connector");
@@ -203,11 +207,19 @@ namespace Host
         }
 
         /// <summary>
-        /// A live object's position, layer and whether active, and the plain values of the game's components on it.
+        /// A live object's position, rotation, layer and whether active, what the game sets on its lights, flares
+        /// and animator, and the plain values of the game's components on it.
         /// </summary>
         void ShowObject(GameObject shown)
         {
-            output.WriteLine("  " + shown.name + " " + shown.transform.position + " layer " + shown.layer + (shown.activeInHierarchy ? " active" : " inactive"));
+            output.WriteLine("  " + shown.name + " " + shown.transform.position + " rotation " + shown.transform.eulerAngles + " layer " + shown.layer + (shown.activeInHierarchy ? " active" : " inactive"));
+            foreach (Behaviour light in shown.GetComponents<Behaviour>().Where(c => c is Light || c is LensFlare))
+                output.WriteLine("  " + light.GetType().Name + (light.enabled ? " on " : " off ") + (light is Light ? ((Light)light).color : ((LensFlare)light).color));
+            foreach (Animator animator in shown.GetComponents<Animator>())
+            {
+                var bools = (Dictionary<string, bool>)typeof(Animator).GetField("bools", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(animator);
+                output.WriteLine("  Animator" + string.Concat(bools.Select(b => " " + b.Key + ": " + b.Value)));
+            }
             foreach (Component component in shown.GetComponents<Component>().Where(c => c.GetType().Assembly == typeof(StartGame).Assembly))
             {
                 output.WriteLine("  " + component.GetType().Name);

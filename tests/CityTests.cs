@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Cars;
 using Gameplay.Collisions;
 using Maps.Elements;
@@ -12,10 +14,20 @@ namespace Game.Tests
 {
     public class CityTests
     {
-        static string Show(Play play, string name)
+        /// <summary>
+        /// The number that the pattern's group matches in what `show NAME` prints.
+        /// </summary>
+        static float Shown(Play play, string name, string pattern)
         {
-            play.output.GetStringBuilder().Clear();
-            return play.Do("show " + name).output.ToString();
+            return float.Parse(Regex.Match(play.Shown(name), pattern).Groups[1].Value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A car's part as `show` names it: NAME[i] among the live objects of its name.
+        /// </summary>
+        static string Named(Component part)
+        {
+            return part.name + "[" + System.Array.IndexOf(Object.FindObjectsOfType<Transform>().Where(t => t.name == part.name).ToArray(), part.transform) + "]";
         }
 
         static Car[] Cars(string name)
@@ -68,7 +80,7 @@ namespace Game.Tests
         public void AParkedCarHasItsSkeletonsConfigLookAndStartingDamages()
         {
             Play play = Play.ToLevel(1);
-            string shown = Show(play, "SedanSkeleton(Clone)");
+            string shown = play.Shown("SedanSkeleton(Clone)");
             Assert.Contains("wholeCarPercentageDamages: 0.1\n", shown.Replace("\r", ""));
             Assert.Contains("isCarParked: True", shown);
             Car[] parked = Cars("SedanSkeleton(Clone)");
@@ -119,23 +131,26 @@ namespace Game.Tests
             Play play = Play.ToLevel(1).Do("wait 2");
             Car alarm = Hit(play, "SedanSkeleton(Clone)", 4f);
             Assert.True(alarm.carConfig.hasAlarm);
+            string flare = Named(alarm.lights.rlFlare);
             List<float> flashes = new List<float>();
             for (int i = 0; i < 20; i++)
             {
                 play.Do("wait 0.1");
-                flashes.Add(alarm.lights.rlFlare.color.r);
+                flashes.Add(Shown(play, flare, @"LensFlare on RGBA\(([\d.]+)"));
             }
             Assert.True(flashes.Max() - flashes.Min() > 0.2f);
             play.Do("wait 2");
-            Assert.True(alarm.lights.rlFlare.color.r < 0.01f);
+            string after = play.Shown(flare);
+            Assert.Contains("LensFlare off", after);
+            Assert.Equal(after, play.Do("wait 1").Shown(flare));
 
             // The player comes at a driving car's front right.
             Car driving = Cars("SMALLCar(Clone)")[0];
             GameObject.Find("Animal").transform.position = driving.transform.position + new Vector3(2f, 0f, 2f);
             Hit(play, "SMALLCar(Clone)", 12f);
             play.Do("wait 0.1");
-            Assert.False(driving.lights.rrFlare.enabled);
-            Assert.True(driving.lights.rlFlare.enabled);
+            Assert.Contains("LensFlare off", play.Shown(Named(driving.lights.rrFlare)));
+            Assert.Contains("LensFlare on", play.Shown(Named(driving.lights.rlFlare)));
         }
 
         [Fact]
@@ -179,13 +194,12 @@ namespace Game.Tests
             play.Do("wait 1.5");
             Assert.True(people[0] == null && people[1] != null);
 
-            Animator barrier = GameObject.Find("RoadBlockArea").GetComponentInChildren<Animator>();
             play.Do("trigger RoadBlockArea Animal");
-            Assert.False(barrier.GetBool("opened"));
+            Assert.DoesNotContain("opened: True", play.Shown("animator"));
             play.Do("trigger RoadBlockArea SedanSkeleton(Clone)");
-            Assert.True(barrier.GetBool("opened"));
+            Assert.Contains("Animator opened: True", play.Shown("animator"));
             play.Do("untrigger RoadBlockArea SedanSkeleton(Clone)");
-            Assert.False(barrier.GetBool("opened"));
+            Assert.Contains("Animator opened: False", play.Shown("animator"));
         }
 
         [Fact]
@@ -208,10 +222,9 @@ namespace Game.Tests
         public void ASwarmTurnsAtItsSpeed()
         {
             Play play = Play.ToLevel(1);
-            Transform swarm = GameObject.Find("Birds").transform;
-            float yaw = swarm.eulerAngles.y;
+            float yaw = Shown(play, "Birds", @"rotation \([\d.]+, ([\d.]+)");
             play.Do("wait 1");
-            Assert.Equal((yaw + 45f) % 360f, swarm.eulerAngles.y, 1);
+            Assert.Equal((yaw + 45f) % 360f, Shown(play, "Birds", @"rotation \([\d.]+, ([\d.]+)"), 0.2);
         }
     }
 }

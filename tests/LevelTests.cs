@@ -99,14 +99,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALongEnoughJumpWinsTheJumpQuestAndAShortOneDoesNot()
+        public void AfterTheTutorialALongEnoughJumpWinsTheJumpQuestAndAShortOneDoesNot()
         {
-            Play play = Play.ToLevel(2);
+            Play play = Play.ThroughTutorial().Do("click GarageStateConnector.playButton").Do("wait 1")
+                .Do("click ChooseQuestStateConnector.quest2").Do("click ChooseQuestStateConnector.playButton").Do("wait 3")
+                .Do("trigger Animal Ground");
             JumpQuest quest = (JumpQuest)quests.currentQuest;
 
             play.Do("click GameplayStateConnector.jumpButton").Do("untrigger Animal Ground").Do("wait 0.3");
             play.Do("trigger Animal Ground").Do("wait 1");
             Assert.True(Play.machine.IsCurrentStateA<GameplayState>());
+            Assert.DoesNotContain("Exception", play.output.ToString());
 
             int coins = PlayerData.coins;
             play.Do("click GameplayStateConnector.jumpButton").Do("untrigger Animal Ground").Do("wait 2");
@@ -114,6 +117,13 @@ namespace Game.Tests
             play.Do("wait 2");
             Assert.True(Play.machine.IsCurrentStateA<SuccessState>());
             Assert.Equal(coins + Mathf.FloorToInt(quest.GetReward()), PlayerData.coins);
+        }
+
+        [Fact]
+        public void TheDestroyQuestNamesBenchesAndOtherKindsInThePlural()
+        {
+            Assert.Contains("questText: DESTROY 5 BENCHES", Play.ToLevel(1, 2).Shown());
+            Assert.Equal("DESTROY 4 TRASH CANS", new DestroyElementsQuest(DestroyElementsQuest.Element.TRASH_CAN, 4, 0f).QuestDescription);
         }
 
         [Fact]

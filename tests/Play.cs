@@ -38,6 +38,16 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// From the garage, win the tutorial with one dance and take its reward: the garage is open again.
+        /// </summary>
+        public static Play ThroughTutorial()
+        {
+            return ToGarage().Do("click GarageStateConnector.playButton").Do("wait 3")
+                .Do("click TutorialStateConnector.startButton").Do("trigger Animal TargetPlace0").Do("wait 18")
+                .Do("click TutorialSuccessStateConnector.nextLevelButton").Do("wait 1");
+        }
+
+        /// <summary>
         /// With the tutorial and that many quests finished, from the garage (after doing what is given
         /// there): choose quest n (1 to 3), play, and land the player animal on the ground.
         /// </summary>
@@ -56,10 +66,13 @@ namespace Game.Tests
                 .Do("trigger Animal Ground");
         }
 
-        public string Shown()
+        /// <summary>
+        /// What `show` prints, or `show NAME` for a live object's name.
+        /// </summary>
+        public string Shown(string name = null)
         {
             output.GetStringBuilder().Clear();
-            Do("show");
+            Do(name == null ? "show" : "show " + name);
             return output.ToString();
         }
 

@@ -30,6 +30,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCoinsCounterCountsToEachNewTotal()
+        {
+            Play play = Play.ThroughTutorial().Do("wait 2");
+            Assert.Contains("coins: 50\ntop bar coins: 50\n", play.Shown());
+
+            PlayerData.coins = 250;
+            play.Do("click GarageStateConnector.upgradeButton").Do("click UpgradesStateConnector.jumpUpgradeButtonsGroup[0]").Do("wait 2");
+            Assert.Contains("top bar coins: 150\n", play.Shown());
+            play.Do("click TopBarController.addCoinsButton").Do("click AddCoinsStateConnector.watchButton").Do("wait 2");
+            Assert.True(PlayerData.coins > 150);
+            Assert.Contains("top bar coins: " + PlayerData.coins + "\n", play.Shown());
+        }
+
+        [Fact]
         public void BackPopsTheScreenUnlessTheScreenHasItsOwnTransition()
         {
             Play play = Play.ToTitle();

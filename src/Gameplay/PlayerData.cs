@@ -1,4 +1,6 @@
 using UnityEngine;
+using Common.Managers;
+using GameUI;
 
 namespace Gameplay
 {
@@ -19,7 +21,12 @@ namespace Gameplay
 		public static int coins
 		{
 			get { return PlayerPrefs.GetInt("coins", 0); }
-			set { PlayerPrefs.SetInt("coins", value); }
+			set
+			{
+				PlayerPrefs.SetInt("coins", value);
+				// Each change counts the top bar's counter to the new total.
+				Manager.Get<CommonUIManager>().RefreshTopBarCoins(false);
+			}
 		}
 
 		public static bool finishedTutorial

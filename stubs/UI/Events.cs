@@ -19,6 +19,12 @@ namespace UnityEngine.Events
 
         internal void Add(Delegate call) { if (call != null) Calls.Add(call); }
         internal void Remove(Delegate call) { Calls.Remove(call); }
+
+        // A listener whose target object has been destroyed is skipped, as in the engine.
+        internal IEnumerable<Delegate> Live()
+        {
+            foreach (Delegate call in Calls.ToArray()) if (!(call.Target is Object target) || target != null) yield return call;
+        }
     }
 
     // Listeners run in the order added (over a copy of the list, so they may add or remove listeners).
@@ -30,7 +36,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (Delegate call in Calls.ToArray()) ((UnityAction)call)();
+            foreach (Delegate call in Live()) ((UnityAction)call)();
         }
     }
 
@@ -41,7 +47,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            foreach (Delegate call in Calls.ToArray()) ((UnityAction<T0>)call)(arg0);
+            foreach (Delegate call in Live()) ((UnityAction<T0>)call)(arg0);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace UnityEngine
         static float Wrap(float degrees)
         {
             degrees %= 360f;
-            if (degrees < 0f) degrees += 360f;
+            if (degrees <= 0f) degrees += 360f;
             return degrees >= 360f ? degrees - 360f : degrees;
         }
 

@@ -38,7 +38,7 @@ namespace Gameplay.QuestTypes
 		/// </summary>
 		public override string QuestDescription
 		{
-			get { return "DESTROY " + count + " " + element.ToString().Replace('_', ' ') + (count == 1 ? "" : "S"); }
+			get { return "DESTROY " + count + " " + element.ToString().Replace('_', ' ') + (count == 1 ? "" : element == Element.BENCH ? "ES" : "S"); }
 		}
 	}
 }
