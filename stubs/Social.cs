@@ -9,7 +9,7 @@ namespace UnityEngine.SocialPlatforms
         bool authenticated { get; }
     }
 
-    public enum TimeScope { Today = 0, Week = 1, AllTime = 2 }
+    public enum TimeScope { AllTime = 2 }
 
     public class LocalUser : ILocalUser
     {

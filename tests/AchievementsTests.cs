@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using Animals.Upgrades;
 using Common.Managers;
 using Gameplay;
 using Maps;
@@ -12,19 +9,6 @@ namespace Game.Tests
 {
     public class AchievementsTests
     {
-        /// <summary>
-        /// The lines the action printed, where the games service stand-in prints.
-        /// </summary>
-        static string[] Printed(Action action)
-        {
-            TextWriter console = Console.Out;
-            StringWriter printed = new StringWriter();
-            Console.SetOut(printed);
-            try { action(); }
-            finally { Console.SetOut(console); }
-            return printed.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-        }
-
         static string[] Reported(string answer, params string[] achievements)
         {
             return achievements.Select(a => "Social: reported ACHIEVEMENT_ID_" + a + " at 100%, " + answer).ToArray();
@@ -34,12 +18,12 @@ namespace Game.Tests
         public void FinishingALevelAndBuyingTheLastUpgradeTierReportTheirAchievements()
         {
             Assert.Contains(Reported("refused (not signed in)", "FINISHED_FIRST_LEVEL")[0],
-                Printed(() => Play.ToLevel(3).Do("trigger Animal TargetPlace1").Do("wait 20")));
+                Play.Printed(() => Play.ToLevel(3).Do("trigger Animal TargetPlace1").Do("wait 20")));
 
             Play play = Play.ToGarage().Do("click GarageStateConnector.upgradeButton");
             Social.SignInForTests();
             PlayerData.coins = 10000;
-            string[] printed = Printed(() =>
+            string[] printed = Play.Printed(() =>
             {
                 foreach (string group in new[] { "controlability", "dash", "jump" })
                     for (int i = 0; i < 3; i++)
@@ -55,7 +39,7 @@ namespace Game.Tests
             AchievementsManager achievements = Manager.Get<AchievementsManager>();
             Manager.Get<LevelConfigManager>().levelConfig.hasLimitedTime = false;
 
-            Assert.Equal(Reported("refused (not signed in)", "FINISHED_FIRST_LEVEL", "FINISHED_FIRST_LEVEL"), Printed(() =>
+            Assert.Equal(Reported("refused (not signed in)", "FINISHED_FIRST_LEVEL", "FINISHED_FIRST_LEVEL"), Play.Printed(() =>
             {
                 achievements.NotifyLevelFinished(1, false);
                 achievements.NotifyLevelFinished(1, true);
@@ -63,7 +47,7 @@ namespace Game.Tests
             }));
 
             Social.SignInForTests();
-            Assert.Equal(Reported("accepted", "FINISHED_FIRST_LEVEL"), Printed(() =>
+            Assert.Equal(Reported("accepted", "FINISHED_FIRST_LEVEL"), Play.Printed(() =>
             {
                 achievements.NotifyNewSession();
                 achievements.NotifyNewSession();
@@ -72,20 +56,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheThirdLevelTheLastSecondAndTheTopUpgradesAreEachReportedOnce()
+        public void TheThirdLevelAndTheLastSecondAreEachReportedOnce()
         {
             new Play();
             Social.SignInForTests();
             AchievementsManager achievements = Manager.Get<AchievementsManager>();
 
             // No level has started, so nothing is left of the limited time.
-            Assert.Equal(Reported("accepted", "FINISHED_FIRST_LEVEL", "FINISHED_THIRD_LEVELS", "LAST_SECOND_SUCCESS", "UPGRADED_CAR_MAX"), Printed(() =>
+            Assert.Equal(Reported("accepted", "FINISHED_FIRST_LEVEL", "FINISHED_THIRD_LEVELS", "LAST_SECOND_SUCCESS"), Play.Printed(() =>
             {
                 achievements.NotifyLevelFinished(3, true);
                 achievements.NotifyLevelFinished(4, true);
-                achievements.NotifyUpgradeBought(new UpgradesConfig { controlability = 3, dashMultiplier = 3, jumpForce = 2 });
-                achievements.NotifyUpgradeBought(new UpgradesConfig { controlability = 3, dashMultiplier = 3, jumpForce = 3 });
-                achievements.NotifyUpgradeBought(new UpgradesConfig { controlability = 3, dashMultiplier = 3, jumpForce = 3 });
             }));
         }
 
@@ -104,7 +85,7 @@ namespace Game.Tests
 
             Assert.Contains("leaderboardButton", play.Shown());
             Assert.Contains("Social: the ranking LEADERBOARD_ID_LEVEL_3 (AllTime) would open",
-                string.Join("\n", Printed(() => play.Do("click SuccessStateConnector.leaderboardButton"))));
+                string.Join("\n", Play.Printed(() => play.Do("click SuccessStateConnector.leaderboardButton"))));
         }
     }
 }

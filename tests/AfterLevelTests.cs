@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Managers;
-using Common.Model;
 using Gameplay;
 using Host;
 using States;
@@ -14,26 +13,9 @@ namespace Game.Tests
     /// </summary>
     public class AfterLevelTests
     {
-        static QuestsManager quests
-        {
-            get { return Manager.Get<QuestsManager>(); }
-        }
-
         static ModelManager model
         {
             get { return Manager.Get<ModelManager>(); }
-        }
-
-        /// <summary>
-        /// The model as a settings server would send it: the module's defaults with these values.
-        /// </summary>
-        static void Model(ModelModule module, params (string key, int value)[] values)
-        {
-            ModelDescription description = new ModelDescription();
-            module.FillModelDescription(description);
-            foreach (var (key, value) in values)
-                description.defaults[key] = value;
-            module.settings = new ModelSettings(description.defaults);
         }
 
         /// <summary>
@@ -67,23 +49,23 @@ namespace Game.Tests
             // After one quest a quest pays 62.5.
             Play play = Won();
             string shown = play.Shown();
-            Assert.Contains("timeGameObject: " + RankingsHelper.FormatTime(Mathf.CeilToInt(quests.secondsLeft)), shown);
+            Assert.Contains("timeGameObject: " + RankingsHelper.FormatTime(Mathf.CeilToInt(Play.quests.secondsLeft)), shown);
             Assert.DoesNotContain("coinsGameObject: 62", shown);
             Assert.DoesNotContain("leaderboardButton", shown);
 
             play.Do("wait 1");
             Assert.Contains("coinsGameObject: 62", play.Shown());
             Assert.Equal(62, PlayerData.coins);
-            Assert.Equal(2, quests.GetQuestsCompletedCount());
-            Assert.Equal(quests.currentQuest.Id, quests.stats.QuestHistory()[1]);
+            Assert.Equal(2, Play.quests.GetQuestsCompletedCount());
+            Assert.Equal(Play.quests.currentQuest.Id, Play.quests.stats.QuestHistory()[1]);
         }
 
         [Fact]
         public void NextGoesToTheGarageThroughRateUsAndUnderTheDidYouKnowPopupAsTheModelSays()
         {
             Play play = Won();
-            Model(model.levelBasedRateUs, ("rateus.firstlevel", 2));
-            Model(model.popupConfig, ("popup.didyouknow.success.every", 2));
+            Play.Model(model.levelBasedRateUs, ("rateus.firstlevel", 2));
+            Play.Model(model.popupConfig, ("popup.didyouknow.success.every", 2));
 
             play.Do("click SuccessStateConnector.nextLevelButton");
             Assert.Equal("states: SuccessState > RateUsState", States(play));
@@ -113,7 +95,7 @@ namespace Game.Tests
         public void FailureShowsThePricesByTheCompletedCountAndTheFirstPopupDue()
         {
             Play play = Play.ToLevel(1, 1);
-            Model(model.popupConfig, ("popup.didyouknow.failure.every", 0), ("popup.isyourcarslow.failure.every", 1), ("popup.youfailedbadly.failure.every", 1));
+            Play.Model(model.popupConfig, ("popup.didyouknow.failure.every", 0), ("popup.isyourcarslow.failure.every", 1), ("popup.youfailedbadly.failure.every", 1));
             play.Do("wait 61");
             Assert.Equal("states: FailureState > IsYourCarSlowPopupState", States(play));
 
@@ -131,7 +113,7 @@ namespace Game.Tests
             Animals.Animal failed = Object.FindObjectOfType<Animals.Animal>();
 
             Assert.Contains("jumped 0.0 m", play.Do("click FailureStateConnector.restartButton").Do("wait 3").Shown());
-            Assert.InRange(quests.secondsLeft, 57f, 60f);
+            Assert.InRange(Play.quests.secondsLeft, 57f, 60f);
             Assert.NotSame(failed, Assert.Single(Object.FindObjectsOfType<Animals.Animal>()));
         }
 
@@ -142,14 +124,14 @@ namespace Game.Tests
             Assert.True(Play.machine.IsCurrentStateA<AddCoinsState>());
             play.Do("click TopBarController.backButton");
 
-            float jumped = quests.stats.jumpedMeters;
+            float jumped = Play.quests.stats.jumpedMeters;
             Animals.Animal animal = Object.FindObjectOfType<Animals.Animal>();
             PlayerData.coins = 70;
             play.Do("click FailureStateConnector.buyButton").Do("wait 1");
             Assert.Equal(20, PlayerData.coins);
             Assert.True(Play.machine.IsCurrentStateA<GameplayState>());
-            Assert.Equal(jumped, quests.stats.jumpedMeters);
-            Assert.InRange(quests.secondsLeft, 58f, 60f);
+            Assert.Equal(jumped, Play.quests.stats.jumpedMeters);
+            Assert.InRange(Play.quests.secondsLeft, 58f, 60f);
             Assert.Same(animal, Object.FindObjectOfType<Animals.Animal>());
         }
 
@@ -160,7 +142,7 @@ namespace Game.Tests
             PlayerData.coins = 130;
             play.Do("click FailureStateConnector.skipButton").Do("wait 1");
             Assert.Equal(30, PlayerData.coins);
-            Assert.Equal(1, quests.GetQuestsCompletedCount());
+            Assert.Equal(1, Play.quests.GetQuestsCompletedCount());
             Assert.True(Play.machine.IsCurrentStateA<GarageState>());
 
             // The next failure.
@@ -173,7 +155,7 @@ namespace Game.Tests
         public void PopupsPayTheModelsAdValuesAndReturnBelow()
         {
             Play play = Play.ToGarage();
-            Model(model.adCoinsValues, ("coins.rewardedad", 7), ("coins.fakerewardedad", 3));
+            Play.Model(model.adCoinsValues, ("coins.rewardedad", 7), ("coins.fakerewardedad", 3));
 
             Play.machine.PushState<DidYouKnowPopupState>();
             play.Do("click DidYouKnowPopupStateConnector.getCoinsButton");

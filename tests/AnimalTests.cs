@@ -27,11 +27,6 @@ namespace Game.Tests
             return new Vector3(turn.x, turn.y, turn.z).magnitude;
         }
 
-        static QuestsStats stats
-        {
-            get { return Common.Managers.Manager.Get<QuestsManager>().stats; }
-        }
-
         [Fact]
         public void ThrottleSpeedsUpAlongTheHeadingOnlyAtFullInputAndLettingGoSlowsDown()
         {
@@ -108,11 +103,11 @@ namespace Game.Tests
             Assert.InRange(animal.body.velocity.y, 8.5f, 10f);
             play.Do("wait 0.5");
             Assert.True(animal.transform.position.y > 2f);
-            Assert.True(stats.jumpedMeters > 2f);
+            Assert.True(Play.quests.stats.jumpedMeters > 2f);
             Assert.Contains("in the air", play.Shown());
 
             play.Do("trigger Animal Ground").Do("wait 0.1");
-            Assert.Equal(0f, stats.jumpedMeters);
+            Assert.Equal(0f, Play.quests.stats.jumpedMeters);
             float landed = animal.transform.position.y;
             play.Do("key Space on").Do("wait 0.02").Do("untrigger Animal Ground").Do("key Space off").Do("wait 0.3");
             Assert.True(animal.transform.position.y > landed + 1f);
@@ -213,9 +208,9 @@ namespace Game.Tests
             Assert.True(confetti.isPlaying);
 
             play.Do("wait 11");
-            Assert.Equal(0, stats.dancesMade);
+            Assert.Equal(0, Play.quests.stats.dancesMade);
             play.Do("wait 2");
-            Assert.Equal(1, stats.dancesMade);
+            Assert.Equal(1, Play.quests.stats.dancesMade);
             Assert.True(animal.playerInput.enabled);
             Assert.Empty(GameObject.Find("sombrero spot").transform.Cast<Transform>());
             Assert.False(confetti.isPlaying);

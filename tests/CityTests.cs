@@ -3,12 +3,17 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Cars;
+using Cars.Skeletons;
+using Common.Managers;
+using Gameplay;
 using Gameplay.Collisions;
+using Gameplay.QuestTypes;
 using Maps.Elements;
 using Maps.Schemes;
 using States;
 using UnityEngine;
 using Xunit;
+using Element = Gameplay.QuestTypes.DestroyElementsQuest.Element;
 
 namespace Game.Tests
 {
@@ -157,8 +162,6 @@ namespace Game.Tests
         public void ADespawnerRemovesACarAndAHolePullsOneInWithoutFailingOnceItIsGone()
         {
             Play play = Play.ToLevel(1).Do("wait 3");
-            int failures = 0;
-            Application.logMessageReceived += (message, trace, type) => failures += type == LogType.Exception ? 1 : 0;
             play.Do("trigger Despawner SMALLCar(Clone)").Do("wait 0.1");
             Assert.Single(Cars("SMALLCar(Clone)"));
 
@@ -172,7 +175,7 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(car.transform.position, hole.transform.position) < distance);
             play.Do("trigger Despawner MEDIUMCar(Clone)").Do("wait 0.5");
             Assert.True(car == null);
-            Assert.Equal(0, failures);
+            Assert.Equal(0, play.exceptions);
         }
 
         [Fact]
@@ -225,6 +228,81 @@ namespace Game.Tests
             float yaw = Shown(play, "Birds", @"rotation \([\d.]+, ([\d.]+)");
             play.Do("wait 1");
             Assert.Equal((yaw + 45f) % 360f, Shown(play, "Birds", @"rotation \([\d.]+, ([\d.]+)"), 0.2);
+        }
+
+        /// <summary>
+        /// Plays the player animal's part: tells the HitController of what it collides with.
+        /// </summary>
+        class Hitter : MonoBehaviour
+        {
+            void OnCollisionEnter(Collision collision)
+            {
+                collision.transform.GetComponentInParent<HitController>().TriggerHit(collision);
+            }
+        }
+
+        [Fact]
+        public void ElementsArePutUpKnockedDownOnceAndCountedOnlyFromAQuestSpawnerOfTheQuestKind()
+        {
+            Play play = new Play();
+            foreach (Element kind in new[] { Element.HYDRANT, Element.BENCH })
+            {
+                GameObject prefab = new GameObject(kind.ToString());
+                prefab.AddComponent<HitController>();
+                Resources.Register("Elements/" + kind, prefab);
+            }
+            QuestsManager quests = Manager.Get<QuestsManager>();
+            quests.SetQuest(new DestroyElementsQuest(Element.HYDRANT, 2, 10f));
+            var spawners = new[] { (Element.HYDRANT, true), (Element.HYDRANT, false), (Element.BENCH, true) }.Select((s, i) =>
+            {
+                ElementSpawner spawner = new GameObject("Spawner").AddComponent<ElementSpawner>();
+                (spawner.element, spawner.isQuestSpawner) = s;
+                spawner.transform.position = new Vector3(i * 3f, 0f, 5f);
+                return spawner;
+            }).ToArray();
+            play.Do("wait 0.1");
+
+            GameObject hitter = new GameObject("Hitter");
+            hitter.AddComponent<Collider>();
+            hitter.AddComponent<Hitter>();
+            foreach (ElementSpawner spawner in spawners.Append(spawners[0]))
+            {
+                Transform element = spawner.transform.GetChild(0);
+                Assert.Equal(spawner.element + "(Clone)", element.name);
+                Engine.SendCollision(hitter, element.gameObject, 5f);
+                Assert.Equal(0f, element.up.y, 3);
+            }
+            Assert.Equal(new[] { Element.HYDRANT }, quests.stats.destroyedElements);
+        }
+
+        [Fact]
+        public void ARandomVisualisationIsAnyOfThatSize()
+        {
+            Engine.Reset();
+            foreach (string path in new[] { "MEDIUM/Van", "MEDIUM/Bus", "SMALL/Mini" })
+            {
+                Resources.Register("Visualisations/" + path, new GameObject(path.Split('/')[1]));
+            }
+
+            IEnumerable<string> picked = Enumerable.Range(0, 20).Select(_ => VisualisationsLoader.GetRandomVisualisation(VisualisationsLoader.Size.MEDIUM).name);
+
+            Assert.Equal(new[] { "Bus", "Van" }, picked.Distinct().OrderBy(n => n));
+            Assert.Null(VisualisationsLoader.GetRandomVisualisation(VisualisationsLoader.Size.BIG));
+        }
+
+        [Fact]
+        public void AHoleTakesACarWithoutABodyWithoutFailing()
+        {
+            Play play = new Play();
+            GameObject hole = new GameObject("Hole");
+            hole.AddComponent<Hole>();
+            GameObject car = new GameObject("Car");
+            car.AddComponent<Collider>();
+            car.AddComponent<Car>();
+            Engine.SendTrigger(hole, car, true);
+
+            play.Do("wait 0.1");
+            Assert.Equal(0, play.exceptions);
         }
     }
 }

@@ -1,6 +1,10 @@
+using System;
 using System.IO;
 using Common.Managers;
+using Common.Model;
+using Gameplay;
 using Host;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,12 +18,15 @@ namespace Game.Tests
     {
         public readonly StringWriter output = new StringWriter();
         public readonly Commands commands;
+        // The exceptions logged since the world was made, as the engine logs one raised in a frame.
+        public int exceptions;
 
         public Play()
         {
             commands = new Commands(output);
-            UnityEngine.PlayerPrefs.DeleteAll();
+            PlayerPrefs.DeleteAll();
             commands.Boot();
+            Application.logMessageReceived += (message, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
         }
 
         public static Play ToTitle()
@@ -85,6 +92,36 @@ namespace Game.Tests
         public static StateMachineManager machine
         {
             get { return Manager.Get<StateMachineManager>(); }
+        }
+
+        public static QuestsManager quests
+        {
+            get { return Manager.Get<QuestsManager>(); }
+        }
+
+        /// <summary>
+        /// The lines the action printed, where the log and the games service stand-in print.
+        /// </summary>
+        public static string[] Printed(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return printed.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>
+        /// The model as a settings server would send it: the module's defaults with these values.
+        /// </summary>
+        public static void Model(ModelModule module, params (string key, int value)[] values)
+        {
+            ModelDescription description = new ModelDescription();
+            module.FillModelDescription(description);
+            foreach (var (key, value) in values)
+                description.defaults[key] = value;
+            module.settings = new ModelSettings(description.defaults);
         }
     }
 }

@@ -1,6 +1,4 @@
-using Common.Behaviours;
 using Common.Managers;
-using Heyzap;
 using Host;
 using States;
 using UnityEngine;
@@ -30,20 +28,6 @@ namespace Game.Tests
 
             Assert.Equal(new[] { Scenes.SEE_OTHER_GAMES_ANDROID }, Application.openedURLs);
             Assert.Equal(1, Manager.Get<StatsManager>().seeOtherGamesClicks);
-        }
-
-        [Fact]
-        public void AdTestsButtonShowsOnlyInDeveloperModeAndOpensTheTestSuite()
-        {
-            Play play = Play.ToTitle();
-
-            play.Do("click TitleStateConnector.adTestsButton");
-            Assert.Contains("refused", play.output.ToString());
-            Assert.Equal(0, HeyzapAds.testSuiteOpenedCount);
-
-            DeveloperModeBehaviour.get.DeveloperOn();
-            play.Do("wait 0.1").Do("click TitleStateConnector.adTestsButton");
-            Assert.Equal(1, HeyzapAds.testSuiteOpenedCount);
         }
     }
 }

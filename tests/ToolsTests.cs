@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Common;
@@ -24,38 +23,23 @@ namespace Game.Tests
             return Play.ToTitle().Do("click TopBarController.settingsButton").Do("click SettingsStateConnector.testsButton").Do("wait 0.1");
         }
 
-        static string Show(Play play)
-        {
-            int from = play.output.GetStringBuilder().Length;
-            return play.Do("show").output.ToString().Substring(from);
-        }
-
-        static string Console(Action run)
-        {
-            TextWriter was = System.Console.Out;
-            StringWriter console = new StringWriter();
-            System.Console.SetOut(console);
-            try { run(); } finally { System.Console.SetOut(was); }
-            return console.ToString();
-        }
-
         [Fact]
         public void SettingsOpenTheTestsWindowOverTheCanvasAndReturnHidesIt()
         {
             Play play = OpenTestsWindow();
 
-            string shown = Show(play);
+            string shown = play.Shown();
             foreach (string button in new[] { "RETURN", "Activate Developer Mode", "Track position", "logs", "heyzap ads" })
                 Assert.Contains("  button: " + button + "\n", shown);
             Assert.Same(Manager.Get<CanvasManager>().canvas.transform, TestsWindow.get.transform.parent);
             play.Do("gui RETURN").Do("wait 0.1");
             Assert.False(TestsWindow.get.visible);
-            Assert.DoesNotContain("button:", Show(play));
+            Assert.DoesNotContain("button:", play.Shown());
 
             // The hidden window is kept, so opening again shows the same one.
             play.Do("click SettingsStateConnector.testsButton").Do("wait 0.1");
             Assert.Single(UnityEngine.Object.FindObjectsOfType<TestsWindow>());
-            Assert.Contains("button: RETURN", Show(play));
+            Assert.Contains("button: RETURN", play.Shown());
         }
 
         [Fact]
@@ -65,7 +49,7 @@ namespace Game.Tests
             Assert.False(DeveloperModeBehaviour.get.isDeveloper);
 
             play.Do("gui Activate Developer Mode").Do("wait 0.1");
-            Assert.Contains("button: Activated", Show(play));
+            Assert.Contains("button: Activated", play.Shown());
             play.Do("gui RETURN").Do("click SettingsStateConnector.returnButton").Do("wait 0.1");
             play.Do("click TitleStateConnector.adTestsButton");
             Assert.Equal(1, HeyzapAds.testSuiteOpenedCount);
@@ -78,7 +62,7 @@ namespace Game.Tests
             Assert.Empty(HZIncentivizedAd.showRequests);
 
             play.commands.Boot();
-            Assert.Contains("  adTestsButton\n", Show(play.Do("wait 9")));
+            Assert.Contains("  adTestsButton\n", play.Do("wait 9").Shown());
         }
 
         [Fact]
@@ -97,11 +81,11 @@ namespace Game.Tests
             for (int i = 0; i <= 100; i++)
                 Debug.Log("line " + i);
             play.Do("gui logs").Do("wait 0.1");
-            string[] labels = Show(play).Split('\n').Where(line => line.StartsWith("  label: ")).ToArray();
+            string[] labels = play.Shown().Split('\n').Where(line => line.StartsWith("  label: ")).ToArray();
             Assert.Equal(Enumerable.Range(1, 100).Select(i => "  label: Log: line " + i), labels);
 
             play.Do("gui Clear").Do("wait 0.1");
-            Assert.DoesNotContain("label:", Show(play));
+            Assert.DoesNotContain("label:", play.Shown());
         }
 
         [Fact]
@@ -112,30 +96,24 @@ namespace Game.Tests
             TestsWindow.AddTrackPositionCallback(heard.Add);
 
             play.Do("gui Track position").Do("wait 0.1");
-            Assert.Contains("button: Stop tracking", Show(play));
+            Assert.Contains("button: Stop tracking", play.Shown());
             play.Do("gui Stop tracking").Do("wait 0.1");
 
-            Assert.Contains("button: Track position", Show(play));
+            Assert.Contains("button: Track position", play.Shown());
             Assert.Equal(new[] { true, false }, heard);
         }
 
         [Fact]
         public void WaterfallStepsAreDisabledByDefaultAndRegisteredInTheModelsOrder()
         {
-            string logged = Console(() => new Play());
+            string[] logged = Play.Printed(() => new Play());
             foreach (AdWaterfallType type in Enum.GetValues(typeof(AdWaterfallType)))
                 foreach (string step in new[] { "TAPJOY_WITH_FLOOR", "HEYZAP", "TAPJOY_WITHOUT_FLOOR", "ADMOB", "APPODEAL" })
                     Assert.Contains("IDENTIFIER " + type + " " + step + " IS DISABLED", logged);
             Assert.False(Manager.Get<HeyzapManagerV2>().enabled);
 
             AdWaterfallOrdersModule module = Manager.Get<ModelManager>().adWaterfallOrders;
-            Common.Model.ModelDescription model = new Common.Model.ModelDescription();
-            module.FillModelDescription(model);
-            model.defaults["waterfall.interstitial.heyzap"] = 2;
-            model.defaults["waterfall.rewarded.heyzap"] = 0;
-            model.defaults["waterfall.banner.heyzap"] = 1;
-            model.defaults["waterfall.banner.admob"] = 0;
-            module.settings = new Common.Model.ModelSettings(model.defaults);
+            Play.Model(module, ("waterfall.interstitial.heyzap", 2), ("waterfall.rewarded.heyzap", 0), ("waterfall.banner.heyzap", 1), ("waterfall.banner.admob", 0));
             module.OnModelDownloaded();
 
             var steps = (List<AdWaterfallStepInfo>)typeof(AdWaterfall).GetField("steps", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AdWaterfall.get);
@@ -193,7 +171,7 @@ namespace Game.Tests
         {
             Play play = new Play();
 
-            string logged = Console(() =>
+            string[] logged = Play.Printed(() =>
             {
                 TimeSpanLogger.Begin();
                 TimeSpanLogger.Begin();
@@ -206,7 +184,7 @@ namespace Game.Tests
                 TimeSpanLogger.End("whole");
             });
 
-            Assert.Equal("TimeSpanLogger: inner took 0m 0s 250ms\nTimeSpanLogger: outer took 0m 1s 750ms\n", logged);
+            Assert.Equal(new[] { "TimeSpanLogger: inner took 0m 0s 250ms", "TimeSpanLogger: outer took 0m 1s 750ms" }, logged);
         }
     }
 }

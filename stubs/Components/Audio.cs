@@ -26,7 +26,7 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup;
 
         bool playing, paused;
-        float startRealTime, startOffset, oneShotEnd;
+        float startRealTime, startOffset;
 
         float Played { get { return startOffset + (Time.realtimeSinceStartup - startRealTime) * System.Math.Abs(pitch); } }
 
@@ -34,9 +34,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!isActiveAndEnabled) return false;
-                if (playing && !paused && (loop || clip == null || clip.length <= 0f || Played < clip.length)) return true;
-                return Time.realtimeSinceStartup < oneShotEnd;
+                return isActiveAndEnabled && playing && !paused && (loop || clip == null || clip.length <= 0f || Played < clip.length);
             }
         }
 
@@ -64,7 +62,7 @@ namespace UnityEngine
         public void Stop()
         {
             playing = paused = false;
-            startOffset = oneShotEnd = 0f;
+            startOffset = 0f;
         }
 
         void OnEnable()

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class StandIns
     {
-        // For a fresh world (Engine.Reset, or a test's setup): default render settings, Random
+        // For a fresh world (Engine.Reset): default render settings, Random
         // seeded with 0, no queued GUI clicks, a signed-out local user, a fresh ad SDK.
         public static void Reset()
         {

@@ -381,7 +381,7 @@ namespace UnityEngine
         static float MassOf(GameObject go)
         {
             Rigidbody body = go.GetComponentInParent<Rigidbody>();
-            return body != null && !body.isKinematic ? body.mass : float.PositiveInfinity;
+            return body != null ? body.mass : float.PositiveInfinity;
         }
 
         // The object itself and, as the engine does, the object of the Rigidbody it belongs to.

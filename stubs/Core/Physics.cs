@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1 }
 
@@ -16,7 +16,6 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public float maxAngularVelocity = 7f;
         public Vector3 centerOfMass;
-        public bool isKinematic;
         // The velocity changes of the forces added since the last physics step, applied by that step.
         Vector3 addedVelocity, addedAngularVelocity;
 
@@ -30,19 +29,11 @@ namespace UnityEngine
 
         Vector3 Change(Vector3 amount, ForceMode mode)
         {
-            if (isKinematic) return Vector3.zero;
-            switch (mode)
-            {
-                case ForceMode.Impulse: return amount / mass;
-                case ForceMode.VelocityChange: return amount;
-                case ForceMode.Acceleration: return amount * Time.fixedDeltaTime;
-                default: return amount / mass * Time.fixedDeltaTime;
-            }
+            return mode == ForceMode.Impulse ? amount / mass : amount / mass * Time.fixedDeltaTime;
         }
 
         internal void Step(float dt)
         {
-            if (isKinematic) return;
             velocity += addedVelocity;
             angularVelocity += addedAngularVelocity;
             addedVelocity = addedAngularVelocity = Vector3.zero;

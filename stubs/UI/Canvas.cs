@@ -1,12 +1,7 @@
-// Stand-in for UnityEngine's Canvas, CanvasGroup and RectOffset: settings kept as set; CanvasGroup.interactable gates the Selectables under it.
+// Stand-in for UnityEngine's Canvas and RectOffset: settings kept as set.
 namespace UnityEngine
 {
     public class Canvas : Behaviour { }
-
-    public class CanvasGroup : Behaviour
-    {
-        public bool interactable = true;
-    }
 
     [System.Serializable]
     public class RectOffset

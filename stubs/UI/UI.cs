@@ -38,15 +38,7 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
 
-        // Interactable, and not switched off by an enabled CanvasGroup on it or above it.
-        public bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                    if (g.enabled && !g.interactable) return false;
-            return true;
-        }
+        public bool IsInteractable() { return interactable; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -87,7 +79,7 @@ namespace UnityEngine.UI
         }
 
         // Setting a new value raises onValueChanged. Turning on inside a group turns the group's
-        // other toggles off; the last one on can't be turned off unless the group allows it.
+        // other toggles off; the last one on can't be turned off.
         public bool isOn
         {
             get { return m_IsOn; }
@@ -95,7 +87,7 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (m_Group != null && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+                if (m_Group != null && IsActive() && (m_IsOn || !m_Group.AnyTogglesOn()))
                 {
                     m_IsOn = true;
                     m_Group.NotifyToggleOn(this);
@@ -118,8 +110,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
-
         internal readonly List<Toggle> toggles = new List<Toggle>();
 
         internal void Register(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }

@@ -53,7 +53,6 @@ namespace UnityEngine
             while (keyArray[i].time < time) i++;
             Keyframe k0 = keyArray[i - 1], k1 = keyArray[i];
             float dt = k1.time - k0.time;
-            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
             float t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
             return (2f * t3 - 3f * t2 + 1f) * k0.value + (t3 - 2f * t2 + t) * dt * k0.outTangent
                 + (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
