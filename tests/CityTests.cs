@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Cars;
 using Cars.Skeletons;
-using Common.Managers;
 using Gameplay;
 using Gameplay.Collisions;
 using Gameplay.QuestTypes;
@@ -251,7 +250,7 @@ namespace Game.Tests
                 prefab.AddComponent<HitController>();
                 Resources.Register("Elements/" + kind, prefab);
             }
-            QuestsManager quests = Manager.Get<QuestsManager>();
+            QuestsManager quests = Play.quests;
             quests.SetQuest(new DestroyElementsQuest(Element.HYDRANT, 2, 10f));
             var spawners = new[] { (Element.HYDRANT, true), (Element.HYDRANT, false), (Element.BENCH, true) }.Select((s, i) =>
             {
