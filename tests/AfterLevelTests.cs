@@ -163,11 +163,14 @@ namespace Game.Tests
             Assert.Contains("installPriceText: +7", play.Shown());
             play.Do("click IsYourCarSlowPopupStateConnector.watchButton");
             Play.machine.PushState<IsYourCarSlowPopupState>();
-            play.Do("click IsYourCarSlowPopupStateConnector.installButton");
+            // The rewarded ads are never filled: they pay nothing, and back closes the popup.
+            play.Do("click IsYourCarSlowPopupStateConnector.installButton").Do("click TopBarController.backButton");
             Play.machine.PushState<YouFailedBadlyPopupState>();
             play.Do("click YouFailedBadlyPopupStateConnector.watchButton");
+            Assert.True(Play.machine.IsCurrentStateA<YouFailedBadlyPopupState>());
+            play.Do("click TopBarController.backButton");
 
-            Assert.Equal(3 + 3 + 7 + 7, PlayerData.coins);
+            Assert.Equal(3 + 3, PlayerData.coins);
             Assert.Equal("states: GarageState", States(play));
         }
 

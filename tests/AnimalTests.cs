@@ -39,6 +39,11 @@ namespace Game.Tests
             play.Do("release GameplayStateConnector.runButton").Do("wait 0.5");
             float slower = animal.velocityMagnitude;
             Assert.True(slower < fast);
+            // Running straight, only the ground's drag slows it, by its share at each of the 25
+            // physics steps of half a second: no turn's slowdown.
+            play.Do("wait 0.5");
+            float drag = 1f - animal.body.drag * Time.fixedDeltaTime;
+            Assert.InRange(animal.velocityMagnitude, slower * Mathf.Pow(drag, 26f), slower * Mathf.Pow(drag, 24f));
             play.Do("axis Vertical 0.5").Do("wait 2");
             Assert.True(animal.velocityMagnitude < slower / 2f);
             play.Do("axis Vertical 1").Do("wait 1");
@@ -207,9 +212,15 @@ namespace Game.Tests
             ParticleSystem confetti = place.GetComponent<Maps.Elements.TargetPlaceController>().confettiParticles;
             Assert.True(confetti.isPlaying);
 
+            // Fourteen one-second clips, the closing idle one left out.
+            Assert.Equal(13f, animal.animationController.GetSequenceDuration());
+
             play.Do("wait 11");
             Assert.Equal(0, Play.quests.stats.dancesMade);
-            play.Do("wait 2");
+            play.Do("wait 1");
+            Assert.Contains("clip Springbok", play.Shown());
+            Assert.Equal(0, Play.quests.stats.dancesMade);
+            play.Do("wait 1");
             Assert.Equal(1, Play.quests.stats.dancesMade);
             Assert.True(animal.playerInput.enabled);
             Assert.Empty(GameObject.Find("sombrero spot").transform.Cast<Transform>());

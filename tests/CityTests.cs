@@ -4,9 +4,11 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Cars;
 using Cars.Skeletons;
+using Common.Managers;
 using Gameplay;
 using Gameplay.Collisions;
 using Gameplay.QuestTypes;
+using Maps;
 using Maps.Elements;
 using Maps.Schemes;
 using States;
@@ -183,7 +185,7 @@ namespace Game.Tests
             Play play = Play.ToLevel(1);
             Mob[] people = Object.FindObjectsOfType<Mob>();
             Vector3 ring = new Vector3(-15f, 0f, -10f);
-            Assert.All(people.Take(4), person => Assert.Equal(2f, Vector3.Distance(person.transform.position, ring), 3));
+            Assert.All(people.Take(4), person => Assert.InRange(Vector3.Distance(person.transform.position, ring), 2f, 3f));
             Assert.All(people.Take(4), person => Assert.Equal(Mob.AIMode.STANDING, person.mode));
             Assert.Equal(Mob.AIMode.GO_FORWARD, people[4].mode);
             Assert.True(people[4].GetComponent<Rigidbody>().velocity.magnitude > 1f);
@@ -195,6 +197,14 @@ namespace Game.Tests
             Assert.True(Playing("dieClip"));
             play.Do("wait 1.5");
             Assert.True(people[0] == null && people[1] != null);
+
+            // A level config without a streamer leaves nothing to wait for: a spawner puts up its people.
+            Manager.Get<LevelConfigManager>().levelConfig.streamer = null;
+            Object.Instantiate(Object.FindObjectOfType<MobSpawner>().gameObject).transform.position = new Vector3(50f, 0f, 50f);
+            int exceptions = play.exceptions;
+            play.Do("wait 0.1");
+            Assert.Equal(exceptions, play.exceptions);
+            Assert.Contains(Object.FindObjectsOfType<Mob>(), person => Vector3.Distance(person.transform.position, new Vector3(50f, 0f, 50f)) < 5f);
 
             play.Do("trigger RoadBlockArea Animal");
             Assert.DoesNotContain("opened: True", play.Shown("animator"));
@@ -287,6 +297,28 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "Bus", "Van" }, picked.Distinct().OrderBy(n => n));
             Assert.Null(VisualisationsLoader.GetRandomVisualisation(VisualisationsLoader.Size.BIG));
+        }
+
+        [Fact]
+        public void ATileKeepsOneSubmeshForEachMaterialOfTheMeshesItCombines()
+        {
+            new Play();
+            GameObject tile = new GameObject("Tile");
+            Material[] materials = { new Material { name = "Asphalt" }, new Material { name = "Paint" } };
+            foreach (string name in new[] { "Road", "Crossing" })
+            {
+                GameObject part = new GameObject(name);
+                part.transform.SetParent(tile.transform);
+                part.isStatic = true;
+                part.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right, Vector3.forward } };
+                part.AddComponent<MeshRenderer>().sharedMaterials = materials;
+            }
+
+            new TileOptimizer(tile.transform);
+
+            Transform combined = tile.transform.Find("Combined Mesh");
+            Assert.Equal(materials, combined.GetComponent<MeshRenderer>().sharedMaterials);
+            Assert.Equal(materials.Length, combined.GetComponent<MeshFilter>().sharedMesh.subMeshCount);
         }
 
         [Fact]

@@ -99,7 +99,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CoinOffersPayTheModelsValues()
+        public void CoinOffersPayTheModelsValuesButARewardedAdOnlyWhenShown()
         {
             Play play = Play.ToGarage();
 
@@ -107,10 +107,14 @@ namespace Game.Tests
             Assert.True(Play.machine.IsCurrentStateA<AddCoinsState>());
             play.Do("click AddCoinsStateConnector.watchButton");
             Assert.Equal(40, PlayerData.coins);
+            // No rewarded ad is ever filled: nothing is paid, and the offer stays with its overlay hidden.
             play.Do("click TopBarController.addCoinsButton").Do("click AddCoinsStateConnector.installButton");
-            Assert.Equal(140, PlayerData.coins);
-            play.Do("click TopBarController.addCoinsButton").Do("click TopBarController.backButton");
-            Assert.Equal(140, PlayerData.coins);
+            Assert.Equal(new[] { "add.coins" }, Heyzap.HZIncentivizedAd.showRequests);
+            Assert.Equal(40, PlayerData.coins);
+            Assert.True(Play.machine.IsCurrentStateA<AddCoinsState>());
+            Assert.False(Object.FindObjectOfType<AddCoinsStateConnector>().waitingOverlayGameObject.activeSelf);
+            play.Do("click TopBarController.backButton");
+            Assert.Equal(40, PlayerData.coins);
             Assert.True(Play.machine.IsCurrentStateA<GarageState>());
         }
 

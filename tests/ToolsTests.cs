@@ -138,9 +138,11 @@ namespace Game.Tests
             Assert.True(view.whiteTimerGameObject.activeSelf);
             Assert.Equal("00:30", view.whiteTimerText.text);
             view.ShowTimer(57f);
+            Assert.True(view.whiteTimerGameObject.activeSelf && !view.redTimerGameObject.activeSelf);
+            view.ShowTimer(3f);
             view.ShowTimer(61f);
             Assert.False(view.whiteTimerGameObject.activeSelf);
-            Assert.Equal("00:57", view.redTimerText.text);
+            Assert.Equal("00:03", view.redTimerText.text);
 
             view.ShowAmmo(3, 5);
             Assert.Equal("x3", view.arrowsText.text);
@@ -167,7 +169,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TimeSpanLoggerLogsNestedSpansButNotWholeSeconds()
+        public void TimeSpanLoggerLogsNestedSpansAndWholeSecondsButNotAnEmptySpan()
         {
             Play play = new Play();
 
@@ -182,9 +184,11 @@ namespace Game.Tests
                 TimeSpanLogger.Begin();
                 play.Do("wait 1");
                 TimeSpanLogger.End("whole");
+                TimeSpanLogger.Begin();
+                TimeSpanLogger.End("empty");
             });
 
-            Assert.Equal(new[] { "TimeSpanLogger: inner took 0m 0s 250ms", "TimeSpanLogger: outer took 0m 1s 750ms" }, logged);
+            Assert.Equal(new[] { "TimeSpanLogger: inner took 0m 0s 250ms", "TimeSpanLogger: outer took 0m 1s 750ms", "TimeSpanLogger: whole took 0m 1s 0ms" }, logged);
         }
     }
 }

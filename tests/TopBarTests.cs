@@ -27,6 +27,13 @@ namespace Game.Tests
             Assert.True(Play.machine.IsCurrentStateA<SettingsState>());
             play.Do("click SettingsStateConnector.returnButton");
             Assert.True(Play.machine.IsCurrentStateA<TitleState>());
+
+            // A mode chosen in an earlier run is kept when the screen opens again.
+            PlayerPrefs.SetInt("controlsSetted", 1);
+            PlayerData.steeringMode = PlayerData.SteeringMode.GYRO;
+            play.Do("click TopBarController.settingsButton").Do("click SettingsStateConnector.controlsButton");
+            Assert.Equal(PlayerData.SteeringMode.GYRO, PlayerData.steeringMode);
+            Assert.True(Object.FindObjectOfType<ControlSettingsStateConnector>().scheme2Toggle.isOn);
         }
 
         [Fact]

@@ -156,7 +156,7 @@ namespace Animals {
                 initialTurnVelocity = animal.velocityMagnitude;
             }
 
-            if( animal.isGrounded == true && animal.isDashing == false )
+            if( xInput != 0 && animal.isGrounded == true && animal.isDashing == false )
                 velocityReductionWhileTurning();
             
         }

@@ -26,8 +26,8 @@ namespace Common
 
 			// 10,000,000 ticks per second.
 			TimeSpan t = new TimeSpan((long)(10000000f * timeSpan));
-			// Only the milliseconds component is checked, so e.g. 2.0004s is not logged.
-			if( t.Milliseconds == 0 )
+			// Spans under a millisecond are not logged.
+			if( t.TotalMilliseconds < 1 )
 			{
 				return;
 			}

@@ -17,9 +17,12 @@ namespace Maps
 
 		private void Update ()
 		{
-			// onLoaded keeps firing every frame once loading is done, not just once.
+			// onLoaded fires once, on the first frame the loading is done.
 			if (loadOperation.isDone && onLoaded != null)
+			{
 				onLoaded();
+				onLoaded = null;
+			}
 		}
 	}
 }

@@ -21,10 +21,13 @@ namespace States
 			base.StartState(parameter);
 			connector.onReturnButtonClicked = OnReturn;
 
-			// Once the "controlsSetted" key exists, every entry here resets steering to BUTTONS
-			// before the selector is filled.
-			if (PlayerPrefs.HasKey("controlsSetted"))
+			// Only the first entry here sets steering to BUTTONS and the "controlsSetted" key, so a
+			// mode chosen later is kept.
+			if (!PlayerPrefs.HasKey("controlsSetted"))
+			{
+				PlayerPrefs.SetInt("controlsSetted", 1);
 				Gameplay.PlayerData.steeringMode = Gameplay.PlayerData.SteeringMode.BUTTONS;
+			}
 
 			// The selector and the setter share the enum's integer values, so UI indices must
 			// match SteeringMode order.

@@ -94,9 +94,9 @@ namespace States
 
             string timeRemainingStr = RankingsHelper.FormatTime(timeRemaining);
 
-            // Below 55 the white timer is shown, and from 55 to 60 the red one. Only one timer is
+            // Above 5 the white timer is shown, and from 5 down to 0 the red one. Only one timer is
             // active at a time.
-            if (timeRemaining < 55)
+            if (timeRemaining > 5)
             {
                 redTimerGameObject.SetActive(false);
                 whiteTimerGameObject.SetActive(true);

@@ -106,9 +106,8 @@ namespace States {
 
 			lastPressedTime = Time.realtimeSinceStartup;
 			lastPressedVelocity = deltaPos.x;
-			// yAngleVelocity was zeroed above, and Mathf.Sign(0) returns 1, so this always stores
-			// 1.
-			lastPressedVelocitySign = Mathf.Sign(yAngleVelocity);
+			// The auto-spin after release turns the way of the last drag; Mathf.Sign(0) returns 1.
+			lastPressedVelocitySign = Mathf.Sign(lastPressedVelocity);
 		}
 
 		private Vector3 GetTouchScreenPos() {

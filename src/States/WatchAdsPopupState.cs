@@ -69,8 +69,8 @@ namespace States
                 return;
             }
 
-			Manager.Get<HeyzapManagerV2>().ShowRewardedAd(rewardedAdTag, delegate {});
-			RewardedAdCallback(true);
+			ShowOverlayAndStartWaiting();
+			Manager.Get<HeyzapManagerV2>().ShowRewardedAd(rewardedAdTag, RewardedAdCallback);
         }
 
         private void ShowOverlayAndStartWaiting()

@@ -112,6 +112,7 @@ namespace UnityEngine
     public struct CombineInstance
     {
         public Mesh mesh;
+        public int subMeshIndex;
         public Matrix4x4 transform;
     }
 
@@ -124,9 +125,14 @@ namespace UnityEngine
 
         public int vertexCount { get { return vertices == null ? 0 : vertices.Length; } }
 
-        // Takes the vertices of every instance, moved by its matrix when useMatrices is set.
+        public int subMeshCount { get; private set; } = 1;
+
+        // Takes the vertices of every instance, moved by its matrix when useMatrices is set (whole:
+        // meshes keep no triangles here, so subMeshIndex picks nothing); one submesh in all when
+        // merged, else one an instance.
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
         {
+            subMeshCount = mergeSubMeshes ? 1 : combine.Length;
             List<Vector3> all = new List<Vector3>();
             foreach (CombineInstance ci in combine)
             {

@@ -88,15 +88,13 @@ namespace Animals.Animations
 
         public void LeftRightDance()
         {
-            // Length 13 cuts the 14 given names, so the last name, "Idle01", is dropped and
-            // "Springbok" ends the sequence.
-            int sequenceLength = 13;
+            int sequenceLength = 14;
             Queue<string> sequenceQueue = ConstructQueueRepeatingLastElement(sequenceLength,
                 "Hit Left", "Hit Right", "Hit Left", "Hit Right", "Hit Left", "Hit Right",
                 "Hit Left", "Hit Right", "Hit Left", "Hit Right", "Hit Left", "Hit Right",
                 "Springbok", "Idle01");
 
-            // Twelve speeds of 1, extended with the last value to fill all 13 steps.
+            // Twelve speeds of 1, extended with the last value to fill all 14 steps.
             Queue<float> sequenceSpeedQueue = ConstructQueueRepeatingLastElement<float>(sequenceLength,
                 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 
                 1, 1);
@@ -134,6 +132,7 @@ namespace Animals.Animations
             var node = animations.ConstructSequence(sequence);
             currentSequenceNode = 0;
             isSequence = true;
+            StopAllCoroutines();
             
             SaveBaseNodeIfValid();
             StopAllAnimations();

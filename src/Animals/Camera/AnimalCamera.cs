@@ -150,7 +150,7 @@ namespace Animals.Camera
 			}
 			// Each step covers fixedDeltaTime * d of the remaining gap; with d = 5 and 0.02 s
 			// steps that is 10% per step.
-			this.cameraController.transform.position = Vector3.Slerp(this.cameraController.transform.position, this.destPosition, Time.fixedDeltaTime * d);
+			this.cameraController.transform.position = Vector3.Lerp(this.cameraController.transform.position, this.destPosition, Time.fixedDeltaTime * d);
 			this.cameraController.transform.rotation = Quaternion.Lerp(this.cameraController.transform.rotation, this.destRotation, Time.fixedDeltaTime * d);
 		}
 

@@ -35,7 +35,7 @@ namespace Maps.Elements
 			if (car != null)
 			{
 				car.EnteredHole();
-				if (car.body != null)
+				if (car.body != null && !fallingCarsBodies.Contains(car.body))
 					fallingCarsBodies.Add(car.body);
 			}
 		}

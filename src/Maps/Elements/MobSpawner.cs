@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Maps.Elements
 {
   /// <summary>
-  /// Spawns a group when the camera is near enough. No new group appears until every spawned member
-  /// has been destroyed.
+  /// Spawns a group when the camera is near enough, or at once in a level without a streamer. No new
+  /// group appears until every spawned member has been destroyed.
   /// </summary>
   public class MobSpawner : MonoBehaviour
   {
@@ -28,7 +28,7 @@ namespace Maps.Elements
     {
       if (spawnedPeople.Count == 0)
       {
-        if (!streamer.IsTooFarOptimized(transform.position.x, transform.position.z,
+        if (streamer == null || !streamer.IsTooFarOptimized(transform.position.x, transform.position.z,
           Camera.main.transform.position.x, Camera.main.transform.position.z))
         {
           Spawn();
@@ -60,7 +60,7 @@ namespace Maps.Elements
           // Members are spaced evenly. For example, count 4 gives angles of 0, 90, 180 and 270
           // degrees.
           float angle = i * (Mathf.PI * 2 / count);
-          float radius = Random.Range(2, 3);
+          float radius = Random.Range(2f, 3f);
           Vector3 offset = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle)) * radius;
           GO.transform.position += offset;
           // Each member faces the spawner's centre.

@@ -72,8 +72,9 @@ namespace Maps.Schemes
       var raycastResults = Physics.RaycastAll(instanceTransform.position,
         Vector3.down, 100, raycastPositionLayerMask.value, QueryTriggerInteraction.Ignore);
       
-      // RaycastAll results are not sorted by distance, so the first qualifying hit in array order
-      // is used.
+      // RaycastAll results are not sorted by distance, so they are sorted here and the nearest
+      // qualifying hit is used.
+      System.Array.Sort(raycastResults, (a, b) => a.distance.CompareTo(b.distance));
       foreach (var raycastResult in raycastResults)
       {
         // Skips hits on the instance's own colliders.

@@ -217,10 +217,11 @@ namespace Maps.Schemes
                     entities.RemoveAt(0);
 
                     vertexCount += ent.mesh.vertexCount;
-                    // When adding a mesh reaches the limit, a new list starts with that mesh.
+                    // When adding a mesh reaches the limit, a new list starts with that mesh, unless
+                    // the current list is still empty.
                     // Example: 40000, 30000 and 20000 vertices give the lists [40000] and [30000,
                     // 20000] (70000 ≥ 65535, then 30000 + 20000 = 50000).
-                    if (vertexCount >= MAX_VERTICES_PER_COMBINED_MESH)
+                    if (vertexCount >= MAX_VERTICES_PER_COMBINED_MESH && listsPerMesh[listsPerMesh.Count - 1].Count > 0)
                     {
                         listsPerMesh.Add(new List<InterestingEntity>());
                         vertexCount = ent.mesh.vertexCount;
@@ -255,8 +256,20 @@ namespace Maps.Schemes
                     meshRenderer.receiveShadows = false;
 
                     Mesh mesh = new Mesh();
-                    // Merges everything into a single submesh and applies each instance's matrix.
-                    mesh.CombineMeshes(combine, true, true);
+                    // Merges the submesh of each material from every instance into one, applying
+                    // each instance's matrix, then keeps those as one submesh per material.
+                    Material[] materials = meshRenderer.sharedMaterials;
+                    CombineInstance[] combinePerMaterial = new CombineInstance[materials.Length];
+                    for (int m = 0; m < materials.Length; m++)
+                    {
+                        for (int i = 0; i < combine.Length; i++)
+                        {
+                            combine[i].subMeshIndex = m;
+                        }
+                        combinePerMaterial[m].mesh = new Mesh();
+                        combinePerMaterial[m].mesh.CombineMeshes(combine, true, true);
+                    }
+                    mesh.CombineMeshes(combinePerMaterial, false, false);
 
                     meshFilter.sharedMesh = mesh;
                     #endregion
@@ -288,10 +301,12 @@ namespace Maps.Schemes
                     }
                     else
                     {
-                        // The root itself is never destroyed; only its components are removed.
+                        // The root itself is never destroyed; only its mesh filter and renderer are
+                        // removed.
                         foreach (Component oldComponent in entity.gameObject.GetComponents<Component>())
                         {
-                            Common.Utils.Misc.ContextIndependendDestroy(oldComponent);
+                            if (oldComponent is MeshFilter || oldComponent is Renderer)
+                                Common.Utils.Misc.ContextIndependendDestroy(oldComponent);
                         }
                     }
                 }
