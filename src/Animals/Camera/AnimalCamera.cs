@@ -91,8 +91,8 @@ namespace Animals.Camera
 		{
 			// Offsets are in the animal's local space, so the preview shot turns with the animal.
 			Vector3 position = base.animal.transform.position + base.animal.transform.TransformVector(this.skeletonConfig.startingPositionOffset);
-			Vector3 a = base.animal.transform.position + base.animal.transform.TransformVector(this.skeletonConfig.startingPositionLookAtOffset);
-			Quaternion rotation = Quaternion.LookRotation(a - position);
+			Vector3 lookAtPosition = base.animal.transform.position + base.animal.transform.TransformVector(this.skeletonConfig.startingPositionLookAtOffset);
+			Quaternion rotation = Quaternion.LookRotation(lookAtPosition - position);
 			this.cameraController.transform.position = position;
 			this.cameraController.transform.rotation = rotation;
 		}
@@ -101,57 +101,57 @@ namespace Animals.Camera
 		{
 			// The manual rotation is added on top of the speed-based angle, faded in by
 			// easedOverrideFactor; at 0 only the speed-based rotation is used.
-			Vector2 vector = new Vector2(this.speedFactorParams.xyRotation.x + Mathf.LerpAngle(0f, this.manualParams.xyRotation.x, this.manualParams.easedOverrideFactor), this.speedFactorParams.xyRotation.y + Mathf.LerpAngle(0f, this.manualParams.xyRotation.y, this.manualParams.easedOverrideFactor));
-			float num = this.speedFactorParams.distance * Mathf.Lerp(1f, this.manualParams.distanceMultiplier, this.manualParams.easedOverrideFactor);
+			Vector2 rotation = new Vector2(this.speedFactorParams.xyRotation.x + Mathf.LerpAngle(0f, this.manualParams.xyRotation.x, this.manualParams.easedOverrideFactor), this.speedFactorParams.xyRotation.y + Mathf.LerpAngle(0f, this.manualParams.xyRotation.y, this.manualParams.easedOverrideFactor));
+			float distance = this.speedFactorParams.distance * Mathf.Lerp(1f, this.manualParams.distanceMultiplier, this.manualParams.easedOverrideFactor);
 			// Right and forward are flattened to the horizontal plane so the animal's pitch and
 			// roll do not tilt the orbit.
-			Vector3 lhs = base.animal.transform.right;
-			lhs.y = 0f;
-			lhs.Normalize();
-			Vector3 vector2 = base.animal.transform.forward;
-			vector2.y = 0f;
-			vector2.Normalize();
+			Vector3 flatRight = base.animal.transform.right;
+			flatRight.y = 0f;
+			flatRight.Normalize();
+			Vector3 flatForward = base.animal.transform.forward;
+			flatForward.y = 0f;
+			flatForward.Normalize();
 			// Starts directly behind the animal at the blended distance, then pitches around the
 			// flat right axis and yaws around world up.
-			Vector3 vector3 = -vector2 * num;
-			Quaternion lhs2 = Quaternion.AngleAxis(vector.x, lhs);
-			Quaternion rhs = Quaternion.AngleAxis(vector.y, Vector3.up);
-			vector3 = rhs * lhs2 * vector3;
-			Vector3 b = Quaternion.Euler(0f, base.animal.transform.eulerAngles.y, 0f) * this.speedFactorParams.lookAtOffset;
-			Vector3 vector4 = base.animal.transform.position + b;
+			Vector3 offset = -flatForward * distance;
+			Quaternion pitch = Quaternion.AngleAxis(rotation.x, flatRight);
+			Quaternion yaw = Quaternion.AngleAxis(rotation.y, Vector3.up);
+			offset = yaw * pitch * offset;
+			Vector3 lookAtOffset = Quaternion.Euler(0f, base.animal.transform.eulerAngles.y, 0f) * this.speedFactorParams.lookAtOffset;
+			Vector3 lookAtPoint = base.animal.transform.position + lookAtOffset;
 			RaycastHit raycastHit;
 			// If geometry lies between the animal and the wanted spot, the camera stops at the hit
 			// point so it is not placed behind a wall.
-			if (Physics.Raycast(base.animal.transform.position, vector3.normalized, out raycastHit, vector3.magnitude, this.skeletonConfig.cameraRaycastLayerMask.value, QueryTriggerInteraction.Ignore))
+			if (Physics.Raycast(base.animal.transform.position, offset.normalized, out raycastHit, offset.magnitude, this.skeletonConfig.cameraRaycastLayerMask.value, QueryTriggerInteraction.Ignore))
 			{
 				this.destPosition = raycastHit.point;
 			}
 			else
 			{
-				this.destPosition = base.animal.transform.position + vector3;
+				this.destPosition = base.animal.transform.position + offset;
 			}
 			// Aims from the camera's current position, not destPosition, so the view keeps
 			// tracking the look-at point while the camera is still moving.
-			this.destRotation = Quaternion.LookRotation(vector4 - this.cameraController.transform.position);
+			this.destRotation = Quaternion.LookRotation(lookAtPoint - this.cameraController.transform.position);
 		}
 
 		private void SmoothMoveCamera()
 		{
-			float d;
+			float cameraSpeed;
 			// For 2 seconds after the preview the fixed preview speed is used, giving a steady
 			// move out of the opening shot.
 			if (Time.time < this.stopFirstPhaseTime + 2f)
 			{
-				d = this.skeletonConfig.cameraPreviewSpeed;
+				cameraSpeed = this.skeletonConfig.cameraPreviewSpeed;
 			}
 			else
 			{
-				d = Mathf.Lerp(this.skeletonConfig.cameraSpeedFactored, this.skeletonConfig.cameraSpeedManual, this.manualParams.easedOverrideFactor);
+				cameraSpeed = Mathf.Lerp(this.skeletonConfig.cameraSpeedFactored, this.skeletonConfig.cameraSpeedManual, this.manualParams.easedOverrideFactor);
 			}
-			// Each step covers fixedDeltaTime * d of the remaining gap; with d = 5 and 0.02 s
-			// steps that is 10% per step.
-			this.cameraController.transform.position = Vector3.Lerp(this.cameraController.transform.position, this.destPosition, Time.fixedDeltaTime * d);
-			this.cameraController.transform.rotation = Quaternion.Lerp(this.cameraController.transform.rotation, this.destRotation, Time.fixedDeltaTime * d);
+			// Each step covers fixedDeltaTime * cameraSpeed of the remaining gap; with cameraSpeed = 5
+			// and 0.02 s steps that is 10% per step.
+			this.cameraController.transform.position = Vector3.Lerp(this.cameraController.transform.position, this.destPosition, Time.fixedDeltaTime * cameraSpeed);
+			this.cameraController.transform.rotation = Quaternion.Lerp(this.cameraController.transform.rotation, this.destRotation, Time.fixedDeltaTime * cameraSpeed);
 		}
 
 		private CameraController cameraController;

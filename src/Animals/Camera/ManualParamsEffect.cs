@@ -66,25 +66,25 @@ namespace Animals.Camera
 		private void DragUpdate()
 		{
 			Vector3 touchScreenPos = this.GetTouchScreenPos();
-			Vector3 vector = this.lastDragPos - touchScreenPos;
+			Vector3 dragDelta = this.lastDragPos - touchScreenPos;
 			this.lastDragPos = touchScreenPos;
 			// Drag is divided by screen dpi so the same physical finger movement turns the camera
 			// equally on every screen.
-			Vector2 vector2 = new Vector2(this.xyRotation.x + vector.y / (float)Screen.dpi * this.config.ySpeed, this.xyRotation.y + vector.x / (float)Screen.dpi * this.config.xSpeed);
-			if (vector2.x > 180f)
+			Vector2 rotation = new Vector2(this.xyRotation.x + dragDelta.y / Screen.dpi * this.config.ySpeed, this.xyRotation.y + dragDelta.x / Screen.dpi * this.config.xSpeed);
+			if (rotation.x > 180f)
 			{
-				vector2.x -= 360f;
+				rotation.x -= 360f;
 			}
-			if (vector2.y > 180f)
+			if (rotation.y > 180f)
 			{
-				vector2.y -= 360f;
+				rotation.y -= 360f;
 			}
 			// Pitch is clamped to the configured range; yaw is left free.
-			vector2.x = Mathf.Clamp(vector2.x, this.config.minXRotation, this.config.maxXRotation);
-			this.xyRotation = vector2;
+			rotation.x = Mathf.Clamp(rotation.x, this.config.minXRotation, this.config.maxXRotation);
+			this.xyRotation = rotation;
 			// Distance follows pitch: at minXRotation the multiplier is the minimum, at
 			// maxXRotation the maximum.
-			float t = (vector2.x - this.config.minXRotation) / (this.config.maxXRotation - this.config.minXRotation);
+			float t = (rotation.x - this.config.minXRotation) / (this.config.maxXRotation - this.config.minXRotation);
 			this.distanceMultiplier = Mathf.Lerp(this.config.minDistanceMultiplier, this.config.maxDistanceMultiplier, t);
 		}
 

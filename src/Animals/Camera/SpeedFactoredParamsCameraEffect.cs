@@ -37,33 +37,33 @@ namespace Animals.Camera
 			this.UpdateCurrentLateCameraSpeed(animal);
 			// lateCameraSpeed carries a sign: negative when moving backwards, so the curve can
 			// return negative factors.
-			float num = this.config.speedToAngleDistanceFactor.Evaluate(this.lateCameraSpeed);
-			this.PrepareDistanceAndAngle(controller, animal, num);
-			controller.camera.fieldOfView = this.LerpThree(this.config.fovMin, this.config.fovZero, this.config.fovMax, num);
+			float speedFactor = this.config.speedToAngleDistanceFactor.Evaluate(this.lateCameraSpeed);
+			this.PrepareDistanceAndAngle(controller, animal, speedFactor);
+			controller.camera.fieldOfView = this.LerpThree(this.config.fovMin, this.config.fovZero, this.config.fovMax, speedFactor);
 		}
 
 		private void UpdateCurrentLateCameraSpeed(Animal animal)
 		{
 			// Travel direction comes from the local z of the velocity; zero or backward counts as
 			// -1.
-			float num = (animal.transform.InverseTransformDirection(animal.body.velocity.normalized).z <= 0f) ? -1 : 1;
-			float num2 = animal.velocityMagnitude * (float)num;
+			float direction = (animal.transform.InverseTransformDirection(animal.body.velocity.normalized).z <= 0f) ? -1 : 1;
+			float signedSpeed = animal.velocityMagnitude * direction;
 			// Rising speed is taken at once, while falling speed eases down at lateCatchUpSpeed,
 			// so the framing reacts fast when speeding up and relaxes slowly.
 			if (Mathf.Abs(animal.velocityMagnitude) > Mathf.Abs(this.lateCameraSpeed))
 			{
-				this.lateCameraSpeed = num2;
+				this.lateCameraSpeed = signedSpeed;
 			}
 			else
 			{
-				this.lateCameraSpeed = Mathf.Lerp(this.lateCameraSpeed, num2, Time.fixedDeltaTime * this.config.lateCatchUpSpeed);
+				this.lateCameraSpeed = Mathf.Lerp(this.lateCameraSpeed, signedSpeed, Time.fixedDeltaTime * this.config.lateCatchUpSpeed);
 			}
 		}
 		private void PrepareDistanceAndAngle(CameraController controller, Animal animal, float speedFactor)
 		{
 			this.distance = this.LerpThree(this.config.distanceMin, this.config.distanceZero, this.config.distanceMax, speedFactor);
-			float num = this.LerpThree(this.config.angleMin, this.config.angleZero, this.config.angleMax, speedFactor);
-			this.xyRotation = new Vector2(num, 0f);
+			float angle = this.LerpThree(this.config.angleMin, this.config.angleZero, this.config.angleMax, speedFactor);
+			this.xyRotation = new Vector2(angle, 0f);
 			this.lookAtOffset = this.LerpThree(this.config.lookAtOffsetMin, this.config.lookAtOffsetZero, this.config.lookAtOffsetMax, speedFactor);
 		}
 
