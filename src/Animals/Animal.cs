@@ -128,7 +128,6 @@ namespace Animals {
 
                     UpdateFakeVisualisationRotation();
 
-                    float velocityMagnitude = this.velocityMagnitude;
                     float pitch = skeletonConfig.velocityToEnginePitch.Evaluate( velocityMagnitude );
                     PlayEngineSound(pitch);
 

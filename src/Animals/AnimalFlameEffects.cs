@@ -50,9 +50,9 @@ namespace Animals {
             // Flames start only when grounded and dashing, follow the emitter only while grounded,
             // and stop when airborne or when the dash ends.
             if(spawnedFlames[ index ].isStopped) {
-                bool enoughSpeed = animal.isDashing;
+                bool dashing = animal.isDashing;
                 if(animal.isGrounded ) {
-                    if( enoughSpeed )
+                    if( dashing )
                         spawnedFlames[ index ].Play();
                 }
             } 
@@ -60,13 +60,12 @@ namespace Animals {
             if( spawnedFlames[ index ].isStopped == false ) {
                 
                 if(animal.isGrounded ){
-                    Vector3 position = flameThrowers[ index ].transform.position;
-                    spawnedFlames[ index ].transform.position = position;
+                    spawnedFlames[ index ].transform.position = flameThrowers[ index ].transform.position;
                 }
 
-                bool noMoreSpeed = !animal.isDashing;
+                bool dashEnded = !animal.isDashing;
 
-                if(animal.isGrounded == false || noMoreSpeed) {
+                if(animal.isGrounded == false || dashEnded) {
                     spawnedFlames[ index ].Stop();
                 }
             }

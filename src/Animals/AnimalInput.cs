@@ -41,12 +41,12 @@ namespace Animals {
             };
         }
 
-        protected void ApplyThrottle(float i) {
-                yInput = i;
+        protected void ApplyThrottle(float throttle) {
+                yInput = throttle;
         }
         
-        protected void ApplySteeringAngle(float i) {
-                xInput = i;
+        protected void ApplySteeringAngle(float steering) {
+                xInput = steering;
         }
 
         private void velocityReductionWhileTurning() {

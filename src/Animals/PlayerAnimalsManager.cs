@@ -69,7 +69,7 @@ namespace Animals
 		{
 			PlayerAnimalInfo animalInfo = playerAnimalInfos[index];
 
-			GameObject go = Instantiate(animalInfo.skeleton.gameObject) as GameObject;
+			GameObject go = Instantiate(animalInfo.skeleton.gameObject);
 
 			AnimalSkeleton skeleton = go.GetComponent<AnimalSkeleton>();
 			skeleton.visualisationPrefab = VisualisationsLoader.GetVisualisation(animalInfo.visualisationPrefabName, animalInfo.visualisationSize);
@@ -103,14 +103,14 @@ namespace Animals
 		private bool IsAnimalBought(int animalIndex)
 		{
 			// Shop ids number animals from 1, so index 0 is level 1.
-			int currentCarLevel = animalIndex + 1;
-			return Manager.Get<ShopManager>().Owns(ShopItems.GetIdForCar(currentCarLevel));
+			int carNo = animalIndex + 1;
+			return Manager.Get<ShopManager>().Owns(ShopItems.GetIdForCar(carNo));
 		}
 
 		public int GetChoosenAnimalPrice()
 		{
-			int currentCarLevel = currentChoosenAnimalIndex + 1;
-			return Manager.Get<ShopManager>().GetPrice(ShopItems.GetIdForCar(currentCarLevel));
+			int carNo = currentChoosenAnimalIndex + 1;
+			return Manager.Get<ShopManager>().GetPrice(ShopItems.GetIdForCar(carNo));
 		}
 		#endregion
 
@@ -135,7 +135,7 @@ namespace Animals
 
 			if(IsAnimalBought(index))
 			{
-				int currentCarLevel = index + 1;
+				int carNo = index + 1;
 
 				// Tiers run 1 to 3, so each stat gains at most +3, applied to both the physical
 				// and the visual value.
@@ -143,9 +143,9 @@ namespace Animals
 				{
 					// The shop names differ from the config fields: "speed" raises dash and
 					// "brakes" raises jump.
-					bool controlaUpgraded = shop.Owns(ShopItems.GetIdForUpgrade(currentCarLevel, "controlability", i));
-					bool speedUpgraded = shop.Owns(ShopItems.GetIdForUpgrade(currentCarLevel, "speed", i));
-					bool brakesUpgraded = shop.Owns( ShopItems.GetIdForUpgrade(currentCarLevel, "brakes", i));
+					bool controlaUpgraded = shop.Owns(ShopItems.GetIdForUpgrade(carNo, "controlability", i));
+					bool speedUpgraded = shop.Owns(ShopItems.GetIdForUpgrade(carNo, "speed", i));
+					bool brakesUpgraded = shop.Owns( ShopItems.GetIdForUpgrade(carNo, "brakes", i));
 
 					if (controlaUpgraded) { answer.controlability++; answer.visualControlability++; }
 					if(speedUpgraded) { answer.dashMultiplier++; answer.visualDashMultiplier++;}

@@ -117,7 +117,7 @@ namespace States
         /// <summary>
         /// Rebuilds only the upgrade configs and leaves the spawned cars as they are.
         /// </summary>
-        private void UpdatePlayerAnimals()
+        private void UpdateAnimalsUpgrades()
         {
             animalsUpgrades = new UpgradesConfig[animalsManager.animalsCount];
 
@@ -146,9 +146,9 @@ namespace States
         private void OnClickBuy()
             {
             // Car shop ids are one above the animal index: chosen index 0 buys the id for car 1.
-            int animalIndex = animalsManager.choosenAnimalIndex+1;
+            int carNo = animalsManager.choosenAnimalIndex+1;
 
-			if (Manager.Get<ShopManager>().TryToBuy(ShopItems.GetIdForCar(animalIndex)))
+			if (Manager.Get<ShopManager>().TryToBuy(ShopItems.GetIdForCar(carNo)))
 			{
                 RefreshCarsActivenessAndUpgrades();
 				PlayGUISound(GameSound.BUY_SOMETHING);

@@ -18,7 +18,7 @@ namespace States
 		/// <summary>
 		/// Shop ids number animals from one, while the upgrades array is indexed from zero.
 		/// </summary>
-		private int currentPlayerAnimalIndex;
+		private int currentCarNo;
 
 		/* === ParkingsonUIState Methods === */
 
@@ -35,7 +35,7 @@ namespace States
 			this.upgradesParameter = startParameter as UpgradesStateStartParameter;
 			this.animalsManager = Manager.Get<PlayerAnimalsManager>();
 
-			currentPlayerAnimalIndex = animalsManager.choosenAnimalIndex + 1;
+			currentCarNo = animalsManager.choosenAnimalIndex + 1;
 
 			// Connector interactions
 			connector.onClickUpgradeButton = OnBuy;
@@ -50,9 +50,9 @@ namespace States
 		{
 			upgradesParameter.upgrades = new UpgradesConfig[animalsManager.animalsCount];
 
-			for (int x = 0; x < upgradesParameter.upgrades.Length; ++x) 
+			for (int animalIndex = 0; animalIndex < upgradesParameter.upgrades.Length; ++animalIndex) 
 			{
-				upgradesParameter.upgrades[x] = animalsManager.ConstructUpgradesConfigForAnimal (x);
+				upgradesParameter.upgrades[animalIndex] = animalsManager.ConstructUpgradesConfigForAnimal (animalIndex);
 			}
 		}
 
@@ -62,9 +62,9 @@ namespace States
 		{
 			// Recomputed on every purchase, because the chosen animal may have changed since
 			// StartState.
-			currentPlayerAnimalIndex = animalsManager.choosenAnimalIndex + 1;
+			currentCarNo = animalsManager.choosenAnimalIndex + 1;
 
-			bool success = Manager.Get<ShopManager>().TryToBuy(ShopItems.GetIdForUpgrade(currentPlayerAnimalIndex, upgradeName, upgradeLevelNo));
+			bool success = Manager.Get<ShopManager>().TryToBuy(ShopItems.GetIdForUpgrade(currentCarNo, upgradeName, upgradeLevelNo));
 			if(!success)
 			{
 				// A failed purchase opens the add-coins popup and leaves levels and achievements

@@ -386,8 +386,7 @@ namespace Animals.Animations
 
         private float GetBlendOverTimeProgress(Transition transition)
         {
-            float progress = (Time.time - transition.transitionBlendStartTime) / transition.blendOverTime;
-            return progress;
+            return (Time.time - transition.transitionBlendStartTime) / transition.blendOverTime;
         }
 
         private List<Transition> FindAcceptedTransitions(Transition[] transitions)

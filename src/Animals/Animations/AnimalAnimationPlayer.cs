@@ -6,9 +6,9 @@ namespace Animals.Animations
     {
         private Animation animalAnimation;
 
-        public AnimalAnimationPlayer(Animation a)
+        public AnimalAnimationPlayer(Animation animation)
         {
-            animalAnimation = a;
+            animalAnimation = animation;
         }
         
         public void PlayClip(AnimationNode node, WrapMode mode = WrapMode.Loop)
@@ -29,13 +29,13 @@ namespace Animals.Animations
             }
         }
 
-        public void BlendAnimation(AnimationNode node, float progress, WrapMode mode = WrapMode.Loop)
+        public void BlendAnimation(AnimationNode node, float weight, WrapMode mode = WrapMode.Loop)
         {
             animalAnimation.wrapMode = mode;
             string name = node.clip.name;
             // Weight fades over one frame's deltaTime, so callers move the weight gradually frame
             // by frame.
-            animalAnimation.Blend(name, progress, Time.deltaTime);
+            animalAnimation.Blend(name, weight, Time.deltaTime);
         }
 
         public float GetClipLength(AnimationNode node)

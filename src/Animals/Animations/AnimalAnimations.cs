@@ -84,7 +84,7 @@ namespace Animals.Animations
 
         private Transition GetTransitionForSequence(string name, float time, float blendTime)
         {
-            Transition transition = new Transition
+            return new Transition
             {
                 animationClip = FindNode(name).clip,
                 blendOverTime = blendTime,
@@ -96,8 +96,6 @@ namespace Animals.Animations
                     timePassed = time
                 }
             };
-
-            return transition;
         }
 
         public AnimationNode[] GetAllAnimationNodes()

@@ -11,10 +11,10 @@ namespace Animals.Damages
 		private void OnCollisionEnter(Collision collision)
 		{
 			HitController hitController = this.FindHitController(collision);
-			float magnitude = collision.impulse.magnitude;
+			float impulse = collision.impulse.magnitude;
 			// Every collision sends its impulse to the camera; the camera decides whether it is
 			// strong enough to shake.
-			base.animal.animalCamera.HitShakeEffect(magnitude);
+			base.animal.animalCamera.HitShakeEffect(impulse);
 			if (base.animal.isDashing)
 			{
 				// Any collision ends a dash, even one with no HitController.
@@ -28,13 +28,13 @@ namespace Animals.Damages
 			{
 				hitController.TriggerHit(collision);
 			}
-			float magnitude2 = collision.relativeVelocity.magnitude;
+			float relativeSpeed = collision.relativeVelocity.magnitude;
 			// Hurt sounds go by relative speed: above 20 hard, above 6 light, otherwise none.
-			if (magnitude2 > 20f)
+			if (relativeSpeed > 20f)
 			{
 				base.animal.PlaySound(GameSound.ANIMAL_HURTED_HARD);
 			}
-			else if (magnitude2 > 6f)
+			else if (relativeSpeed > 6f)
 			{
 				base.animal.PlaySound(GameSound.ANIMAL_HURTED_LIGHT);
 			}
