@@ -57,13 +57,13 @@ namespace Cars
         {
             get { return rlFlare.color; }
             // A flare is switched off exactly when its color equals black.
-            set { rlFlare.color = rrFlare.color = value; rrFlare.enabled = rlFlare.enabled = value == Color.black ? false : true; }
+            set { rlFlare.color = rrFlare.color = value; rrFlare.enabled = rlFlare.enabled = value != Color.black; }
         }
 
         Color backFlaresColor
         {
             get { return blFlare.color; }
-            set { blFlare.color = brFlare.color = value; brFlare.enabled = blFlare.enabled = value == Color.black ? false : true; }
+            set { blFlare.color = brFlare.color = value; brFlare.enabled = blFlare.enabled = value != Color.black; }
         }
 
         /// <summary>

@@ -21,17 +21,15 @@ namespace Common
 		{
 			// Pop throws if End is called without a matching Begin.
 			float loggingStart = loggingStarts.Pop();
-			float time = Time.realtimeSinceStartup;
-			float timeSpan = time - loggingStart;
+			float seconds = Time.realtimeSinceStartup - loggingStart;
 
-			// 10,000,000 ticks per second.
-			TimeSpan t = new TimeSpan((long)(10000000f * timeSpan));
+			TimeSpan span = new TimeSpan((long)(TimeSpan.TicksPerSecond * seconds));
 			// Spans under a millisecond are not logged.
-			if( t.TotalMilliseconds < 1 )
+			if( span.TotalMilliseconds < 1 )
 			{
 				return;
 			}
-			Debug.Log( "TimeSpanLogger: " + whatWasMeasured + " took " + t.Minutes + "m " + t.Seconds + "s " + t.Milliseconds + "ms" );
+			Debug.Log( "TimeSpanLogger: " + whatWasMeasured + " took " + span.Minutes + "m " + span.Seconds + "s " + span.Milliseconds + "ms" );
 		}
 	}
 }

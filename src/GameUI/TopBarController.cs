@@ -87,8 +87,7 @@ namespace GameUI
 		}
 
 		public void RefreshCoins(bool immediate) {
-			int currentCoins = PlayerData.coins;
-			coinsCounter.AnimateTo(currentCoins, immediate);
+			coinsCounter.AnimateTo(PlayerData.coins, immediate);
 		}
 		
 		private void OnSettings() {

@@ -15,28 +15,26 @@ namespace Gameplay
         {
             // FloorToInt rounds down, so a time just under a millisecond boundary never rounds up
             // to it.
-            long score = Mathf.FloorToInt(time * TIME_DIVIDER);
-            return score;
+            return Mathf.FloorToInt(time * TIME_DIVIDER);
         }
 
         public static float ScoreToTime(long score)
         {
-            float time = ((float) score) / TIME_DIVIDER;
-            return time;
+            return score / TIME_DIVIDER;
         }
 
         public static string FormatTime(float time)
         {
             // Fractions of a second are dropped, so 125.9 seconds prints as "02:05".
-            int iScoreInSeconds = Mathf.FloorToInt(time);
+            int seconds = Mathf.FloorToInt(time);
 
             // Minutes are not wrapped at 60, so times of an hour or more show three or more minute
             // digits.
-            int minutes = iScoreInSeconds / 60;
+            int minutes = seconds / 60;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             sb.Append (minutes.ToString("00"));
             sb.Append(":");
-            sb.Append ((iScoreInSeconds % 60).ToString("00"));
+            sb.Append ((seconds % 60).ToString("00"));
             return sb.ToString();
         }
     }

@@ -22,9 +22,7 @@ namespace Gameplay
         /// </summary>
         public static string RankingIdForLevelNo(int levelNo)
         {
-            var id = AndroidRankingIdForLevelNo(levelNo);
-
-            return id;
+            return AndroidRankingIdForLevelNo(levelNo);
         }
 
 		/// <summary>
@@ -88,10 +86,7 @@ namespace Gameplay
         public static string iOSRankingIdForLevelNo (int levelNo)
         {
             // if we use '-' char in iOS id it crashes game. This is easy way to fix it and keep same number of id for both platforms.
-            string id = AndroidRankingIdForLevelNo (levelNo);
-            id = id.RemoveChar ('-');
-
-            return id;
+            return AndroidRankingIdForLevelNo (levelNo).RemoveChar ('-');
         }
     }
 }

@@ -11,8 +11,8 @@ namespace Gameplay
         {
             // Scene loading is started from Awake, and the callback runs once the main scene has
             // loaded additively.
-            var ls = gameObject.AddComponent<LoadMainSceneAdditively>();
-            ls.onLoaded = OnMainSceneLoaded;
+            var sceneLoader = gameObject.AddComponent<LoadMainSceneAdditively>();
+            sceneLoader.onLoaded = OnMainSceneLoaded;
         }
 
         private void OnMainSceneLoaded()

@@ -103,9 +103,9 @@ namespace Cars.Damages
             ApplyDamages(hitVelocity, collision);
         }
 
-        private bool GameObjectDealsDamage(GameObject gameObject)
+        private bool GameObjectDealsDamage(GameObject other)
         {
-            return gameObject.tag != "Not Dealing Damage";
+            return other.tag != "Not Dealing Damage";
         }
 
         void ApplyDamages(float damages, Collision collision)

@@ -20,7 +20,7 @@ namespace Cars.Damages
         /// </summary>
         public ParticleSystem Spawn(Transform parent)
         {
-            GameObject instance = GameObject.Instantiate((particlesPrefab).gameObject);
+            GameObject instance = GameObject.Instantiate(particlesPrefab.gameObject);
             instance.transform.SetParent(parent, false);
             return instance.GetComponent<ParticleSystem>();
         }

@@ -10,11 +10,11 @@ namespace Gameplay.Audio
 		/// <summary>
 		/// Animation event handler; event objects that are not AudioClips play nothing.
 		/// </summary>
-		public void Play (AnimationEvent ev)
+		public void Play (AnimationEvent animationEvent)
 		{
-			if (ev.objectReferenceParameter != null)
+			if (animationEvent.objectReferenceParameter != null)
 			{
-				AudioClip clip = ev.objectReferenceParameter as AudioClip;
+				AudioClip clip = animationEvent.objectReferenceParameter as AudioClip;
 				
 				if (clip != null)
 				{

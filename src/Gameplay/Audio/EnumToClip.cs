@@ -26,19 +26,19 @@ namespace Gameplay.Audio
 		public void UpdateEnum()
 		{
 			System.Type enumType = GetEnumType();
-			string[] classNames = System.Enum.GetNames(enumType);
+			string[] valueNames = System.Enum.GetNames(enumType);
 
-			if (classNames != null && classNames.Length > 0)
+			if (valueNames != null && valueNames.Length > 0)
 			{
-				for (int i = 0; i < classNames.Length; i++)
+				for (int i = 0; i < valueNames.Length; i++)
 				{
 					if (i == pairs.Count)
 					{
-						pairs.Add(new NameAndClip{name = classNames[i], clip = null});
+						pairs.Add(new NameAndClip{name = valueNames[i], clip = null});
 					}
 					else
 					{
-						pairs[i].name = classNames[i];
+						pairs[i].name = valueNames[i];
 					}
 				}
 			}

@@ -131,14 +131,14 @@ namespace Maps.Elements
             carsToSpawnEnumerator.MoveNext();
             var carToSpawn = carsToSpawnEnumerator.Current;
 
-            var obj = (GameObject) Instantiate(carToSpawn.gameObject);
-            obj.transform.position = transform.position;
-            obj.transform.rotation = transform.rotation;
+            var carObject = Instantiate(carToSpawn.gameObject);
+            carObject.transform.position = transform.position;
+            carObject.transform.rotation = transform.rotation;
             // The template's own scale is multiplied by the spawner's world scale, one axis at a
             // time.
-            obj.transform.localScale = new Vector3(obj.transform.localScale.x * transform.lossyScale.x, obj.transform.localScale.y * transform.lossyScale.y, obj.transform.localScale.z * transform.lossyScale.z);
+            carObject.transform.localScale = new Vector3(carObject.transform.localScale.x * transform.lossyScale.x, carObject.transform.localScale.y * transform.lossyScale.y, carObject.transform.localScale.z * transform.lossyScale.z);
 
-            var car = obj.GetComponent<Car>();
+            var car = carObject.GetComponent<Car>();
             car.carConfig.startingDamages = startingDamages;
 
             var carInput = car.GetComponent<CarSimpleAIInput>();
@@ -153,7 +153,7 @@ namespace Maps.Elements
 
             // The car is registered with the streamer so it can be despawned.
             if (worldStreamer != null)
-                worldStreamer.RegisterDespawnableTransform(obj.transform);
+                worldStreamer.RegisterDespawnableTransform(carObject.transform);
 
             spawnedCount++;
         }

@@ -11,7 +11,7 @@ namespace Maps.Elements
         {
             // GetComponentInParent also finds a Car on a parent, so a hit on any child collider of
             // a car counts.
-            var car = (Car) collider.GetComponentInParent<Car>();
+            var car = collider.GetComponentInParent<Car>();
             if (car != null)
                 car.Despawn();
         }
