@@ -34,7 +34,7 @@ namespace Maps
       var prefab = Resources.Load<GameObject>($"{pathToPrefab}/config");
       if (prefab == null)
       {
-        Debug.LogWarning("Could not find " + $"{pathToPrefab}/config");
+        Debug.LogWarning($"Could not find {pathToPrefab}/config");
         // A null return tells LoadCurrentLevel that the level is missing.
         return null;
       }

@@ -29,8 +29,8 @@ namespace Maps
 
         private BlockGroupsSpawner groupsSpawner;
 
-        private int lastCameraHalfGridX;
-        private int lastCameraHalfGridZ;
+        private int lastCameraCellX;
+        private int lastCameraCellZ;
 
         private List<Transform> despawnableTransforms;
 
@@ -39,8 +39,8 @@ namespace Maps
             groupsSpawner = new BlockGroupsSpawner(blockGroups, prefabPath);
 
             // This sentinel makes the first Update always run a check.
-            lastCameraHalfGridX = int.MaxValue;
-            lastCameraHalfGridZ = int.MaxValue;
+            lastCameraCellX = int.MaxValue;
+            lastCameraCellZ = int.MaxValue;
 
             despawnableTransforms = new List<Transform>();
 
@@ -49,24 +49,24 @@ namespace Maps
             isInit = true;
         }
 
-        public void RegisterDespawnableTransform(Transform transform)
+        public void RegisterDespawnableTransform(Transform despawnable)
         {
-            despawnableTransforms.Add(transform);
+            despawnableTransforms.Add(despawnable);
         }
 
         void Update()
         {
             float cameraX = Camera.main.transform.position.x;
             float cameraZ = Camera.main.transform.position.z;
-            int halfGridX = Mathf.FloorToInt(cameraX / CHECK_EVERY_METERS);
-            int halfGridZ = Mathf.FloorToInt(cameraZ / CHECK_EVERY_METERS);
+            int cellX = Mathf.FloorToInt(cameraX / CHECK_EVERY_METERS);
+            int cellZ = Mathf.FloorToInt(cameraZ / CHECK_EVERY_METERS);
 
-            if (lastCameraHalfGridX != halfGridX || lastCameraHalfGridZ != halfGridZ)
+            if (lastCameraCellX != cellX || lastCameraCellZ != cellZ)
             {
                 CheckSpawningAndDespawning(cameraX, cameraZ);
 
-                lastCameraHalfGridX = halfGridX;
-                lastCameraHalfGridZ = halfGridZ;
+                lastCameraCellX = cellX;
+                lastCameraCellZ = cellZ;
             }
 
             // For 3 seconds after Start, the spawner updates every frame. After that it updates at
@@ -128,11 +128,11 @@ namespace Maps
             // down.
             for (int i = 0; i < despawnableTransforms.Count; )
             {
-                Transform transform = despawnableTransforms[i];
+                Transform despawnable = despawnableTransforms[i];
 
                 // Unity's == also reports destroyed objects as null, so those entries are dropped
                 // as well.
-                if (transform == null)
+                if (despawnable == null)
                 {
                     despawnableTransforms.RemoveAt(i);
                     continue;
@@ -140,9 +140,9 @@ namespace Maps
 
                 // Square test: an offset over 50 m on either axis despawns. A point 40 m off on
                 // both axes (about 57 m away) is kept.
-                if (IsTooFarOptimized(transform.position.x, transform.position.z, cameraX, cameraZ))
+                if (IsTooFarOptimized(despawnable.position.x, despawnable.position.z, cameraX, cameraZ))
                 {
-                    Destroy(transform.gameObject);
+                    Destroy(despawnable.gameObject);
                     despawnableTransforms.RemoveAt(i);
                 }
                 else
@@ -159,11 +159,11 @@ namespace Maps
         {
             for (int i = 0; i < despawnableTransforms.Count; )
             {
-                Transform transform = despawnableTransforms[i];
+                Transform despawnable = despawnableTransforms[i];
 
-                if (transform != null)
+                if (despawnable != null)
                 {
-                    Destroy(transform.gameObject);
+                    Destroy(despawnable.gameObject);
                 }
                 despawnableTransforms.RemoveAt(i);
 

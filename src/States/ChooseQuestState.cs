@@ -11,7 +11,7 @@ namespace States
     public class ChooseQuestState : ParkingsonUIState<ChooseQuestStateConnector>
     {
         List<Gameplay.QuestTypes.Quest> questList;
-        Gameplay.QuestsManager quests;
+        Gameplay.QuestsManager questsManager;
 
         /// <summary>
         /// Index into questList, 0 to 2, set by the quest buttons.
@@ -45,9 +45,9 @@ namespace States
             connector.onQuest3ButtonClicked = OnQuest3;
             connector.onPlayButtonClicked = OnPlay;
 
-            quests = Manager.Get<Gameplay.QuestsManager>();
+            questsManager = Manager.Get<Gameplay.QuestsManager>();
             // OnPlay indexes this list by chosen, so it needs at least three entries.
-            questList = quests.stats.GetCurrentQuestsList();
+            questList = questsManager.stats.GetCurrentQuestsList();
             connector.Fill(questList);
             // Opens with the first quest highlighted.
             DisableAll();
@@ -76,7 +76,7 @@ namespace States
 
         void OnPlay()
         {
-            quests.SetQuest(questList[chosen]);
+            questsManager.SetQuest(questList[chosen]);
             Common.Managers.Manager.Get<StateMachineManager>().SetState<LoadLevelState>();
         }
 

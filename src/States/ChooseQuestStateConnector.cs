@@ -104,10 +104,10 @@ namespace States
         /// </summary>
         private Sprite GetSprite(int id)
         {
-            foreach (var sprite in questSprites)
+            foreach (var questSprite in questSprites)
             {
-                if (sprite.ID == id)
-                    return sprite.sprite;
+                if (questSprite.ID == id)
+                    return questSprite.sprite;
             }
             return null;
         }

@@ -147,10 +147,10 @@ namespace States
 		{
 			achievementsManager.NotifyLevelFinished(levelConfig.levelNo, false);
 			Common.Managers.StateMachineManager stateMachineManager = Common.Managers.Manager.Get<Common.Managers.StateMachineManager>();
-			FailureStateStartParameter successParameter = new FailureStateStartParameter();
-			successParameter.playerAnimal = playerAnimal;
-			successParameter.rankingPlay = RankingsIdentifiers.RankingsEnabledForLevelNo(levelConfig.levelNo);
-			stateMachineManager.SetState<FailureState>(successParameter);
+			FailureStateStartParameter failureParameter = new FailureStateStartParameter();
+			failureParameter.playerAnimal = playerAnimal;
+			failureParameter.rankingPlay = RankingsIdentifiers.RankingsEnabledForLevelNo(levelConfig.levelNo);
+			stateMachineManager.SetState<FailureState>(failureParameter);
 		}
 		
 		private void OnPause()

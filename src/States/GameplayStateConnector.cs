@@ -33,7 +33,7 @@ namespace States
 		/// <summary>
 		/// Starts at -1 so the first non-negative ShowTime call always writes the text.
 		/// </summary>
-		private int lastSecondsLimit = -1;
+		private int lastSecondsLeft = -1;
 		
 		private void Awake()
 		{
@@ -75,13 +75,13 @@ namespace States
 			// 0. Looking straight down gives alpha 0, horizontal gives 1, and anything upward also
 			// stays at 1.
 			if (nightVignetteEnabled) {
-				Vector3 tele = Camera.main.transform.forward;
-				float dotP = Vector3.Dot(tele, Vector3.down);
+				Vector3 cameraForward = Camera.main.transform.forward;
+				float dotP = Vector3.Dot(cameraForward, Vector3.down);
 				dotP = Mathf.Max(dotP, 0f);
 
-				Color nightC = nightVignette.color;
-				nightC.a = 1 - dotP;
-				nightVignette.color = nightC;
+				Color vignetteColor = nightVignette.color;
+				vignetteColor.a = 1 - dotP;
+				nightVignette.color = vignetteColor;
 			}
 		}
 		
@@ -123,17 +123,17 @@ namespace States
 			animal.animalCamera.rotateAnimalButton = rotateCarButton;
 		}
 
-		public void ShowTime(int secondsLimit)
+		public void ShowTime(int secondsLeft)
 		{
 			// Nothing is redrawn when the value is unchanged. Negative values leave the last shown
 			// time in place.
-			if (lastSecondsLimit == secondsLimit || secondsLimit < 0) {
+			if (lastSecondsLeft == secondsLeft || secondsLeft < 0) {
 				return;
 			}
-			lastSecondsLimit = secondsLimit;
-			timeText.text = RankingsHelper.FormatTime(secondsLimit);
+			lastSecondsLeft = secondsLeft;
+			timeText.text = RankingsHelper.FormatTime(secondsLeft);
 			// Below ten seconds the text turns red. For example, 9 shows red and 10 shows white.
-			if (secondsLimit < 10) {
+			if (secondsLeft < 10) {
 				timeText.color = new Color(0.8f, 0.2f, 0.2f);
 			} else {
 				timeText.color = Color.white;

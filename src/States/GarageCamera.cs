@@ -145,9 +145,7 @@ namespace States {
 
 		private void PrepareDestPositionAndRotation() {
 			Vector2 angle = new Vector2(config.xAngle, currentYAngle);
-			float distance = config.distance;
-
-			Vector3 localDir = -config.pivot.forward * distance;
+			Vector3 localDir = -config.pivot.forward * config.distance;
 
 			Quaternion localXRotation = Quaternion.AngleAxis(angle.x, config.pivot.right);
 			Quaternion localYRotation = Quaternion.AngleAxis(angle.y, Vector3.up);

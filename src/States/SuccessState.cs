@@ -54,11 +54,11 @@ namespace States
 			}
 			
 			LevelConfig levelConfig = Manager.Get<LevelConfigManager>().levelConfig;
-			QuestsManager qm = Manager.Get<QuestsManager>();
+			QuestsManager questsManager = Manager.Get<QuestsManager>();
 			if(levelConfig.hasLimitedTime) {
 				connector.timedMode = true;
 				// Remaining seconds round up, so 12.3 seconds left shows as 13.
-				connector.SetTime(Mathf.CeilToInt(qm.secondsLeft));
+				connector.SetTime(Mathf.CeilToInt(questsManager.secondsLeft));
 			}
 			else {
 				connector.timedMode = false;
@@ -67,11 +67,11 @@ namespace States
 			connector.coinsMode = true;
 			// Reward is read from the current quest before QuestFinished runs, and the cast drops
 			// any fraction (for example 25.9 becomes 25).
-			int amountOfCoins = (int)qm.currentQuest.GetReward();
+			int amountOfCoins = (int)questsManager.currentQuest.GetReward();
 			connector.SetCoins(amountOfCoins);
 			PlayerData.coins += amountOfCoins;
 
-			qm.QuestFinished();
+			questsManager.QuestFinished();
 			// Real time is used so the one-second delay still passes when the time scale is zero;
 			// autoShowAds is false so the base class does not show its own ad.
 			showAdOn = Time.realtimeSinceStartup + 1f;
@@ -121,8 +121,7 @@ namespace States
 			// runs whether or not the rate prompt is shown first.
 			if(modelManager.levelBasedRateUs.HasToShowRateReminderForLevel(questsFinished)) {
 				
-				StateMachineManager stateMachine2 = Manager.Get<StateMachineManager>();
-				stateMachine2.PushState<RateUsState>(new RateUsStateStartParameter {
+				stateMachine.PushState<RateUsState>(new RateUsStateStartParameter {
 					onDone = delegate {
 						Manager.Get<StateMachineManager>().SetState<LoadGarageState>(loadGarageStartParameter);
 					}

@@ -105,12 +105,11 @@ namespace States
 			// the same parameter, so the popup callback still runs.
 			if (modelManager.levelBasedRateUs.HasToShowRateReminderForLevel(questsFinished))
 			{
-				StateMachineManager stateMachine = Manager.Get<StateMachineManager>();
 				RateUsStateStartParameter rateUsParameter = new RateUsStateStartParameter ();
 				rateUsParameter.onDone = delegate {
 					Manager.Get<StateMachineManager> ().SetState<LoadGarageState> (loadGarageParameter);
 				};
-				stateMachine.PushState<RateUsState>(rateUsParameter);
+				stateMachineManager.PushState<RateUsState>(rateUsParameter);
 				// Without this return the garage would be loaded twice.
 				return;
 			}

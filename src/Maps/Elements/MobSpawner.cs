@@ -52,9 +52,9 @@ namespace Maps.Elements
       {
         int which = Random.Range(0, mobsPrefabs.Length);
         GameObject prefab = mobsPrefabs[which];
-        GameObject GO = Instantiate(prefab);
+        GameObject mob = Instantiate(prefab);
         //Populate group
-        GO.transform.position = transform.position;
+        mob.transform.position = transform.position;
         if (count > 1)
         {
           // Members are spaced evenly. For example, count 4 gives angles of 0, 90, 180 and 270
@@ -62,18 +62,18 @@ namespace Maps.Elements
           float angle = i * (Mathf.PI * 2 / count);
           float radius = Random.Range(2f, 3f);
           Vector3 offset = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle)) * radius;
-          GO.transform.position += offset;
+          mob.transform.position += offset;
           // Each member faces the spawner's centre.
-          GO.transform.rotation = Quaternion.LookRotation(-offset);
+          mob.transform.rotation = Quaternion.LookRotation(-offset);
         }
         else
-          GO.transform.rotation = transform.rotation;
+          mob.transform.rotation = transform.rotation;
         // Applied after Instantiate, so it replaces the GO_FORWARD that Mob.Awake set.
-        GO.GetComponentInChildren<Mob>().SetMode(mobAIMode);
+        mob.GetComponentInChildren<Mob>().SetMode(mobAIMode);
 
-        spawnedPeople.Add(GO);
+        spawnedPeople.Add(mob);
         if(streamer!=null)
-          streamer.RegisterDespawnableTransform(GO.transform);
+          streamer.RegisterDespawnableTransform(mob.transform);
       }
     }
   }

@@ -113,7 +113,7 @@ namespace Maps.Elements
 
         private void OnTriggerEnter(Collider collider)
         {
-            var input = (collider.GetComponentInParent<Animals.PlayerInput.AnimalPlayerInput>());
+            var input = collider.GetComponentInParent<Animals.PlayerInput.AnimalPlayerInput>();
             if (input != null)
             {
                 // The Animal must be on the same object as AnimalPlayerInput, or player stays
@@ -124,7 +124,7 @@ namespace Maps.Elements
 
         private void OnTriggerExit(Collider collider)
         {
-            var input = (collider.GetComponentInParent<Animals.PlayerInput.AnimalPlayerInput>());
+            var input = collider.GetComponentInParent<Animals.PlayerInput.AnimalPlayerInput>();
             if (input != null)
             {
                 player = null;

@@ -13,8 +13,8 @@ namespace Maps.Schemes
     /// </summary>
     protected override void PrepareGameModeInstance(GameObject instance)
     {
-      var targetsPlace = instance.GetComponent<TargetPlaceController>();
-      targetsPlace.special = special;
+      var targetPlace = instance.GetComponent<TargetPlaceController>();
+      targetPlace.special = special;
     }
   }
 }
