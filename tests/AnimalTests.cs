@@ -48,6 +48,14 @@ namespace Game.Tests
             Assert.True(animal.velocityMagnitude < slower / 2f);
             play.Do("axis Vertical 1").Do("wait 1");
             Assert.True(animal.velocityMagnitude > 10f);
+
+            // After a turn, it runs along its new heading again: no sideways slide.
+            play.Do("axis Horizontal 1").Do("wait 0.1").Do("axis Horizontal 0").Do("wait 0.05");
+            Vector3 from = animal.transform.position;
+            play.Do("wait 0.5");
+            Vector3 travel = animal.transform.position - from;
+            Assert.True(Heading() > 10f);
+            Assert.InRange(Vector3.Angle(travel, animal.transform.forward), 0f, 1f);
         }
 
         [Fact]

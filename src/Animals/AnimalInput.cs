@@ -54,7 +54,7 @@ namespace Animals {
             // maxSpeed 20 and 0.2, that is 4 units/s per second. The new velocity lies along
             // forward only, dropping sideways and vertical motion.
             float reduction = initialTurnVelocity * Mathf.Pow( initialTurnVelocity / skeletonConfig.maxSpeed, 2 ) * skeletonConfig.velocityReductionMultiplierWhenTurning;
-            float velocityReduction = reduction * Time.deltaTime;
+            float velocityReduction = xInput != 0 ? reduction * Time.deltaTime : 0f;
             Vector3 newVelocity = transform.forward * ( animal.velocityMagnitude - velocityReduction );
             animal.body.velocity = newVelocity;            
         }
@@ -156,7 +156,7 @@ namespace Animals {
                 initialTurnVelocity = animal.velocityMagnitude;
             }
 
-            if( xInput != 0 && animal.isGrounded == true && animal.isDashing == false )
+            if( animal.isGrounded == true && animal.isDashing == false )
                 velocityReductionWhileTurning();
             
         }
